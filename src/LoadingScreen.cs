@@ -1,0 +1,70 @@
+using UnityEngine;
+using System.Collections;
+using hg.ApiWebKit;
+
+public class LoadingScreen : MonoBehaviour
+{
+	[SerializeField]
+	private Transform coin;
+	static bool firstCheck = true;
+	AsyncOperation Async;
+	static bool firstLoadingTime = true;
+	
+	void Start()
+	{
+		// A first load that started from a scene other than MoreGames is not treated as the first
+		// loading time.
+		if(firstLoadingTime && GameController.Instance != null && GameController.Instance.sceneLoaded != GameController.Scenes.MoreGames)
+		{
+			firstLoadingTime = false;
+		}
+		
+		if( (GameController.Instance!=null) && !firstLoadingTime ) //if there's a gamecontroller and not first loaded
+		{
+			firstCheck = false;
+			StartCoroutine( LoadLevel( GameController.Instance.GetNextScene() ) );
+		} 
+		else if( firstCheck ) //first time ever 
+		{
+			// On the very first load, GetCharacterCustomization decides between build index 4 and
+			// 3; firstCheck stays true in the 3 case so the choice repeats next time.
+			if( !GameController.Instance.GetCharacterCustomization() )
+			{
+				firstCheck = false;
+				StartCoroutine( LoadLevel( 4 ) );
+			}
+			else
+			{
+				StartCoroutine( LoadLevel( 3 ) );
+			}
+		}
+		else
+		{
+			StartCoroutine( LoadLevel( 4 ) );
+		}
+		firstLoadingTime = false;
+		AssetLoaderSDL.Instance.Unload();
+		SpriteLoader.Flush();
+		Resources.UnloadUnusedAssets();
+		System.GC.Collect();
+		
+	}
+	
+	IEnumerator LoadLevel( int level, bool fade = false )
+	{
+		if( AudioController.Instance != null )
+		{
+			// Atmosphere bus fades over 0.1 s and the wait matches it, so the crowd sound is
+			// stopped only once silent.
+			AudioController.Instance.FadeBusToVolume(AudioBus.ATMO, 0f, 0.1f, 0f);
+			yield return new WaitForSeconds( 0.1f );
+			AudioController.Instance.StopSound( SoundClip.CrowdAtmo );
+			AudioController.Instance.ResetAllBusses();
+		}
+		
+		Async = Application.LoadLevelAsync( level );
+		yield return Async;
+
+		
+	}
+}
