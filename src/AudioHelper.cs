@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CoreFramework;
 using UnityEngine;
 
 /// <summary>

@@ -1,0 +1,10 @@
+/// <summary>
+/// Master Audio playlists, by AudioHelper's names.
+/// </summary>
+public enum MusicPlaylist
+{
+    Game,
+    Map,
+    Menu,
+    MiniGame
+}

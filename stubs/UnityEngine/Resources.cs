@@ -1,0 +1,57 @@
+// Stand-in for UnityEngine.Resources: Load returns what the host or a test registered under the
+// path, else a data file of the game's Resources folder as a TextAsset, else null as Unity does.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		readonly string content;
+
+		public TextAsset(string text)
+		{
+			content = text;
+		}
+
+		public string text { get { return content; } }
+	}
+
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
+
+		/// <summary>Where the game's Resources folder is copied beside the program.</summary>
+		public static string folder = Path.Combine(System.AppContext.BaseDirectory, "Resources");
+
+		internal static void Reset()
+		{
+			registered.Clear();
+		}
+
+		public static void Register(string path, Object asset)
+		{
+			registered[path] = asset;
+		}
+
+		public static Object Load(string path)
+		{
+			if (registered.TryGetValue(path, out Object asset)) return asset;
+			string dir = Path.GetDirectoryName(Path.Combine(folder, path));
+			if (!Directory.Exists(dir)) return null;
+			string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
+			return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return Load(path) as T;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			return new AsyncOperation { isDone = true };
+		}
+	}
+}

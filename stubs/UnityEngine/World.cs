@@ -1,0 +1,264 @@
+// Part of the stand-in engine (no Unity type): the one static world of objects and the frame
+// loop that the host (example/) and the tests drive, with the scene builders they register.
+// Order of a frame as in Unity: Start of new components, FixedUpdate, Update, coroutines and
+// Invokes, LateUpdate, then the destroys and scene loads asked for during the frame.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class World
+	{
+		internal class Invocation
+		{
+			internal string method;
+			internal float due;
+			internal float repeat;
+		}
+
+		class Scene
+		{
+			internal string name;
+			internal Action build;
+		}
+
+		static List<GameObject> objects = new List<GameObject>();
+		static readonly Dictionary<int, Scene> scenes = new Dictionary<int, Scene>();
+		static List<(Object obj, float due)> timedDestroys = new List<(Object, float)>();
+		static List<Object> pendingDestroys = new List<Object>();
+		static AsyncOperation pendingLoad;
+		static bool inFrame;
+		static float fixedAccumulator;
+
+		/// <summary>Objects, scenes, time, input and the registry of loadable resources start empty.</summary>
+		public static void Reset()
+		{
+			objects = new List<GameObject>();
+			scenes.Clear();
+			timedDestroys = new List<(Object, float)>();
+			pendingDestroys = new List<Object>();
+			pendingLoad = null;
+			inFrame = false;
+			fixedAccumulator = 0f;
+			Time.Reset();
+			Application.Reset();
+			Resources.Reset();
+			Debug.isDebugBuild = false;
+		}
+
+		/// <summary>Registers the builder that creates a scene's root objects when it loads.</summary>
+		public static void RegisterScene(int buildIndex, string name, Action build)
+		{
+			scenes[buildIndex] = new Scene { name = name, build = build };
+		}
+
+		internal static bool HasScene(int index) { return scenes.ContainsKey(index); }
+
+		internal static int SceneIndex(string name)
+		{
+			return scenes.Where(s => s.Value.name == name).Select(s => s.Key).DefaultIfEmpty(-1).First();
+		}
+
+		internal static string SceneName(int index) { return scenes[index].name; }
+
+		internal static void Add(GameObject go) { objects.Add(go); }
+
+		internal static IEnumerable<GameObject> Objects() { return objects.Where(g => !g.destroyed).ToList(); }
+
+		internal static IEnumerable<GameObject> Roots() { return Objects().Where(g => g.transform.parent == null); }
+
+		internal static IEnumerable<Component> AllComponents()
+		{
+			return Objects().SelectMany(g => g.components.ToList()).Where(c => !c.destroyed);
+		}
+
+		/// <summary>The active root objects and their names, for the host's report.</summary>
+		public static IEnumerable<GameObject> RootObjects() { return Roots().Where(g => g.activeSelf); }
+
+		/// <summary>Loads a scene at once, as the first scene of the game loads.</summary>
+		public static void LoadScene(int buildIndex)
+		{
+			Application.LoadLevel(buildIndex);
+			if (!inFrame) FinishFrame();
+		}
+
+		/// <summary>Sends a message to every active component, as the engine sends OnApplicationPause.</summary>
+		public static void Broadcast(string message, object arg = null)
+		{
+			foreach (Component c in AllComponents().ToList())
+				if (c.gameObject.activeInHierarchy) Messages.Send(c, message, arg);
+		}
+
+		/// <summary>Runs one frame of the given length in seconds (unscaled).</summary>
+		public static void Step(float deltaSeconds = 1f / 30f)
+		{
+			inFrame = true;
+			try
+			{
+				Time.Advance(deltaSeconds);
+				foreach (Component c in Live().Where(c => !c.started).ToList())
+				{
+					if (!Live().Contains(c)) continue;
+					c.started = true;
+					Messages.Send(c, "Start");
+				}
+				fixedAccumulator += Time.deltaTime;
+				while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
+				{
+					fixedAccumulator -= Time.fixedDeltaTime;
+					foreach (Component c in Started()) Messages.Send(c, "FixedUpdate");
+					RunCoroutines(w => w is WaitForFixedUpdate);
+				}
+				foreach (Component c in Started()) Messages.Send(c, "Update");
+				RunCoroutines(w => w == null || w is WaitForSeconds s && Time.time >= s.until || w is Coroutine co && co.done
+					|| w is AsyncOperation op && op.isDone || w is WaitForEndOfFrame);
+				RunInvokes();
+				foreach (Component c in Started()) Messages.Send(c, "LateUpdate");
+			}
+			finally
+			{
+				inFrame = false;
+			}
+			FinishFrame();
+		}
+
+		/// <summary>Runs frames of the given length until the given time has passed.</summary>
+		public static void Run(float seconds, float deltaSeconds = 1f / 30f)
+		{
+			for (float t = 0f; t < seconds - 1e-4f; t += deltaSeconds) Step(deltaSeconds);
+		}
+
+		static IEnumerable<Component> Live()
+		{
+			return AllComponents().Where(c => c.enabledNow);
+		}
+
+		static List<Component> Started()
+		{
+			return Live().Where(c => c.started).ToList();
+		}
+
+		static void RunCoroutines(Func<object, bool> ready)
+		{
+			foreach (MonoBehaviour mb in AllComponents().OfType<MonoBehaviour>().Where(m => m.gameObject.activeInHierarchy).ToList())
+				foreach (Coroutine co in mb.coroutines.ToList())
+					if (!co.done && ready(co.waitingFor)) Advance(co);
+		}
+
+		internal static void Advance(Coroutine co)
+		{
+			while (!co.done)
+			{
+				IEnumerator top = co.stack.Peek();
+				if (!top.MoveNext())
+				{
+					co.stack.Pop();
+					if (co.stack.Count == 0)
+					{
+						co.done = true;
+						co.owner.coroutines.Remove(co);
+						return;
+					}
+					continue;
+				}
+				object current = top.Current;
+				if (current is IEnumerator nested)
+				{
+					co.stack.Push(nested);
+					continue;
+				}
+				if (current is WaitForSeconds wait) wait.until = Time.time + wait.seconds;
+				co.waitingFor = current;
+				return;
+			}
+		}
+
+		static void RunInvokes()
+		{
+			foreach (MonoBehaviour mb in AllComponents().OfType<MonoBehaviour>().ToList())
+				foreach (Invocation inv in mb.invocations.ToList())
+				{
+					if (Time.time < inv.due - 1e-5f || mb.destroyed) continue;
+					if (inv.repeat > 0f) inv.due += inv.repeat;
+					else mb.invocations.Remove(inv);
+					Messages.Call(mb, inv.method);
+				}
+		}
+
+		static void FinishFrame()
+		{
+			foreach (var t in timedDestroys.Where(t => Time.time >= t.due).ToList())
+			{
+				timedDestroys.Remove(t);
+				pendingDestroys.Add(t.obj);
+			}
+			while (pendingDestroys.Count > 0)
+			{
+				List<Object> batch = pendingDestroys;
+				pendingDestroys = new List<Object>();
+				foreach (Object o in batch) DestroyNow(o);
+			}
+			if (pendingLoad != null)
+			{
+				AsyncOperation load = pendingLoad;
+				pendingLoad = null;
+				foreach (GameObject root in Roots().Where(g => !g.keptOnLoad).ToList()) DestroyNow(root);
+				Application.SetLoaded(load.sceneIndex);
+				scenes[load.sceneIndex].build?.Invoke();
+				load.isDone = true;
+				Broadcast("OnLevelWasLoaded", load.sceneIndex);
+			}
+		}
+
+		internal static void QueueLoad(AsyncOperation op)
+		{
+			pendingLoad = op;
+		}
+
+		internal static void Destroy(Object obj)
+		{
+			if (inFrame) pendingDestroys.Add(obj);
+			else DestroyNow(obj);
+		}
+
+		internal static void DestroyLater(Object obj, float t)
+		{
+			timedDestroys.Add((obj, Time.time + t));
+		}
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (obj.destroyed) return;
+			if (obj is GameObject go)
+			{
+				foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
+				foreach (Component c in go.components.ToList()) DestroyComponent(c);
+				go.destroyed = true;
+				go.transform.SetParent(null, false);
+				objects.Remove(go);
+			}
+			else if (obj is Transform t)
+			{
+				DestroyNow(t.gameObject);
+			}
+			else if (obj is Component c)
+			{
+				DestroyComponent(c);
+				c.gameObject.components.Remove(c);
+			}
+			else
+			{
+				obj.destroyed = true;
+			}
+		}
+
+		static void DestroyComponent(Component c)
+		{
+			c.Disable(true);
+			if (c.awoken) Messages.Send(c, "OnDestroy");
+			c.destroyed = true;
+		}
+	}
+}
