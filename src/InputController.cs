@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using galrerel;
-using hg.ApiWebKit;
 using InControl;
 
 /// <summary>
@@ -349,6 +348,36 @@ public class InputController : MonoBehaviour
 		}
 
 		return false;
+	}
+
+	public static bool RightTriggerDown()
+	{
+		return useGamepad && gamepadConnected && InputManager.ActiveDevice.RightTrigger.WasPressed;
+	}
+
+	public static bool LeftTriggerDown()
+	{
+		return useGamepad && gamepadConnected && InputManager.ActiveDevice.LeftTrigger.WasPressed;
+	}
+
+	public static bool ButtonBack()
+	{
+		return useGamepad && gamepadConnected && InputManager.ActiveDevice.Action2.WasReleased;
+	}
+
+	/// <summary>Left stick push, positive upwards; 0 without a pad in use.</summary>
+	public static float Scrolling()
+	{
+		if (useGamepad && gamepadConnected)
+		{
+			return InputManager.ActiveDevice.LeftStickY.Value;
+		}
+		return 0f;
+	}
+
+	public static bool ScrollingUp()
+	{
+		return Scrolling() > 0f;
 	}
 
 	public static bool IsLeft()

@@ -114,7 +114,7 @@ public class NavButtons : MonoBehaviour {
 		if(!GetComponentInParent<Panel>().IsEnabled)
 			ExpandTween.tweenFactor = 0;
 	}
-	public void Close(bool instant)
+	public void Close(bool instant = false)
 	{
 		if(instant)
 		{

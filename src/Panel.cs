@@ -5,7 +5,7 @@ using miberen;
 
 /// <summary>
 /// Base for menu panels. State runs Closed, Opening, Opened, Closing and back to Closed. Subclasses
-/// react through the SDLPanel_ hooks instead of overriding Open or Close.
+/// react through the SDLPanel_ hooks; only Close may be overridden.
 /// </summary>
 public abstract class Panel : MonoBehaviour {
 	[SerializeField]
@@ -378,7 +378,7 @@ public abstract class Panel : MonoBehaviour {
 		Enable();
 	}
 
-	public void Close(){
+	public virtual void Close(){
 		if(currentState == States.Closing){
 			return;
 		}

@@ -3,10 +3,12 @@ using System;
 using galrerel;
 
 public class Panel_HallOfFame : Panel {
-    private UILabel HofText;
-    private UILabel HofValues;
+    protected UILabel HofText;
+    protected UILabel HofValues;
     private UIScrollView sv;
     private int lineCounter;
+    protected UIScrollView activeView;
+    protected bool blockScrolling;
 
     /// <summary>
     /// Runs each time the panel opens and rebuilds every row from the current save data, so the
@@ -187,7 +189,13 @@ public class Panel_HallOfFame : Panel {
         sv.RestrictWithinBounds(true);
     }
 
-    private void SetFontSize() {
+    protected void SetDefaultPosition() {
+        if (activeView != null) {
+            activeView.ResetPosition();
+        }
+    }
+
+    protected virtual void SetFontSize() {
         // Example: a 16:9 screen has a ratio of 1.777, which rounds to 1.8. That gives 1.8² × 16 =
         // 51.84, ceiled to 52 and kept within 25 to 65. Asian languages add a further 20 on top of
         // the clamped size.

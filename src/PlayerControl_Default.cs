@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CoreFramework;
 using InControl;
-using Common.Visuals;
 using JetBrains.Annotations;
 using UnityEngine;
 using Random = UnityEngine.Random;

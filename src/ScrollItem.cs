@@ -1,5 +1,4 @@
 using UnityEngine;
-using hg.ApiWebKit;
 using DarkTonic.MasterAudio;
 
 /// <summary>

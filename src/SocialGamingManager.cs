@@ -23,6 +23,7 @@ public static class SocialGamingManager{
 
     static public Action OnLoginSuccess = null;
     static public Action OnLoginFailed = null;
+    static public galrerel.SocialGamingManager Instance { get { return galrerel.SocialGamingManager.Instance; } }
     
     static public void Login() {
         if (!mPendingLogin) {

@@ -1,4 +1,4 @@
-// Stand-in for the Master Audio plug-in (DarkTonic): buses, their volumes and the sounds playing
+// Stand-in for the Master Audio plug-in (DarkTonic): buses, their volumes, the sounds and the playlist playing
 // are tracked by name; nothing is heard. The class is reached from the global namespace, as the
 // game's files call it; its result type lives in DarkTonic.MasterAudio.
 using System.Collections.Generic;
@@ -14,6 +14,15 @@ public class MasterAudio : UnityEngine.MonoBehaviour
 		public bool paused;
 	}
 
+	/// <summary>The user's overall sound volume.</summary>
+	public static float MasterVolumeLevel = 1f;
+
+	/// <summary>The playlist playing, the index of its clip, its volume and whether it is paused.</summary>
+	public static string CurrentPlaylistName;
+	public static int PlaylistClipIndex;
+	public static float PlaylistVolume = 1f;
+	public static bool PlaylistPaused;
+
 	/// <summary>The buses created, by name.</summary>
 	public static readonly Dictionary<string, Bus> Buses = new Dictionary<string, Bus>();
 
@@ -27,7 +36,7 @@ public class MasterAudio : UnityEngine.MonoBehaviour
 
 	public static PlaySoundResult PlaySound(string soundGroupName, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f)
 	{
-		var result = new PlaySoundResult { SoundGroupName = soundGroupName, Volume = volumePercentage, Delay = delaySoundTime, SoundPlayed = true };
+		var result = new PlaySoundResult { SoundGroupName = soundGroupName, Volume = volumePercentage, Pitch = pitch, Delay = delaySoundTime, SoundPlayed = true };
 		PlayingSounds.Add(result);
 		return result;
 	}
@@ -53,11 +62,65 @@ public class MasterAudio : UnityEngine.MonoBehaviour
 		if (Buses.TryGetValue(busName, out Bus bus)) bus.volume = newVolume;
 	}
 
+	public static void PauseBus(string busName)
+	{
+		if (Buses.TryGetValue(busName, out Bus bus)) bus.paused = true;
+	}
+
+	public static void UnpauseBus(string busName)
+	{
+		if (Buses.TryGetValue(busName, out Bus bus)) bus.paused = false;
+	}
+
+	public static void PauseSoundGroup(string soundGroupName)
+	{
+		foreach (var s in PlayingSounds.Where(s => s.SoundGroupName == soundGroupName)) s.Paused = true;
+	}
+
+	/// <summary>The fade ends at once, as for buses.</summary>
+	public static void FadeSoundGroupToVolume(string soundGroupName, float newVolume, float fadeTime)
+	{
+		foreach (var s in PlayingSounds.Where(s => s.SoundGroupName == soundGroupName)) s.Volume = newVolume;
+	}
+
+	public static void StartPlaylist(string playlistName)
+	{
+		CurrentPlaylistName = playlistName;
+		PlaylistClipIndex = 0;
+		PlaylistPaused = false;
+	}
+
+	public static void TriggerNextPlaylistClip()
+	{
+		if (CurrentPlaylistName != null) PlaylistClipIndex++;
+	}
+
+	public static void PausePlaylist()
+	{
+		PlaylistPaused = true;
+	}
+
+	public static void UnpausePlaylist()
+	{
+		PlaylistPaused = false;
+	}
+
+	/// <summary>The fade ends at once, as for buses.</summary>
+	public static void FadePlaylistToVolume(float targetVolume, float fadeTime)
+	{
+		PlaylistVolume = targetVolume;
+	}
+
 	/// <summary>Forgets every bus and sound, as a new start of the plug-in.</summary>
 	public static void Clear()
 	{
 		Buses.Clear();
 		PlayingSounds.Clear();
+		MasterVolumeLevel = 1f;
+		CurrentPlaylistName = null;
+		PlaylistClipIndex = 0;
+		PlaylistVolume = 1f;
+		PlaylistPaused = false;
 	}
 }
 
@@ -69,5 +132,7 @@ namespace DarkTonic.MasterAudio
 		public float Volume;
 		public float Delay;
 		public bool SoundPlayed;
+		public float? Pitch;
+		public bool Paused;
 	}
 }

@@ -15,4 +15,10 @@ namespace UnityEngine
 		public RequireComponent(Type type) { }
 		public RequireComponent(Type type, Type type2) { }
 	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class RangeAttribute : Attribute
+	{
+		public RangeAttribute(float min, float max) { }
+	}
 }

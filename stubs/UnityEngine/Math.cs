@@ -1,5 +1,5 @@
-// Stand-in for Unity's value types and math helpers: Vector2, Vector3, Quaternion, Color,
-// Mathf and Random.
+// Stand-in for Unity's value types and math helpers: Vector2, Vector3, Vector4, Quaternion,
+// Color, Rect, Bounds, Mathf and Random.
 using System;
 
 namespace UnityEngine
@@ -12,6 +12,7 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static Vector2 one { get { return new Vector2(1, 1); } }
+		public static Vector2 right { get { return new Vector2(1, 0); } }
 
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
 
@@ -19,12 +20,14 @@ namespace UnityEngine
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
+		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
 		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
+		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ")"; }
 	}
@@ -74,6 +77,17 @@ namespace UnityEngine
 			Vector3 d = target - current;
 			float m = d.magnitude;
 			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
+		}
+
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+		{
+			float vx = currentVelocity.x, vy = currentVelocity.y, vz = currentVelocity.z;
+			var result = new Vector3(
+				Mathf.SmoothDamp(current.x, target.x, ref vx, smoothTime),
+				Mathf.SmoothDamp(current.y, target.y, ref vy, smoothTime),
+				Mathf.SmoothDamp(current.z, target.z, ref vz, smoothTime));
+			currentVelocity = new Vector3(vx, vy, vz);
+			return result;
 		}
 
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
@@ -165,6 +179,28 @@ namespace UnityEngine
 		public override string ToString() { return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")"; }
 	}
 
+	public struct Vector4
+	{
+		public float x, y, z, w;
+
+		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+	}
+
+	public struct Rect
+	{
+		public float x, y, width, height;
+
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 size;
+
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+	}
+
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
@@ -174,6 +210,7 @@ namespace UnityEngine
 		public const float Epsilon = float.Epsilon;
 
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Asin(float f) { return (float)Math.Asin(f); }
@@ -198,6 +235,34 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+
+		/// <summary>Along the shorter way round, as Unity's.</summary>
+		public static float LerpAngle(float a, float b, float t)
+		{
+			float d = Repeat(b - a, 360f);
+			if (d > 180f) d -= 360f;
+			return a + d * Clamp01(t);
+		}
+
+		/// <summary>A critically damped spring towards the target over Time.deltaTime, as Unity's.</summary>
+		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
+		{
+			float deltaTime = Time.deltaTime;
+			smoothTime = Max(0.0001f, smoothTime);
+			float omega = 2f / smoothTime;
+			float x = omega * deltaTime;
+			float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+			float change = current - target;
+			float temp = (currentVelocity + omega * change) * deltaTime;
+			currentVelocity = (currentVelocity - omega * temp) * exp;
+			float output = target + (change + temp) * exp;
+			if (target - current > 0f == output > target)
+			{
+				output = target;
+				currentVelocity = 0f;
+			}
+			return output;
+		}
 
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{

@@ -84,6 +84,11 @@ namespace UnityEngine
 			return (T)Instantiate((Object)original);
 		}
 
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			return (T)Instantiate((Object)original, position, rotation);
+		}
+
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object clone = Instantiate(original);

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources: Load returns what the host or a test registered under the
-// path, else a data file of the game's Resources folder as a TextAsset, else null as Unity does.
+// path, else a data file of the game's Resources folder as a TextAsset, else null as Unity does;
+// LoadAll returns what was registered under a folder.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -47,6 +48,13 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object
 		{
 			return Load(path) as T;
+		}
+
+		/// <summary>Everything registered under the folder (and its subfolders) of the given type.</summary>
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			string prefix = path.TrimEnd('/') + "/";
+			return registered.Where(p => path.Length == 0 || p.Key.StartsWith(prefix)).Select(p => p.Value).OfType<T>().ToArray();
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()

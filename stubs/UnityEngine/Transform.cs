@@ -171,5 +171,10 @@ namespace UnityEngine
 		{
 			Rotate(new Vector3(x, y, z));
 		}
+
+		public void Rotate(Vector3 axis, float angle)
+		{
+			localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+		}
 	}
 }

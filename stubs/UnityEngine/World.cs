@@ -32,7 +32,10 @@ namespace UnityEngine
 		static bool inFrame;
 		static float fixedAccumulator;
 
-		/// <summary>Objects, scenes, time, input and the registry of loadable resources start empty.</summary>
+		/// <summary>
+		/// Objects, scenes, time, input, vibrations and the registry of loadable resources start empty,
+		/// the screen at its default size; unsaved PlayerPrefs are dropped, as in a new process.
+		/// </summary>
 		public static void Reset()
 		{
 			objects = new List<GameObject>();
@@ -43,6 +46,10 @@ namespace UnityEngine
 			inFrame = false;
 			fixedAccumulator = 0f;
 			Time.Reset();
+			Input.Reset();
+			Screen.Reset();
+			Handheld.Reset();
+			PlayerPrefs.Reset();
 			Application.Reset();
 			Resources.Reset();
 			Debug.isDebugBuild = false;
@@ -91,6 +98,24 @@ namespace UnityEngine
 				if (c.gameObject.activeInHierarchy) Messages.Send(c, message, arg);
 		}
 
+		/// <summary>
+		/// Sends a trigger message ("OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D") to both
+		/// colliders' objects, each getting the other collider, as the physics engine would.
+		/// </summary>
+		public static void SendTrigger(string message, Collider2D a, Collider2D b)
+		{
+			SendPhysics(a, message, b);
+			SendPhysics(b, message, a);
+		}
+
+		/// <summary>To the collider's object, and to its rigidbody's object if that is another one.</summary>
+		static void SendPhysics(Collider2D receiver, string message, object arg)
+		{
+			Rigidbody2D body = receiver.attachedRigidbody;
+			foreach (GameObject go in new[] { receiver.gameObject, body == null ? null : body.gameObject }.Distinct())
+				if (go != null && go.activeInHierarchy) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		}
+
 		/// <summary>Runs one frame of the given length in seconds (unscaled).</summary>
 		public static void Step(float deltaSeconds = 1f / 30f)
 		{
@@ -98,6 +123,7 @@ namespace UnityEngine
 			try
 			{
 				Time.Advance(deltaSeconds);
+				Input.NextFrame();
 				foreach (Component c in Live().Where(c => !c.started).ToList())
 				{
 					if (!Live().Contains(c)) continue;

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// A coin pickup. A free coin is collected when the player touches it; a framed coin sits in a
+/// record and is collected with it.
+/// </summary>
+public class Coin : MonoBehaviour
+{
+	public enum States
+	{
+		Idle,
+		Framed,
+		Collected
+	}
+
+	/// <summary>Coins paid on collection, doubled while the player has the double coin.</summary>
+	public int coinAmount = 1;
+
+	private States state = States.Idle;
+
+	public void SetState(States s)
+	{
+		state = s;
+		if (s != States.Collected && !gameObject.activeSelf)
+		{
+			gameObject.SetActive(true);
+		}
+	}
+
+	public States GetState()
+	{
+		return state;
+	}
+
+	public void Collect()
+	{
+		if (state == States.Collected)
+		{
+			return;
+		}
+		int amount = coinAmount;
+		GameObject player = GameController.Instance.Player;
+		StateSwitcher stateSwitcher = player != null ? player.GetComponent<StateSwitcher>() : null;
+		if (stateSwitcher != null && stateSwitcher.HasDoubleCoin())
+		{
+			amount *= 2;
+		}
+		GameController.Instance.IncrementPlayerCoins(amount);
+		CoinBar.Instance.Increment(amount);
+		GameController.Instance.AudioController.PlaySound(SoundClip.CoinCollect);
+		state = States.Collected;
+		gameObject.SetActive(false);
+	}
+
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		if (state == States.Idle && other.CompareTag("Player"))
+		{
+			Collect();
+		}
+	}
+}

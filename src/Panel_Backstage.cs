@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// The backstage room, hub of the menu scene. Coming back from one of its rooms, the pad selection
+/// goes to the door of that room.
+/// </summary>
+public class Panel_Backstage : Panel
+{
+    public enum TransitionTarget
+    {
+        DIRECT,
+        Customization,
+        Halloffame,
+        Upgrade
+    }
+
+    [SerializeField]
+    private GPSelectableElement CustomizationButton;
+    [SerializeField]
+    private GPSelectableElement HallOfFameButton;
+    [SerializeField]
+    private GPSelectableElement UpgradeButton;
+
+    /// <summary>Opens the backstage when the fade from another room has gone black.</summary>
+    public void OpenBackStageFrom(TransitionTarget origin)
+    {
+        switch (origin)
+        {
+            case TransitionTarget.Customization:
+                LastSelectedElement = CustomizationButton;
+                break;
+            case TransitionTarget.Halloffame:
+                LastSelectedElement = HallOfFameButton;
+                break;
+            case TransitionTarget.Upgrade:
+                LastSelectedElement = UpgradeButton;
+                break;
+        }
+        Open();
+        if (InputController.gamepadConnected && InputController.useGamepad)
+        {
+            // Once the backstage is on the stack.
+            Invoke("GPSelectLastElement", 0.05f);
+        }
+    }
+
+    public override void Back()
+    {
+        PanelsController.Instance.OpenPanel(PanelsController.Instance.QuitPanel, true, 0f);
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Daily notice.
+/// </summary>
+public class Panel_Daily : Panel
+{
+    public override void Back()
+    {
+        PanelsController.Instance.ClosePanel(this);
+    }
+}

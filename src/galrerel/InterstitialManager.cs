@@ -1,0 +1,70 @@
+namespace galrerel {
+	using miberen;
+
+	/// <summary>
+	/// Full-screen interstitials and rewarded videos, per module or through a metaconfig module.
+	/// </summary>
+	public class InterstitialManager : AbstractManager<InterstitialManager, InterstitialConnector, InterstitialManager.Delegate> {
+
+		public interface Delegate {
+			void OnInterstitialReceived(string moduleIdentifier);
+			void OnRewardedInterstitialReceived(string moduleIdentifier, int reward);
+			void OnRewardedInterstitialFinished(string moduleIdentifier, int reward);
+			void OnFailedToReceiveInterstitial(string moduleIdentifier, Error errorCode);
+			void OnPresentInterstitial(string moduleIdentifier);
+			void OnInterstitialDismissed(string moduleIdentifier);
+		}
+
+		public enum Error {
+			Unknown = 0,
+			NetworkError = 1,
+			NoFill = 2,
+			InternalError = 3,
+		}
+
+		public void RequestInterstitial(string moduleIdentifier) {
+			InterstitialConnector connector = GetConnector(moduleIdentifier);
+			if (connector != null) {
+				connector.RequestInterstitial();
+			}
+		}
+
+		public bool IsInterstitialReady(string moduleIdentifier) {
+			InterstitialConnector connector = GetConnector(moduleIdentifier);
+			return connector != null && connector.IsInterstitialReady();
+		}
+
+		public void ShowInterstitial(string moduleIdentifier) {
+			InterstitialConnector connector = GetConnector(moduleIdentifier);
+			if (connector != null) {
+				connector.ShowInterstitial();
+			}
+		}
+
+		// Callbacks of the native side, delivered by NativeProxy.
+
+		private void onInterstitialReceived(string moduleIdentifier) {
+			CallDelegates(d => d.OnInterstitialReceived(moduleIdentifier));
+		}
+
+		private void onRewardedInterstitialReceived(string moduleIdentifier, int reward) {
+			CallDelegates(d => d.OnRewardedInterstitialReceived(moduleIdentifier, reward));
+		}
+
+		private void onRewardedInterstitialFinished(string moduleIdentifier, int reward) {
+			CallDelegates(d => d.OnRewardedInterstitialFinished(moduleIdentifier, reward));
+		}
+
+		private void onFailedToReceiveInterstitial(string moduleIdentifier, int errorCode) {
+			CallDelegates(d => d.OnFailedToReceiveInterstitial(moduleIdentifier, (Error)errorCode));
+		}
+
+		private void onPresentInterstitial(string moduleIdentifier) {
+			CallDelegates(d => d.OnPresentInterstitial(moduleIdentifier));
+		}
+
+		private void onInterstitialDismissed(string moduleIdentifier) {
+			CallDelegates(d => d.OnInterstitialDismissed(moduleIdentifier));
+		}
+	}
+}
