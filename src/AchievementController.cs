@@ -100,10 +100,10 @@ public class AchievementController : galrerel.SocialGamingManager.Delegate
         }
     }
 
-    // It is the registered listener, so it keeps the sign-in state.
-    public void OnLogin(string moduleIdentifier, galrerel.SocialGamingManager.PlayerProfile player) { SocialGamingManager.LoginSuccess(); }
-    public void OnLoginFailed(string moduleIdentifier) { SocialGamingManager.LoginFailed(); }
-    public void OnLogout(string moduleIdentifier) { SocialGamingManager.Logout(); }
+    // The sign-in state is kept by the SocialGamingDelegate the social manager holds.
+    public void OnLogin(string moduleIdentifier, galrerel.SocialGamingManager.PlayerProfile player) { }
+    public void OnLoginFailed(string moduleIdentifier) { }
+    public void OnLogout(string moduleIdentifier) { }
     public void OnScoreSubmitted(string moduleIdentifier, string leaderboardIdentifier, long score) { }
     public void OnFailedToSubmitScore(string moduleIdentifier, string leaderboardIdentifier, long score) { }
     public void OnScoresReceived(string moduleIdentifier, string leaderboardIdentifier, List<galrerel.SocialGamingManager.ScoreEntry> scoreList) { }

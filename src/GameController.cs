@@ -178,6 +178,8 @@ public class GameController : MonoBehaviour
 
     void Start()
     {
+        // Banners and interstitials start with the game, unless they were bought away.
+        if (PluginManager) PluginManager.InitializeAds();
         Application.LoadLevel((int)Scenes.Loading);
     }
 

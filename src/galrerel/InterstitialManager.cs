@@ -29,16 +29,22 @@ namespace galrerel {
 			}
 		}
 
+		/// <summary>For a metaconfig module: whether any of its weighted backends has one ready.</summary>
 		public bool IsInterstitialReady(string moduleIdentifier) {
-			InterstitialConnector connector = GetConnector(moduleIdentifier);
+			InterstitialConnector connector = GetConnector(moduleIdentifier, IsReady);
 			return connector != null && connector.IsInterstitialReady();
 		}
 
+		/// <summary>A metaconfig module shows one of its ready backends, picked by weight.</summary>
 		public void ShowInterstitial(string moduleIdentifier) {
-			InterstitialConnector connector = GetConnector(moduleIdentifier);
+			InterstitialConnector connector = GetConnector(moduleIdentifier, IsReady);
 			if (connector != null) {
 				connector.ShowInterstitial();
 			}
+		}
+
+		private static bool IsReady(InterstitialConnector connector) {
+			return connector.IsInterstitialReady();
 		}
 
 		// Callbacks of the native side, delivered by NativeProxy.

@@ -63,6 +63,14 @@ namespace galrerel {
 		public class Quest {
 		}
 
+		/// <summary>
+		/// The game's login state (the global SocialGamingManager) hears every sign-in through its
+		/// SocialGamingDelegate, whichever delegates the game adds.
+		/// </summary>
+		public SocialGamingManager() {
+			AddDelegate(new global::SocialGamingDelegate());
+		}
+
 		/// <summary>Signs in with one module, or with every module when the identifier is null.</summary>
 		public void Login(string moduleIdentifier) {
 			if (moduleIdentifier == null) {

@@ -158,8 +158,13 @@ namespace miberen {
 		/// backends at random by weight. Null when there is none.
 		/// </summary>
 		protected TConnector GetConnector(string moduleIdentifier) {
+			return GetConnector(moduleIdentifier, null);
+		}
+
+		/// <summary>As GetConnector; a metaconfig module picks only among the backends that are usable.</summary>
+		protected TConnector GetConnector(string moduleIdentifier, Predicate<TConnector> usable) {
 			if (GetModuleType(moduleIdentifier) == MetaConfigType) {
-				return PickBackend(moduleIdentifier);
+				return PickBackend(moduleIdentifier, usable);
 			}
 			TConnector connector;
 			if (moduleIdentifier == null || !mConnectors.TryGetValue(moduleIdentifier, out connector)) {
@@ -174,14 +179,15 @@ namespace miberen {
 			return new List<TConnector>(mConnectors.Values);
 		}
 
-		private TConnector PickBackend(string metaIdentifier) {
+		private TConnector PickBackend(string metaIdentifier, Predicate<TConnector> usable) {
 			Dictionary<string, string> data = GetBackendData(metaIdentifier);
 			List<TConnector> backends = new List<TConnector>();
 			List<float> weights = new List<float>();
 			float total = 0f;
 			foreach (KeyValuePair<string, string> entry in data) {
 				TConnector connector;
-				if (!entry.Key.StartsWith("backend.") || !mConnectors.TryGetValue(entry.Value, out connector)) {
+				if (!entry.Key.StartsWith("backend.") || !mConnectors.TryGetValue(entry.Value, out connector)
+					|| (usable != null && !usable(connector))) {
 					continue;
 				}
 				string weightText;

@@ -1,7 +1,8 @@
 // Stand-in for the Java class com.hg.android.cocos2dx.galrerel.BillingManager, the store's billing
 // service: in-app purchases are supported, every item of a module's backend data is listed (name
-// = id, no price), and a purchase fails as cancelled since nothing is paid here. Answers go
-// through the proxy given to configure.
+// = id, at one price), and a purchase fails as cancelled unless a test's own call has marked the
+// item paid. A paid consumable is used up by its purchase; a paid managed item stays owned and is
+// what a restore answers. Answers go through the proxy given to configure.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,8 +13,21 @@ namespace Android
 		/// <summary>Error code of a purchase the player cancelled.</summary>
 		public const int ErrorUserCancelled = 1;
 
+		/// <summary>The price the store lists for every item.</summary>
+		public const string Price = "0,99 €";
+
+		const string ConsumablePrefix = "billingmanager.consumable.item.";
+		const string ManagedPrefix = "billingmanager.managed.item.";
+
 		static AndroidJavaProxy listener;
 		static readonly Dictionary<string, JavaHashMap> modules = new Dictionary<string, JavaHashMap>();
+		static readonly HashSet<string> paid = new HashSet<string>();
+
+		/// <summary>The player pays for the item: its next purchase succeeds.</summary>
+		public static void MarkPaid(string itemIdentifier)
+		{
+			paid.Add(itemIdentifier);
+		}
 
 		public static void configure(AndroidJavaProxy proxy)
 		{
@@ -38,31 +52,41 @@ namespace Android
 
 		public static void requestItemInformation(string moduleIdentifier)
 		{
-			JavaHashMap data;
-			if (modules.TryGetValue(moduleIdentifier, out data))
-			{
-				ListItems(moduleIdentifier, data, "billingmanager.consumable.item.", true);
-				ListItems(moduleIdentifier, data, "billingmanager.managed.item.", false);
-			}
+			foreach (string item in Items(moduleIdentifier, ConsumablePrefix))
+				listener.Invoke("onItemInformation", new object[] { moduleIdentifier, item, item, Price, true });
+			foreach (string item in Items(moduleIdentifier, ManagedPrefix))
+				listener.Invoke("onItemInformation", new object[] { moduleIdentifier, item, item, Price, false });
 			listener.Invoke("onReceivedProductInformation", new object[] { moduleIdentifier });
 		}
 
 		public static void requestRestorePurchases(string moduleIdentifier)
 		{
+			foreach (string item in Items(moduleIdentifier, ManagedPrefix))
+				if (paid.Contains(item))
+					listener.Invoke("onPurchaseRestored", new object[] { moduleIdentifier, item, 1 });
 		}
 
 		public static void requestPurchase(string moduleIdentifier, string itemIdentifier)
 		{
-			listener.Invoke("onPurchaseFailure", new object[] { moduleIdentifier, itemIdentifier, ErrorUserCancelled });
+			if (!paid.Contains(itemIdentifier))
+			{
+				listener.Invoke("onPurchaseFailure", new object[] { moduleIdentifier, itemIdentifier, ErrorUserCancelled });
+				return;
+			}
+			if (Items(moduleIdentifier, ConsumablePrefix).Contains(itemIdentifier))
+				paid.Remove(itemIdentifier);
+			listener.Invoke("onPurchaseSuccess", new object[] { moduleIdentifier, itemIdentifier, 1 });
 		}
 
-		static void ListItems(string moduleIdentifier, JavaHashMap data, string prefix, bool consumable)
+		/// <summary>The items numbered from 0 under the prefix in the module's backend data.</summary>
+		static List<string> Items(string moduleIdentifier, string prefix)
 		{
-			for (int i = 0; data.get(prefix + i) != null; i++)
-			{
-				string item = (string)data.get(prefix + i);
-				listener.Invoke("onItemInformation", new object[] { moduleIdentifier, item, item, string.Empty, consumable });
-			}
+			var items = new List<string>();
+			JavaHashMap data;
+			if (modules.TryGetValue(moduleIdentifier, out data))
+				for (int i = 0; data.get(prefix + i) != null; i++)
+					items.Add((string)data.get(prefix + i));
+			return items;
 		}
 	}
 }

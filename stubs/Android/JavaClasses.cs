@@ -1,8 +1,8 @@
 // Stand-in for the Java virtual machine behind AndroidJavaClass/AndroidJavaObject: Java class
-// names map to the C# stand-ins of this folder; static and instance methods are found by name and
-// argument count, as JNI finds them by name and signature.
+// names map to the C# stand-ins of this folder (a framework class com.hg.android.cocos2dx.galrerel.X
+// to Android.JavaX); static and instance methods are found by name and argument count, as JNI
+// finds them by name and signature. Reset starts a new VM: every stand-in's static state empty.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
@@ -11,21 +11,37 @@ namespace Android
 {
 	public static class JavaClasses
 	{
-		static readonly Dictionary<string, Type> classes = new Dictionary<string, Type>
-		{
-			{ "java.util.HashMap", typeof(JavaHashMap) },
-			{ "com.hg.android.cocos2dx.galrerel.BillingManager", typeof(JavaBillingManager) },
-			{ "com.hg.android.cocos2dx.galrerel.InterstitialManager", typeof(JavaInterstitialManager) },
-			{ "com.hg.android.cocos2dx.galrerel.MoreGames", typeof(JavaMoreGames) },
-			{ "com.hg.android.cocos2dx.galrerel.SystemNotification", typeof(JavaSystemNotification) },
-		};
+		const string FrameworkPackage = "com.hg.android.cocos2dx.galrerel.";
 
 		internal static Type Find(string className)
 		{
-			Type type;
-			if (className == null || !classes.TryGetValue(className, out type))
+			Type type = null;
+			if (className == "java.util.HashMap")
+				type = typeof(JavaHashMap);
+			else if (className != null && className.StartsWith(FrameworkPackage))
+				type = typeof(JavaClasses).Assembly.GetType("Android.Java" + className.Substring(FrameworkPackage.Length));
+			if (type == null)
 				throw new Exception("java.lang.ClassNotFoundException: " + className);
 			return type;
+		}
+
+		/// <summary>Empties the collections and clears the other static fields of every stand-in.</summary>
+		public static void Reset()
+		{
+			foreach (Type type in typeof(JavaClasses).Assembly.GetTypes())
+			{
+				if (type.Namespace != "Android" || type == typeof(JavaClasses) || type.Name.Contains("<")) continue;
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (field.IsLiteral) continue;
+					object value = field.GetValue(null);
+					MethodInfo clear = value == null ? null : value.GetType().GetMethod("Clear", Type.EmptyTypes);
+					if (clear != null)
+						clear.Invoke(value, null);
+					else if (!field.IsInitOnly)
+						field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+				}
+			}
 		}
 
 		internal static object New(string className, object[] args)

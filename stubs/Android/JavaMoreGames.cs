@@ -1,6 +1,6 @@
 // Stand-in for the Java class com.hg.android.cocos2dx.galrerel.MoreGames, the studio's more-games
-// screen: displaying it is answered as if the player pressed its Play button at once. Answers go
-// through the proxy given to configure.
+// screen: each display is kept and answered as if the player pressed its Play button at once.
+// Answers go through the proxy given to configure.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,6 +10,9 @@ namespace Android
 	{
 		static AndroidJavaProxy listener;
 		static readonly HashSet<string> modules = new HashSet<string>();
+
+		/// <summary>The modules whose screen was displayed, in order.</summary>
+		public static readonly List<string> displayed = new List<string>();
 
 		public static void configure(AndroidJavaProxy proxy)
 		{
@@ -29,6 +32,7 @@ namespace Android
 
 		public static void displayMoreGames(string moduleIdentifier)
 		{
+			displayed.Add(moduleIdentifier);
 			listener.Invoke("onPlayButtonClicked", new object[] { moduleIdentifier });
 		}
 	}

@@ -52,6 +52,7 @@ namespace UnityEngine
 			PlayerPrefs.Reset();
 			Application.Reset();
 			Resources.Reset();
+			Android.JavaClasses.Reset();
 			Debug.isDebugBuild = false;
 		}
 
