@@ -31,13 +31,13 @@ static class GameWorld
 		AudioController.Instance = null;
 		PanelsController.Instance = null;
 		GameNotification.instance = null;
-		ClearStatics(typeof(SocialGamingManager));
+		World.ClearStatics(typeof(SocialGamingManager));
 		foreach (Type type in typeof(PluginManager).Assembly.GetTypes())
 		{
 			if (type.Namespace != "galrerel" && type.Namespace != "miberen") continue;
-			ClearStatics(type);
+			World.ClearStatics(type);
 			// A manager's instance is held by its generic base.
-			if (type.BaseType != null && type.BaseType.IsConstructedGenericType) ClearStatics(type.BaseType);
+			if (type.BaseType != null && type.BaseType.IsConstructedGenericType) World.ClearStatics(type.BaseType);
 		}
 		Application.persistentDataPath = dataFolder;
 		World.RegisterScene(0, "Splash", () =>
@@ -56,20 +56,6 @@ static class GameWorld
 	static void SetStatic(Type type, string field, object value)
 	{
 		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
-	}
-
-	/// <summary>Empties the type's static collections and clears its other static fields.</summary>
-	static void ClearStatics(Type type)
-	{
-		if (type.Name.Contains("<") || type.ContainsGenericParameters) return;
-		foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-		{
-			if (field.IsLiteral) continue;
-			object value = field.GetValue(null);
-			MethodInfo clear = value == null ? null : value.GetType().GetMethod("Clear", Type.EmptyTypes);
-			if (clear != null) clear.Invoke(value, null);
-			else if (!field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-		}
 	}
 
 	/// <summary>Starts the game and runs it until the loading screen has handed on.</summary>

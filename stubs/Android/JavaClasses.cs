@@ -29,19 +29,7 @@ namespace Android
 		public static void Reset()
 		{
 			foreach (Type type in typeof(JavaClasses).Assembly.GetTypes())
-			{
-				if (type.Namespace != "Android" || type == typeof(JavaClasses) || type.Name.Contains("<")) continue;
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (field.IsLiteral) continue;
-					object value = field.GetValue(null);
-					MethodInfo clear = value == null ? null : value.GetType().GetMethod("Clear", Type.EmptyTypes);
-					if (clear != null)
-						clear.Invoke(value, null);
-					else if (!field.IsInitOnly)
-						field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-				}
-			}
+				if (type.Namespace == "Android" && type != typeof(JavaClasses)) World.ClearStatics(type);
 		}
 
 		internal static object New(string className, object[] args)

@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -54,6 +55,21 @@ namespace UnityEngine
 			Resources.Reset();
 			Android.JavaClasses.Reset();
 			Debug.isDebugBuild = false;
+		}
+
+		/// <summary>Empties the type's static collections and clears its other static fields, as
+		/// they are in a new process.</summary>
+		public static void ClearStatics(Type type)
+		{
+			if (type.Name.Contains("<") || type.ContainsGenericParameters) return;
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (field.IsLiteral) continue;
+				object value = field.GetValue(null);
+				MethodInfo clear = value == null ? null : value.GetType().GetMethod("Clear", Type.EmptyTypes);
+				if (clear != null) clear.Invoke(value, null);
+				else if (!field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			}
 		}
 
 		/// <summary>Registers the builder that creates a scene's root objects when it loads.</summary>
