@@ -101,6 +101,13 @@ public class GameController : MonoBehaviour
     StateSwitcher playerStateSwitcher;
     PluginManager pluginManager;
 
+    /// <summary>Finds a scene object the first time it is asked for, so it is there during the scene's Awake.</summary>
+    static T SceneObject<T>(ref T cached) where T : UnityEngine.Object
+    {
+        if (!cached) cached = FindObjectOfType<T>();
+        return cached;
+    }
+
     public AudioController AudioController
     {
         get { return AudioController.Instance; }
@@ -108,39 +115,23 @@ public class GameController : MonoBehaviour
 
     public ScrollController ScrollController
     {
-        get
-        {
-            if (!scrollController) scrollController = FindObjectOfType<ScrollController>();
-            return scrollController;
-        }
+        get { return SceneObject(ref scrollController); }
     }
 
     public CameraController CameraController
     {
-        get
-        {
-            if (!cameraController) cameraController = FindObjectOfType<CameraController>();
-            return cameraController;
-        }
+        get { return SceneObject(ref cameraController); }
     }
 
     public HeightColliders HeightCollider
     {
-        get
-        {
-            if (!heightCollider) heightCollider = FindObjectOfType<HeightColliders>();
-            return heightCollider;
-        }
+        get { return SceneObject(ref heightCollider); }
     }
 
     /// <summary>The player's StateSwitcher; it sits on the player object.</summary>
     public StateSwitcher stateSwitcher
     {
-        get
-        {
-            if (!playerStateSwitcher) playerStateSwitcher = FindObjectOfType<StateSwitcher>();
-            return playerStateSwitcher;
-        }
+        get { return SceneObject(ref playerStateSwitcher); }
     }
 
     public GameObject Player
@@ -150,11 +141,7 @@ public class GameController : MonoBehaviour
 
     public PluginManager PluginManager
     {
-        get
-        {
-            if (!pluginManager) pluginManager = FindObjectOfType<PluginManager>();
-            return pluginManager;
-        }
+        get { return SceneObject(ref pluginManager); }
     }
 
     void Awake()
