@@ -167,6 +167,8 @@ public class GameController : MonoBehaviour
     {
         // Banners and interstitials start with the game, unless they were bought away.
         if (PluginManager) PluginManager.InitializeAds();
+        // A player who allowed analytics before is tracked from the start.
+        if (PluginManager && AnalyticsAllowed()) PluginManager.InitAnalytics();
         Application.LoadLevel((int)Scenes.Loading);
     }
 
@@ -715,7 +717,10 @@ public class GameController : MonoBehaviour
     public void TrackView(string view)
     {
         trackedViews.Add(view);
-        Report("View " + view);
+        if (AnalyticsAllowed())
+        {
+            AnalyticsManager.Instance.TrackView(view);
+        }
     }
 
     public void PopTrackedView()
@@ -733,15 +738,15 @@ public class GameController : MonoBehaviour
 
     public void TrackEvent(string category, string action, string label)
     {
-        Report("Event " + category + "/" + action + "/" + label);
+        if (AnalyticsAllowed())
+        {
+            AnalyticsManager.Instance.TrackEvent(category, action, label);
+        }
     }
 
-    void Report(string text)
+    bool AnalyticsAllowed()
     {
-        if (saveDataContainer.playerSaveData.analyticsEnabled == 1)
-        {
-            Debug.Log("Analytics: " + text);
-        }
+        return saveDataContainer.playerSaveData.analyticsEnabled == 1;
     }
 
     #endregion

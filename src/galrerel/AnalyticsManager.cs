@@ -8,5 +8,17 @@ namespace galrerel {
 
 		public interface Delegate {
 		}
+
+		public void TrackView(string view) {
+			foreach (AnalyticsConnector connector in GetConnectors()) {
+				connector.TrackView(view);
+			}
+		}
+
+		public void TrackEvent(string category, string action, string label) {
+			foreach (AnalyticsConnector connector in GetConnectors()) {
+				connector.TrackEvent(category, action, label);
+			}
+		}
 	}
 }
