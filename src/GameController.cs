@@ -285,7 +285,25 @@ public class GameController : MonoBehaviour
         {
             gameStarted = true;
             miniGameCompleted = false;
+            GrantRunPowerUps();
         }
+    }
+
+    /// <summary>What the mini game won and the start power-up go to the player as the run starts, once.</summary>
+    void GrantRunPowerUps()
+    {
+        StateSwitcher player = stateSwitcher;
+        if (!player)
+        {
+            return;
+        }
+        player.SetShieldLayers(miniGameShieldLayers);
+        if (miniGameMagnet) player.GetPowerup(StateSwitcher.PowerUps.Magnet);
+        if (miniGameDoubleCoin) player.GetPowerup(StateSwitcher.PowerUps.DoubleCoin);
+        if (powerupOnStart.HasValue) player.GetPowerup(powerupOnStart.Value);
+        miniGameShieldLayers = 0;
+        miniGameMagnet = miniGameDoubleCoin = false;
+        powerupOnStart = null;
     }
 
     /// <summary>True from the start of a run until the scene changes, game over included.</summary>
