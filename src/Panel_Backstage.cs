@@ -44,6 +44,22 @@ public class Panel_Backstage : Panel
         }
     }
 
+    /// <summary>The doors fade to their rooms; the backstage stays beneath them on the stack.</summary>
+    public void Button_Customization()
+    {
+        PanelsController.Instance.FadeToPanel(this, PanelsController.Instance.Customization, Color.black);
+    }
+
+    public void Button_HallOfFame()
+    {
+        PanelsController.Instance.FadeToPanel(this, PanelsController.Instance.HallOfFame, Color.black);
+    }
+
+    public void Button_Upgrade()
+    {
+        PanelsController.Instance.FadeToPanel(this, PanelsController.Instance.Upgrade, Color.black);
+    }
+
     public override void Back()
     {
         PanelsController.Instance.OpenPanel(PanelsController.Instance.QuitPanel, true, 0f);

@@ -193,6 +193,13 @@ public class Panel_MenuHUD : Panel
         PanelsController.Instance.OpenPanel(PanelsController.Instance.InApp, true, 0f);
     }
 
+    /// <summary>Goes through the loading screen to the run.</summary>
+    public void Button_Play()
+    {
+        AudioController.Instance.PlaySound(SoundClip.ButtonClick);
+        GameController.Instance.LoadGameRoom();
+    }
+
     /// <summary>The bar is only the top panel on the world map; back there asks to quit.</summary>
     public override void Back()
     {

@@ -16,7 +16,7 @@ public class ShopTests
 		PluginManager plugins = GameController.Instance.PluginManager;
 		Assert.Equal(plugins.GetIAPNameList(), plugins.GetIAPItems().Keys);
 		Assert.Equal(JavaAdManager.BannerHeight, GameController.Instance.GetAdHeight());
-		Panel_InApp shop = GameWorld.OpenShop();
+		Panel_InApp shop = GameWorld.OpenShop(data);
 		GameObject coins1 = GameWorld.BuyButton(shop, "com.hg.sdl.coins1");
 		Assert.Equal(JavaBillingManager.Price, coins1.transform.Find("Label_Price").GetComponent<UILabel>().text);
 		int coins = Coins, hearts = GameWorld.Save.hearts;
@@ -47,8 +47,7 @@ public class ShopTests
 	[Fact]
 	public void RestoringAnswersTheManagedItemsPaidFor()
 	{
-		GameWorld.Start(GameWorld.NewDataFolder());
-		Panel_InApp shop = GameWorld.OpenShop();
+		Panel_InApp shop = GameWorld.OpenShop(GameWorld.NewDataFolder());
 		var listener = new RestoreListener();
 		BillingManager.Instance.AddDelegate(listener);
 		JavaBillingManager.MarkPaid("com.hg.sdl.removeads");
@@ -62,8 +61,7 @@ public class ShopTests
 	[Fact]
 	public void FreeCoinsOpenAnOfferwallWhoseCompletedOffersPayCoins()
 	{
-		GameWorld.Start(GameWorld.NewDataFolder());
-		Panel_InApp shop = GameWorld.OpenShop();
+		Panel_InApp shop = GameWorld.OpenShop(GameWorld.NewDataFolder());
 		int coins = Coins;
 		JavaVirtualCurrencyManager.CompleteOffer(300);
 

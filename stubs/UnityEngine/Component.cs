@@ -35,6 +35,7 @@ namespace UnityEngine
 		{
 			owner = go;
 			go.components.Add(this);
+			World.Created(this);
 		}
 
 		internal object MemberwiseCloneComponent()
@@ -51,16 +52,17 @@ namespace UnityEngine
 
 		internal virtual bool IsEnabled { get { return true; } }
 
+		/// <summary>Held back while a scene builder runs; the scene wakes once it is built.</summary>
 		internal void Wake()
 		{
-			if (awoken || destroyed) return;
+			if (awoken || destroyed || World.Building) return;
 			awoken = true;
 			Messages.Send(this, "Awake");
 		}
 
 		internal void Enable()
 		{
-			if (enabledNow || !IsEnabled || destroyed || !owner.activeInHierarchy) return;
+			if (enabledNow || !IsEnabled || destroyed || World.Building || !owner.activeInHierarchy) return;
 			enabledNow = true;
 			Messages.Send(this, "OnEnable");
 		}

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.GameObject: a named node holding components, active or not,
-// with a tag and a layer. Awake/OnEnable/OnDisable follow activation as in Unity.
+// with a tag and a layer. Awake/OnEnable/OnDisable follow activation as in Unity (held back
+// while a scene builder runs: World wakes the scene once it is built).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,8 @@
 // Part of the stand-in engine (no Unity type): the one static world of objects and the frame
 // loop that the host (example/) and the tests drive, with the scene builders they register.
-// Order of a frame as in Unity: Start of new components, FixedUpdate, Update, coroutines and
-// Invokes, LateUpdate, then the destroys and scene loads asked for during the frame.
+// Order of a frame as in Unity: Start of new components, FixedUpdate and the touch of 2D
+// colliders, Update, coroutines and Invokes, LateUpdate, then the destroys and scene loads asked
+// for during the frame. A scene's objects all exist before the first of their Awakes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +11,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public static class World
+	public static partial class World
 	{
 		internal class Invocation
 		{
@@ -30,6 +31,7 @@ namespace UnityEngine
 		static List<(Object obj, float due)> timedDestroys = new List<(Object, float)>();
 		static List<Object> pendingDestroys = new List<Object>();
 		static AsyncOperation pendingLoad;
+		static List<Component> building;
 		static bool inFrame;
 		static float fixedAccumulator;
 
@@ -44,8 +46,10 @@ namespace UnityEngine
 			timedDestroys = new List<(Object, float)>();
 			pendingDestroys = new List<Object>();
 			pendingLoad = null;
+			building = null;
 			inFrame = false;
 			fixedAccumulator = 0f;
+			Physics2D.Reset();
 			Time.Reset();
 			Input.Reset();
 			Screen.Reset();
@@ -88,6 +92,11 @@ namespace UnityEngine
 		internal static string SceneName(int index) { return scenes[index].name; }
 
 		internal static void Add(GameObject go) { objects.Add(go); }
+
+		/// <summary>True while a scene builder runs: nothing wakes or enables until it has returned.</summary>
+		internal static bool Building { get { return building != null; } }
+
+		internal static void Created(Component c) { building?.Add(c); }
 
 		internal static IEnumerable<GameObject> Objects() { return objects.Where(g => !g.destroyed).ToList(); }
 
@@ -152,6 +161,7 @@ namespace UnityEngine
 				{
 					fixedAccumulator -= Time.fixedDeltaTime;
 					foreach (Component c in Started()) Messages.Send(c, "FixedUpdate");
+					Physics2D.Simulate();
 					RunCoroutines(w => w is WaitForFixedUpdate);
 				}
 				foreach (Component c in Started()) Messages.Send(c, "Update");
@@ -249,9 +259,34 @@ namespace UnityEngine
 				pendingLoad = null;
 				foreach (GameObject root in Roots().Where(g => !g.keptOnLoad).ToList()) DestroyNow(root);
 				Application.SetLoaded(load.sceneIndex);
-				scenes[load.sceneIndex].build?.Invoke();
+				BuildScene(scenes[load.sceneIndex].build);
 				load.isDone = true;
 				Broadcast("OnLevelWasLoaded", load.sceneIndex);
+			}
+		}
+
+		/// <summary>
+		/// Runs the builder with waking held back, fills the placeholders, then wakes the scene's active
+		/// components in creation order: Awake, then OnEnable if enabled, for each.
+		/// </summary>
+		static void BuildScene(Action build)
+		{
+			var created = new List<Component>();
+			building = created;
+			try
+			{
+				build?.Invoke();
+				FillPlaceholders(created.ToList());
+			}
+			finally
+			{
+				building = null;
+			}
+			foreach (Component c in created)
+			{
+				if (c.destroyed || !c.gameObject.activeInHierarchy) continue;
+				c.Wake();
+				c.Enable();
 			}
 		}
 
