@@ -27,11 +27,13 @@ static class GameWorld
 		// Static fields start fresh in a new process of the game.
 		SetStatic(typeof(LoadingScreen), "firstCheck", true);
 		SetStatic(typeof(LoadingScreen), "firstLoadingTime", true);
+		SetStatic(typeof(AchievementController), "mInstance", null);
 		GameController.Instance = null;
 		AudioController.Instance = null;
 		PanelsController.Instance = null;
 		GameNotification.instance = null;
-		World.ClearStatics(typeof(SocialGamingManager));
+		foreach (Type type in new[] { typeof(SocialGamingManager), typeof(InputController), typeof(GPIconController), typeof(AchievementNotification) })
+			World.ClearStatics(type);
 		foreach (Type type in typeof(PluginManager).Assembly.GetTypes())
 		{
 			if (type.Namespace != "galrerel" && type.Namespace != "miberen") continue;

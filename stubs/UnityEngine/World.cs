@@ -165,8 +165,9 @@ namespace UnityEngine
 					RunCoroutines(w => w is WaitForFixedUpdate);
 				}
 				foreach (Component c in Started()) Messages.Send(c, "Update");
-				RunCoroutines(w => w == null || w is WaitForSeconds s && Time.time >= s.until || w is Coroutine co && co.done
-					|| w is AsyncOperation op && op.isDone || w is WaitForEndOfFrame);
+				// Anything else yielded (null, a number) waits one frame, as in Unity.
+				RunCoroutines(w => w is WaitForSeconds s ? Time.time >= s.until : w is Coroutine co ? co.done
+					: w is AsyncOperation op ? op.isDone : !(w is WaitForFixedUpdate));
 				RunInvokes();
 				foreach (Component c in Started()) Messages.Send(c, "LateUpdate");
 			}
