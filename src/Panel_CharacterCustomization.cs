@@ -1,6 +1,16 @@
+using UnityEngine;
+
 /// <summary>
 /// Creation of the character on the first start, in place of the backstage.
 /// </summary>
 public class Panel_CharacterCustomization : Panel_CustomizationBase
 {
+    /// <summary>Records the character as created and fades to the backstage, which takes its place.</summary>
+    public void Button_Confirm()
+    {
+        AudioController.Instance.PlaySound(SoundClip.ButtonClick);
+        GameController.Instance.GetSaveDataContainer().playerSaveData.characterCustomization = false;
+        GameController.Instance.WriteSaveGame(false);
+        PanelsController.Instance.FadeToPanel(this, PanelsController.Instance.Backstage, Color.black, false);
+    }
 }

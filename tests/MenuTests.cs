@@ -31,7 +31,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheMenuFadesInToTheBackstageOrToCharacterCreationOnANewSave()
+	public void TheMenuFadesInToTheBackstageOrOnANewSaveToCharacterCreationAndPlayLeavesIt()
 	{
 		PanelsController panels = GameWorld.OpenMenu(GameWorld.NewDataFolder());
 		Assert.False(panels.IsFading());
@@ -40,10 +40,19 @@ public class MenuTests
 		Assert.True(panels.MenuHUD.gameObject.activeSelf);
 		Assert.Equal("Backstage", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
 
+		UICamera.Click(panels.MenuHUD.transform.Find("HUD_Button_Play").gameObject);
+		World.Run(1f);
+		Assert.Equal((int)GameController.Scenes.Game, Application.loadedLevel);
+
 		GameWorld.Start(GameWorld.NewDataFolder());
+		panels = PanelsController.Instance;
 		Assert.Equal((int)GameController.Scenes.MapMenu, Application.loadedLevel);
-		Assert.Same(PanelsController.Instance.CharacterCustomization, Top);
-		Assert.False(PanelsController.Instance.Backstage.gameObject.activeSelf);
+		Assert.Same(panels.CharacterCustomization, Top);
+		Assert.False(panels.Backstage.gameObject.activeSelf);
+		UICamera.Click(panels.CharacterCustomization.transform.Find("Button_Confirm").gameObject);
+		World.Run(1f);
+		Assert.Equal(new Panel[] { panels.Backstage }, panels.PanelStack);
+		Assert.False(GameWorld.Save.characterCustomization);
 	}
 
 	[Fact]

@@ -1,7 +1,9 @@
 // Stand-in for the InControl gamepad library (namespace InControl), with the studio's own
 // InputControl.SDL_SetToWasPressed(). The host or a test sets control values on
-// InputManager.ActiveDevice between frames (InputControl.SetValue); a value set now holds from
-// the next frame on, and WasPressed/WasReleased/HasChanged compare a frame with the one before.
+// InputManager.ActiveDevice between frames (InputControl.SetValue, or GetControl by
+// InputControlType); a value set now holds from the next frame on, and
+// WasPressed/WasReleased/HasChanged compare a frame with the one before. A gamepad that connects
+// is a UnityInputDevice with the profile of its joystick name (UnityInputDeviceProfile.ForJoystick).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -140,6 +142,39 @@ namespace InControl
 		}
 
 		public bool MenuWasPressed { get { return Command.WasPressed; } }
+
+		public InputControl GetControl(InputControlType type)
+		{
+			switch (type)
+			{
+				case InputControlType.Action1: return Action1;
+				case InputControlType.Action2: return Action2;
+				case InputControlType.Action3: return Action3;
+				case InputControlType.Action4: return Action4;
+				case InputControlType.DPadUp: return DPadUp;
+				case InputControlType.DPadDown: return DPadDown;
+				case InputControlType.DPadLeft: return DPadLeft;
+				case InputControlType.DPadRight: return DPadRight;
+				case InputControlType.LeftBumper: return LeftBumper;
+				case InputControlType.RightBumper: return RightBumper;
+				case InputControlType.LeftTrigger: return LeftTrigger;
+				case InputControlType.RightTrigger: return RightTrigger;
+				case InputControlType.LeftStickX: return LeftStickX;
+				case InputControlType.LeftStickY: return LeftStickY;
+				case InputControlType.Command: return Command;
+				default: throw new ArgumentOutOfRangeException(nameof(type));
+			}
+		}
+	}
+
+	/// <summary>The controls a device has, by InControl's names.</summary>
+	public enum InputControlType
+	{
+		Action1, Action2, Action3, Action4,
+		DPadUp, DPadDown, DPadLeft, DPadRight,
+		LeftBumper, RightBumper, LeftTrigger, RightTrigger,
+		LeftStickX, LeftStickY,
+		Command
 	}
 
 	/// <summary>A device read through Unity's joystick input, described by its profile.</summary>
@@ -158,6 +193,21 @@ namespace InControl
 	{
 		public string Name { get; set; } = "";
 		public InputControlMapping[] ButtonMappings { get; set; } = new InputControlMapping[0];
+
+		/// <summary>
+		/// The profile for a joystick name: named after it, with the handles of its A, B, X, Y
+		/// buttons in that order (Cross, Circle, Square, Triangle on a PlayStation pad).
+		/// </summary>
+		public static UnityInputDeviceProfile ForJoystick(string joystickName)
+		{
+			string[] handles = joystickName.ToLower().Contains("playstation")
+				? new[] { "Cross", "Circle", "Square", "Triangle" } : new[] { "A", "B", "X", "Y" };
+			return new UnityInputDeviceProfile
+			{
+				Name = joystickName,
+				ButtonMappings = handles.Select(h => new InputControlMapping { Handle = h }).ToArray()
+			};
+		}
 	}
 
 	public class InputControlMapping

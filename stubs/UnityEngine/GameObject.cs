@@ -150,9 +150,10 @@ namespace UnityEngine
 		/// <summary>Finds an active object by name, or by a path of names separated by '/'.</summary>
 		public static GameObject Find(string name)
 		{
+			name = name.TrimStart('/');
 			if (name.Contains("/"))
 			{
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
+				string[] parts = name.Split(new[] { '/' }, 2);
 				foreach (GameObject root in World.Roots().Where(g => g.name == parts[0] && g.activeInHierarchy))
 				{
 					Transform t = root.transform.Find(parts[1]);

@@ -2,6 +2,8 @@
 // touches, keys, mouse buttons and position and joystick names; they take effect at the start
 // of the next frame. Down/Up come from the change between two frames. A touch that began or
 // moved is stationary in the frames after; an ended or cancelled touch is gone the frame after.
+// As on a phone (Unity's Input.simulateMouseWithTouches), finger 0 set by BeginTouch/MoveTouch/
+// EndTouch is also the mouse: its position and button 0.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -104,6 +106,9 @@ namespace UnityEngine
 			int i = pendingTouches.FindIndex(t => t.fingerId == touch.fingerId);
 			if (i >= 0) pendingTouches[i] = touch; else pendingTouches.Add(touch);
 			touchesSet = true;
+			if (touch.fingerId != 0) return;
+			pendingMouse = touch.position;
+			SetMouseButton(0, touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled);
 		}
 
 		// Unity's API.

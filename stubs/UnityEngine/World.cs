@@ -52,6 +52,7 @@ namespace UnityEngine
 			Physics2D.Reset();
 			Time.Reset();
 			Input.Reset();
+			InControl.InputManager.ActiveDevice = null;
 			Screen.Reset();
 			Handheld.Reset();
 			PlayerPrefs.Reset();
