@@ -142,7 +142,14 @@ public class PanelsController : MonoBehaviour
 					OpenPanel(CharacterCustomization, true, 0.05f);
 				}
 				else
-						OpenPanel(Backstage, true, 0.05f);
+				{
+					OpenPanel(Backstage, true, 0.05f);
+					// Coming back to the backstage is where a due rating or like prompt opens.
+					if (GameController.Instance.RateMeFBController.Show(RateMeFBController.Style.RateMe))
+						OpenPanel(RateMe, true, 0.1f);
+					else if (GameController.Instance.RateMeFBController.Show(RateMeFBController.Style.FB))
+						OpenPanel(Facebook, true, 0.1f);
+				}
 
 				break;
 
