@@ -233,6 +233,12 @@ public class GameController : MonoBehaviour
         LoadRoom(Scenes.Game);
     }
 
+    /// <summary>Goes through the loading screen to the mini game; its loading pays for it.</summary>
+    public void LoadMiniGameRoom()
+    {
+        LoadRoom(Scenes.MiniGame);
+    }
+
     void LoadRoom(Scenes scene)
     {
         if (fadeMusic && AudioController)
@@ -250,11 +256,24 @@ public class GameController : MonoBehaviour
         fadeMusic = fade;
     }
 
-    /// <summary>Restarts the level in place after the screen has faded to black.</summary>
+    /// <summary>
+    /// Restarts the level in place after the screen has faded to black: the world, the player and
+    /// the run's state back to the start, and the main menu again.
+    /// </summary>
     public IEnumerator RestartDelayed(float delay)
     {
         yield return new WaitForSeconds(delay);
-        throw new System.NotImplementedException();
+        ResetRun();
+        ScrollController.Restart();
+        FindObjectOfType<HighScoreSignSpawner>().Reset();
+        FindObjectOfType<LevelSpawner>().Reset();
+        HeightCollider.SetColliderActive(true);
+        stateSwitcher.Restart();
+        Player.GetComponent<PlayerControl>().Restart();
+        CoinBar.Instance.Reset();
+        CameraController.LerpVignetteAlpha(0f, 0f);
+        PanelsController.Instance.Revive.TimesRevived = 0;
+        PanelsController.Instance.Restart();
     }
 
     /// <summary>True while the character has not been created yet.</summary>
@@ -341,9 +360,11 @@ public class GameController : MonoBehaviour
         return Mathf.Max(0f, GetLevelTime() - levelTimer);
     }
 
+    /// <summary>The player comes back and the world scrolls on at the level's speed.</summary>
     public void DoRevive()
     {
         Player.GetComponent<PlayerControl_Default>().Reanimate();
+        ScrollController.SetScrollSpeed(CurrentLevel.levelType.scrollSpeed, true);
     }
 
     #endregion
@@ -475,7 +496,10 @@ public class GameController : MonoBehaviour
         data.unlockAnimation = false;
     }
 
-    /// <summary>Records the missions done in a run; each newly done one animates its star once.</summary>
+    /// <summary>
+    /// Records the missions done in a run; each newly done one animates its star once. A completed
+    /// level unlocks the levels that require it.
+    /// </summary>
     public void CompleteLevel(int code, bool[] missions, bool completed)
     {
         LevelSaveData data = GetLevelData(code) ?? AddLevelData(code);
@@ -492,6 +516,10 @@ public class GameController : MonoBehaviour
             }
         }
         data.completed |= completed;
+        if (completed)
+        {
+            DoUnlockNextLevel(code);
+        }
     }
 
     /// <summary>Unlocks, with an unlock animation, every level that requires the given one.</summary>

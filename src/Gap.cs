@@ -58,7 +58,7 @@ public class Gap : MonoBehaviour {
 
 		// Only a gap that claimed rows puts them back in the crowd scroll and turns the height
 		// collider on again.
-		if (gapId != -1 && GameController.Instance != null) {
+		if (gapId != -1 && GameController.Instance != null && GameController.Instance.ScrollController != null) {
 			GameController.Instance.ScrollController.RemoveAndJoinScrollItem(
 				ScrollItemType.Crowd, 
 				GameController.Instance.ScrollController.GameObjectToScrollItem(ScrollItemType.Crowd, firstRow));

@@ -39,7 +39,9 @@ public class HeightColliders : MonoBehaviour {
 	}
 	
 	public bool IsColliderActive() {
-		// Throws if called before SetColliderActive has looked up the collider.
+		if (colliderTransform == null) {
+			colliderTransform = transform.Find("HeightCol");
+		}
 		return colliderTransform.gameObject.activeSelf;
 	}
 }

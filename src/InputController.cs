@@ -107,8 +107,8 @@ public class InputController : MonoBehaviour
 
 
 	/// <summary>
-	/// Held check: true while the pad's Action1 has any value, or while the first touch has begun
-	/// or stays still and is not over an NGUI widget unless ignoreGUI is set.
+	/// Held check: true while the pad's Action1 has any value, or while the first touch is down
+	/// and not over an NGUI widget unless ignoreGUI is set.
 	/// </summary>
 	public static bool JumpButton(bool ignoreGUI = false)
 	{
@@ -118,8 +118,8 @@ public class InputController : MonoBehaviour
 		} 
 		else if (Input.touchCount > 0)
 		{
-			// Check for touch phase Began or Stationary.
-			if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(0).phase == TouchPhase.Stationary)
+			// Check for touch phase Began, Moved or Stationary.
+			if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Stationary)
 			{
 				return (ignoreGUI) ? true : UICamera.hoveredObject == null;
 			}

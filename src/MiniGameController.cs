@@ -246,6 +246,7 @@ public class MiniGameController : MonoBehaviour
         if (GameController.Instance.GetSaveDataContainer().playerSaveData.miniGameFirstRun)
         {
             gameState = GameState.Introduction;
+            PanelsController.Instance.OpenPanel(infoPanel.GetComponent<Panel>());
         }
         else
         {
@@ -290,10 +291,7 @@ public class MiniGameController : MonoBehaviour
                     PanelsController.Instance.MiniGameUI.DisableInfo();
                     gameState = GameState.Game;
                 }
-                else
-                {
-                    return;
-                }
+                return;
             }
 
             CheckCoins();
@@ -790,6 +788,7 @@ public class MiniGameController : MonoBehaviour
 
     public void QuitMiniGame()
     {
+        Time.timeScale = 1.0f;
         GameController.Instance.miniGameCompleted = true;
         GameController.Instance.lastScene = GameController.Scenes.MiniGame;
         GameController.Instance.PopTrackedView();

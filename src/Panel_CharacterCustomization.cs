@@ -5,6 +5,23 @@ using UnityEngine;
 /// </summary>
 public class Panel_CharacterCustomization : Panel_CustomizationBase
 {
+    void Awake()
+    {
+        Initialize();
+    }
+
+    public void Button_Gender()
+    {
+        AudioController.Instance.PlaySound(SoundClip.ButtonClick2);
+        SwitchGender();
+    }
+
+    public void Button_Randomize()
+    {
+        AudioController.Instance.PlaySound(SoundClip.ButtonClick2);
+        Randomize();
+    }
+
     /// <summary>Records the character as created and fades to the backstage, which takes its place.</summary>
     public void Button_Confirm()
     {

@@ -603,6 +603,9 @@ public class Panel_Customization : Panel_CustomizationBase
         freshOpen = true;
         GameController.Instance.SetState(GameController.GameState.Menu);
 		if(!listSeeded) SeedLists(); else SetAllInfo();
+		// Character creation may have changed the gender since the items were loaded.
+		SwitchItems((PlayerGender)(1 - (int)GameController.Instance.GetPlayerGender()), false);
+		SwitchItems(GameController.Instance.GetPlayerGender(), true);
         
         customizableCategory = DB.instance.GetCategory((int)DB.CategoryIndex.Customizable);
 		AdjustMenu();

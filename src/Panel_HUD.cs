@@ -6,6 +6,19 @@ using UnityEngine;
 /// </summary>
 public class Panel_HUD : Panel
 {
+    [SerializeField]
+    private UILabel metersLabel;
+    [SerializeField]
+    private UILabel timeLabel;
+
+    /// <summary>Shows the meters run and, in a level with a time limit, the time left.</summary>
+    void Update()
+    {
+        metersLabel.text = GameController.Instance.ScrollController.GetMeters() + "m";
+        System.TimeSpan left = System.TimeSpan.FromSeconds(GameController.Instance.GetRemainLevelTime());
+        timeLabel.text = string.Format("{0:D2}:{1:D2}", left.Minutes, left.Seconds);
+    }
+
     /// <summary>Pauses the run and opens the pause menu.</summary>
     public void Button_Options()
     {

@@ -46,6 +46,31 @@ public class Panel_IngameMenu : Panel
         }
     }
 
+    /// <summary>Starts the run: the menu makes way for the run's HUD and the world scrolls at the level's speed.</summary>
+    public void Button_Play()
+    {
+        AudioController.Instance.PlaySound(SoundClip.ButtonClick);
+        PanelsController.Instance.ClosePanel(this);
+        if (PanelsController.Instance.MenuHUD.gameObject.activeInHierarchy)
+        {
+            PanelsController.Instance.ChangeHUD();
+        }
+        GameController.Instance.TrackView("INGAME");
+        GameController.Instance.SetState(GameController.GameState.Game);
+        GameController.Instance.ScrollController.SetScrollSpeed(GameController.Instance.CurrentLevel.levelType.scrollSpeed);
+        if (GameController.Instance.IsTutorialRun())
+        {
+            PanelsController.Instance.Tutorial.StartTutorialRoutine();
+        }
+    }
+
+    /// <summary>Leaves for the mini game, free or for a heart.</summary>
+    public void Button_MiniGame()
+    {
+        AudioController.Instance.PlaySound(SoundClip.ButtonClick);
+        GameController.Instance.LoadMiniGameRoom();
+    }
+
     public void GPSelectPlayButton()
     {
         PanelsController.Instance.GamepadController.SelectElement(PlayButton);

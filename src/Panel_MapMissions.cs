@@ -1,8 +1,23 @@
+using UnityEngine;
+
 /// <summary>
-/// A level picked on the world map: play it, visit its backstage or close.
+/// A level picked on the world map: its missions, a star each once done; play it, visit its
+/// backstage or close.
 /// </summary>
 public class Panel_MapMissions : Panel
 {
+    [SerializeField]
+    private GameObject[] missionStars = new GameObject[0];
+
+    protected override void SDLPanel_OnOpen()
+    {
+        LevelSaveData level = WorldMapController.Instance.GetActiveLevel().levelSaveData;
+        for (int i = 0; i < missionStars.Length && i < level.missions.Count; i++)
+        {
+            missionStars[i].SetActive(!level.missions[i].priority.availability);
+        }
+    }
+
     public void ButtonClose()
     {
         AudioController.Instance.PlaySound(SoundClip.ButtonClick);

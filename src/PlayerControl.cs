@@ -97,7 +97,6 @@ public abstract class PlayerControl : MonoBehaviour
 		playerDead = false;
 		isInvincible = false;
 		fallDown = false;
-		feetCollision = false;
 		reanimateTimer = 0f;
 		freezeX = false;
 		freezeY = false;

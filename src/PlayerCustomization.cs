@@ -101,7 +101,7 @@ public class PlayerCustomization : MonoBehaviour
 		return parts.TryGetValue(slot, out list) ? list : new List<CustomizablePart>();
 	}
 
-	/// <summary>Puts on the saved outfit of the current gender.</summary>
+	/// <summary>Puts on the saved outfit of the current gender; its empty slots are emptied.</summary>
 	public void Init()
 	{
 		int[] values = GameController.Instance.GetCustomizationValues();
@@ -112,9 +112,9 @@ public class PlayerCustomization : MonoBehaviour
 			{
 				SetSprite(values[i], GameController.Instance.GetSpriteColor(values[i]));
 			}
-			else if (values[i] < -1)
+			else
 			{
-				UnsetSprite(-values[i]);
+				SetSprite((Customizable)i, (Sprite)null);
 			}
 		}
 		SetSkinColor(GameController.Instance.GetPlayerSkinColor());

@@ -77,6 +77,26 @@ public class ScrollController : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Back to the start of a run: standing still at distance zero, the misc items handed back to
+	/// the asset pool and the crowd rows gone.
+	/// </summary>
+	public void Restart()
+	{
+		scrollSpeed = targetSpeed = 0f;
+		distance = 0f;
+		foreach (ScrollItem item in items[ScrollItemType.Misc])
+		{
+			AssetLoaderSDL.Instance.RemoveAsset(item.gameObject, true);
+		}
+		items[ScrollItemType.Misc].Clear();
+		foreach (ScrollItem item in items[ScrollItemType.Crowd])
+		{
+			Destroy(item.gameObject);
+		}
+		items[ScrollItemType.Crowd].Clear();
+	}
+
+	/// <summary>
 	/// Sets the scroll speed. With smooth the speed eases to the new value within brakeTime, unless
 	/// instant is also set.
 	/// </summary>

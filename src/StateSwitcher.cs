@@ -47,16 +47,23 @@ public class StateSwitcher : MonoBehaviour
 		return currentControl;
 	}
 
-	/// <summary>Magnet and DoubleCoin are gadgets kept beside the power-up; any other id becomes the active power-up.</summary>
+	/// <summary>
+	/// Magnet and DoubleCoin are gadgets kept beside the power-up for their upgrade's seconds (a new
+	/// one starts them over); any other id becomes the active power-up.
+	/// </summary>
 	public void GetPowerup(PowerUps p, bool instant = false)
 	{
 		switch (p)
 		{
 			case PowerUps.Magnet:
 				magnet = true;
+				CancelInvoke("StopMagnet");
+				Invoke("StopMagnet", GameController.Instance.GetUpgradeValue(GameController.Upgradeable.Magnet));
 				break;
 			case PowerUps.DoubleCoin:
 				doubleCoin = true;
+				CancelInvoke("StopDoubleCoin");
+				Invoke("StopDoubleCoin", GameController.Instance.GetUpgradeValue(GameController.Upgradeable.DoubleCoin));
 				break;
 			default:
 				currentPowerupID = (int)p;
@@ -74,6 +81,30 @@ public class StateSwitcher : MonoBehaviour
 		{
 			doubleCoin = false;
 		}
+	}
+
+	void StopMagnet()
+	{
+		RemoveGadget(PowerUps.Magnet);
+	}
+
+	void StopDoubleCoin()
+	{
+		RemoveGadget(PowerUps.DoubleCoin);
+	}
+
+	/// <summary>A new run starts without power-up, gadgets or shield.</summary>
+	public void Restart()
+	{
+		CancelInvoke();
+		currentPowerupID = (int)PowerUps.Default;
+		magnet = doubleCoin = false;
+		shieldLayers = 0;
+	}
+
+	public bool HasMagnet()
+	{
+		return magnet;
 	}
 
 	public bool HasDoubleCoin()

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Runs the countdown before a paused mini game goes on. The game stands still meanwhile
+/// Runs the countdown before a paused run or mini game goes on. The game stands still meanwhile
 /// (timeScale 0), so the countdown runs on unscaled time; at its end time runs again and the
-/// guitar bus plays again.
+/// mini game's guitar bus plays again.
 /// </summary>
 public class UIEffectsController : MonoBehaviour
 {

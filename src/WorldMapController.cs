@@ -925,8 +925,8 @@ public class WorldMapController : MonoBehaviour {
 		// Both offsets use the same formula: half the screen width scaled by camera distance over
 		// the far clip plane. maxCameraOffset is computed from MAX_ZOOM_OUT and actCameraOffset
 		// from the current z.
-		maxCameraOffset = (Screen.width / 2) * (- MAX_ZOOM_OUT / (Camera.main.farClipPlane - 1)) * -Mathf.Tan(Camera.main.fieldOfView) / 10;
-		actCameraOffset = (Screen.width / 2) * (- this.transform.position.z / (Camera.main.farClipPlane - 1)) * -Mathf.Tan(Camera.main.fieldOfView) / 10;
+		maxCameraOffset = (Screen.width / 2) * (- MAX_ZOOM_OUT / (Camera.main.farClipPlane - 1)) * Mathf.Tan(Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad) / 10;
+		actCameraOffset = (Screen.width / 2) * (- this.transform.position.z / (Camera.main.farClipPlane - 1)) * Mathf.Tan(Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad) / 10;
 
 
 		switch(activeContinent.ID)

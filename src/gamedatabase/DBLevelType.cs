@@ -3,8 +3,8 @@ using System.Xml.Serialization;
 namespace gamedatabase
 {
     /// <summary>
-    /// How a level plays: endless (scored by distance) or timed (duration in seconds), and its
-    /// scroll speed.
+    /// How a level plays: endless (scored by distance) or timed (duration in seconds), its scroll
+    /// speed, and the asset ids of the pieces a run meets, in order.
     /// </summary>
     public class DBLevelType
     {
@@ -14,5 +14,7 @@ namespace gamedatabase
         public float scrollSpeed = 8f;
         [XmlAttribute]
         public float duration;
+        [XmlAttribute]
+        public int[] pieces;
     }
 }

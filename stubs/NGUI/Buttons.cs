@@ -15,9 +15,11 @@ public class UICamera : MonoBehaviour
 		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
-	/// <summary>A tap on the object: press, release, click.</summary>
+	/// <summary>A tap on the object: press, release, click; NGUI's ray misses an object whose collider is off.</summary>
 	public static void Click(GameObject go)
 	{
+		Collider2D collider = go != null ? go.GetComponent<Collider2D>() : null;
+		if (collider != null && !collider.enabled) return;
 		Notify(go, "OnPress", true);
 		Notify(go, "OnPress", false);
 		Notify(go, "OnClick", null);

@@ -106,6 +106,8 @@ namespace UnityEngine
 			foreach (var pair in map.ToList())
 				if (pair.Value is Component c && !(c is Transform)) RemapFields(c, map);
 			copy.name = source.name + "(Clone)";
+			// A registered prefab is kept inactive out of the world; its clone is active, as a prefab asset is.
+			if (Resources.IsAsset(source)) copy.selfActive = true;
 			copy.Activate();
 			return original is GameObject ? copy : (Object)map[original];
 		}

@@ -36,6 +36,11 @@ namespace UnityEngine
 			registered[path] = asset;
 		}
 
+		internal static bool IsAsset(Object asset)
+		{
+			return registered.ContainsValue(asset);
+		}
+
 		public static Object Load(string path)
 		{
 			if (registered.TryGetValue(path, out Object asset)) return asset;
