@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A coin pickup. A free coin is collected when the player touches it; a framed coin sits in a
-/// record and is collected with it.
+/// A coin pickup. A free coin is collected when the player touches it, and flies to a player with
+/// the magnet from within its range; a framed coin sits in a record and is collected with it.
 /// </summary>
 public class Coin : MonoBehaviour
 {
@@ -16,7 +16,27 @@ public class Coin : MonoBehaviour
 	/// <summary>Coins paid on collection, doubled while the player has the double coin.</summary>
 	public int coinAmount = 1;
 
+	[SerializeField]
+	private float magnetRange = 6f;
+
+	[SerializeField]
+	private float magnetSpeed = 15f;
+
 	private States state = States.Idle;
+
+	void Update()
+	{
+		StateSwitcher player = GameController.Instance.stateSwitcher;
+		if (state != States.Idle || player == null || !player.HasMagnet())
+		{
+			return;
+		}
+		Vector3 target = player.transform.position;
+		if (Vector3.Distance(transform.position, target) <= magnetRange)
+		{
+			transform.position = Vector3.MoveTowards(transform.position, target, magnetSpeed * Time.deltaTime);
+		}
+	}
 
 	public void SetState(States s)
 	{

@@ -258,7 +258,8 @@ public class GameController : MonoBehaviour
 
     /// <summary>
     /// Restarts the level in place after the screen has faded to black: the world, the player and
-    /// the run's state back to the start, and the main menu again.
+    /// the run's state back to the start, and the main menu again; between the runs the
+    /// interstitial shows unless the ads were bought away.
     /// </summary>
     public IEnumerator RestartDelayed(float delay)
     {
@@ -274,6 +275,10 @@ public class GameController : MonoBehaviour
         CameraController.LerpVignetteAlpha(0f, 0f);
         PanelsController.Instance.Revive.TimesRevived = 0;
         PanelsController.Instance.Restart();
+        if (!GetAdsAway())
+        {
+            ShowVideoInterstitial();
+        }
     }
 
     /// <summary>True while the character has not been created yet.</summary>

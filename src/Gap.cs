@@ -186,6 +186,7 @@ public class Gap : MonoBehaviour {
 					if(backSupportFront.position.x < player.transform.position.x) {
 						heightCollider.SetColliderActive(true);
 						disable = true;
+						TutorialController.Instance.StepDone(3);
 					}
 					
 					// Check if player fell down (did not hold trick)

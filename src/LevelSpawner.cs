@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Places the current level's pieces (the asset ids of its entry in the game database) one after
 /// another ahead of the camera, starting over at the first once all are placed, for as long as the
-/// run lasts.
+/// run lasts; the gears of a placed piece turn.
 /// </summary>
 public class LevelSpawner : MonoBehaviour {
 
@@ -48,5 +48,8 @@ public class LevelSpawner : MonoBehaviour {
 		nextDistance += scrollable != null ? scrollable.width : meterToDist;
 		go.transform.position = new Vector3(sCtrl.GetGameOffset() + ScreenInfo.cameraRight + spawnOffset + ahead, 0f, 0f);
 		sCtrl.AddMiscItem(go);
+		foreach (Gear gear in go.GetComponentsInChildren<Gear>()) {
+			gear.SetRotationSpeed(1f);
+		}
 	}
 }

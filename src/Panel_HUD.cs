@@ -11,7 +11,7 @@ public class Panel_HUD : Panel
     [SerializeField]
     private UILabel timeLabel;
 
-    /// <summary>Shows the meters run and, in a level with a time limit, the time left.</summary>
+    /// <summary>Shows the meters run and the time left of the level.</summary>
     void Update()
     {
         metersLabel.text = GameController.Instance.ScrollController.GetMeters() + "m";

@@ -18,8 +18,16 @@ public class Panel_Options : Panel
         PanelsController.Instance.ClosePanel(this);
     }
 
+    /// <summary>In the mini game the options are its pause menu: back goes on with the game.</summary>
     public override void Back()
     {
-        Button_Close();
+        if (GameController.Instance.sceneLoaded == GameController.Scenes.MiniGame)
+        {
+            PanelsController.Instance.MiniGameUI.Button_Continue();
+        }
+        else
+        {
+            Button_Close();
+        }
     }
 }

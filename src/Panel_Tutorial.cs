@@ -20,6 +20,8 @@ public class Panel_Tutorial : Panel {
 	int textIndex = 0;
 
 	private string[] checkmarkSprites = {"spr_MissonDoneBg01", "spr_MissionDone01"};
+	/// <summary>The number of the last hint text.</summary>
+	private const int lastText = 4;
 
 	GameObject metersCounter;
 	GameObject timeCounter;
@@ -118,6 +120,20 @@ public class Panel_Tutorial : Panel {
 		index ++;
 	}
 	
+	/// <summary>
+	/// Ticks off the hint shown when the move is its own; the third tick advances to the next hint
+	/// after a short pause, and the tutorial ends after the last.
+	/// </summary>
+	public void CheckStep(int step) {
+		if (step != textIndex || index >= 3) {
+			return;
+		}
+		IncrementCheckMark();
+		if (index == 3) {
+			counter = 1f;
+		}
+	}
+
 	public void ResetCheckMark(bool advanceTutorial = true) {
 		index = 0;
 		for (int i = 0; i < 3; i ++) {
@@ -131,6 +147,10 @@ public class Panel_Tutorial : Panel {
             if(textIndex == 2) {
                 textIndex ++;
             }
+			if (textIndex > lastText) {
+				Finish();
+				return;
+			}
 			newContent.ResetToBeginning ();
 			newContent.PlayForward ();
 			RefreshDescription();

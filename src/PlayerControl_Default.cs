@@ -540,6 +540,7 @@ public class PlayerControl_Default : PlayerControl {
         lastJumpTry = -1;
         SetRandomRotationspeed();
         animator.SetTrigger("TriggerJump");
+        TutorialController.Instance.StepDone(1);
 
         Jump();
     }
@@ -548,6 +549,7 @@ public class PlayerControl_Default : PlayerControl {
         lastJumpTry = -1;
         doRotate = false;
         animator.SetTrigger("TriggerDoubleJump");
+        TutorialController.Instance.StepDone(4);
 
         // The double-jump effect spawns only from an airborne animation state, so no effect
         // appears when the animator is still on the ground.

@@ -9,7 +9,7 @@ public class PowerupPickup : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		if (other.CompareTag("Player") && gameObject.activeSelf)
+		if (other.CompareTag("Player"))
 		{
 			GameController.Instance.stateSwitcher.GetPowerup(powerup);
 			gameObject.SetActive(false);

@@ -117,14 +117,15 @@ static class GameWorld
 	}
 
 	/// <summary>
-	/// Starts the game of a returning player (character made, analytics answered) and goes through
-	/// the loading screen to the game scene of the level (its code), with its main menu open.
+	/// Starts the game of a returning player (character made, analytics answered unless asked is
+	/// false) and goes through the loading screen to the game scene of the level (its code), with
+	/// its main menu open.
 	/// </summary>
-	public static PanelsController OpenGame(string dataFolder, int level = 5001)
+	public static PanelsController OpenGame(string dataFolder, int level = 5001, bool asked = true)
 	{
-		GameWorld.Start(dataFolder);
-		GameWorld.Save.characterCustomization = false;
-		GameWorld.Save.analyticsEnabled = 0;
+		Start(dataFolder);
+		Save.characterCustomization = false;
+		if (asked) Save.analyticsEnabled = 0;
 		GameController.Instance.SetLevelInfo(null, level - 5001);
 		GameController.Instance.LoadGameRoom();
 		World.Run(1.5f);
@@ -223,5 +224,38 @@ static class MapWorld
 		World.Step();
 		UICamera.Click(Level(level).gameObject);
 		World.Step();
+	}
+}
+
+/// <summary>The backstage's rooms: customization, colours and upgrades.</summary>
+static class Backstage
+{
+	/// <summary>A tap on the object at the path under the component.</summary>
+	public static void Click(Component parent, string path)
+	{
+		UICamera.Click(parent.transform.Find(path).gameObject);
+	}
+
+	/// <summary>Opens the menu with the coins and goes through the backstage's door to its room.</summary>
+	public static PanelsController OpenRoom(string door, int coins)
+	{
+		PanelsController panels = GameWorld.OpenMenu(GameWorld.NewDataFolder());
+		GameController.Instance.SetPlayerCoins(coins);
+		Click(panels.Backstage, door);
+		World.Run(1f);
+		return panels;
+	}
+
+	/// <summary>The part of a figure for the slot.</summary>
+	public static CustomizablePart Part(Component figure, Customizable slot)
+	{
+		return Array.Find(figure.GetComponentsInChildren<CustomizablePart>(true), part => part.type == slot);
+	}
+
+	/// <summary>The sprite a figure wears in the slot (null: none).</summary>
+	public static string Worn(Component figure, Customizable slot)
+	{
+		Sprite sprite = Part(figure, slot).GetSprite();
+		return sprite != null ? sprite.name : null;
 	}
 }

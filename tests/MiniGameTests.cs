@@ -19,11 +19,20 @@ public class MiniGameTests
 		World.Run(0.3f);
 	}
 
-	/// <summary>Strums while no coin comes near the neon window.</summary>
+	/// <summary>Strums while no coin is in or near the neon window.</summary>
 	static void Miss()
 	{
 		GameWorld.RunUntil(() => !Coins.Any(c => c.transform.position.x > Neon.position.x - 0.65f && c.transform.position.x < Neon.position.x + 1f), 3f);
 		GameWorld.Tap();
+	}
+
+	/// <summary>Android's back key.</summary>
+	static void Back()
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		World.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		World.Step();
 	}
 
 	static int BrokenStrings()
@@ -106,6 +115,7 @@ public class MiniGameTests
 		Assert.Equal(MiniGameController.GameState.GameOver, game.gameState);
 		Assert.Equal("100%", UI.transform.Find("Result/Percentage").GetComponent<UILabel>().text);
 	}
+
 	[Fact]
 	public void PauseHoldsTheSongItsOptionsGoOnAfterACountdownAndQuitGoesBackToTheRun()
 	{
@@ -131,16 +141,20 @@ public class MiniGameTests
 		Assert.Equal(MiniGameController.GameState.Game, game.gameState);
 		Assert.NotEqual(held, coin.position);
 
-		Input.SetKey(KeyCode.Escape, true);
-		World.Step();
-		Input.SetKey(KeyCode.Escape, false);
+		// The back key pauses and goes on as well.
+		Back();
 		Assert.Same(panels.OptionsInMenu, panels.getTopPanel());
+		Back();
+		Assert.True(panels.CountingDown);
+		World.Run(1.4f);
+		Back();
 		GameWorld.Click(panels.OptionsInMenu, "Button_Quit");
 		World.Run(1.5f);
 		Assert.Equal((int)GameController.Scenes.Game, Application.loadedLevel);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(GameController.Instance.MiniGameIsEnabled());
 	}
+
 	[Fact]
 	public void TheGameOverShowsWhatWasWonAndTheNextRunStartsWithIt()
 	{

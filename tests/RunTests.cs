@@ -26,7 +26,9 @@ public class RunTests
 	[Fact]
 	public void ATapJumpsTheHudShowsMetersAndCoinsAndTouchedRecordsPay()
 	{
-		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
+		PanelsController panels = GameWorld.OpenGame(GameWorld.NewDataFolder(), GameWorld.Endless);
+		Game.GetCurrentLevelData().highscore = 12;
+		GameWorld.Click(panels.MainMenu, "Button_Play");
 		int coins = Game.GetPlayerCoins();
 		GameWorld.Tap();
 		Assert.True(Game.Player.GetComponent<Rigidbody2D>().velocity.y > 0f);
@@ -36,6 +38,8 @@ public class RunTests
 		Assert.Equal("50", panels.HudPanel.transform.Find("CoinBar/Coins").GetComponent<UILabel>().text);
 		Assert.Equal(Game.ScrollController.GetMeters() + "m", panels.HudPanel.transform.Find("Counter_Meters/Label").GetComponent<UILabel>().text);
 		Assert.Equal("10m", GameObject.Find("4016(Clone)/Distance Text").GetComponent<TextMesh>().text);
+		Assert.Equal("12m", GameObject.Find("4015(Clone)/Score Text").GetComponent<TextMesh>().text);
+		Assert.True(GameObject.Find("Gap 0 0").transform.position.x < ScreenInfo.cameraRight);
 	}
 
 	[Fact]
@@ -49,6 +53,7 @@ public class RunTests
 		Assert.Equal(125, Game.GetPlayerGameCoins());
 		GameWorld.RunUntil(() => GameWorld.Player.playerDead);
 		Assert.Equal(175, Game.GetPlayerGameCoins());
+		Assert.NotEqual(Quaternion.identity, GameObject.Find("2003(Clone)/Gear").transform.rotation);
 		Assert.Contains("TriggerDeathNoWalk", Game.Player.GetComponentInChildren<Animator>().TriggersSet);
 	}
 
@@ -62,6 +67,19 @@ public class RunTests
 		World.Run(1.1f);
 		Assert.Equal(0f, Game.ScrollController.GetScrollSpeed());
 		Assert.Same(panels.Revive, panels.getTopPanel());
+	}
+
+	[Fact]
+	public void AShieldLayerTakesTheFallAndTheInvincibleRunnerSmashesTheObstacle()
+	{
+		GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
+		Game.stateSwitcher.SetShieldLayers(1);
+		World.Run(5f);
+		Assert.False(GameWorld.Player.playerDead);
+		Assert.False(Game.stateSwitcher.HasShieldLayer());
+		Assert.True(GameWorld.Player.IsInvincible());
+		Assert.NotNull(GameObject.Find("2003(Clone)").GetComponent<ObjectSmashAway>());
+		Assert.Equal(9.5f, Game.ScrollController.GetScrollSpeed());
 	}
 
 	[Fact]
@@ -131,17 +149,18 @@ public class RunTests
 	}
 
 	[Fact]
-	public void PauseStopsTimeTheBackKeyContinuesAfterTheCountdownAndQuitLeaves()
+	public void TheBackKeyPausesContinueGoesOnAfterTheCountdownAndQuitLeaves()
 	{
 		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
-		GameWorld.Click(panels.HudPanel, "Button_Options");
+		Input.SetKey(KeyCode.Escape, true);
+		World.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		World.Step();
 		Assert.Same(panels.PausePanel, panels.getTopPanel());
 		Assert.Equal(0f, Time.timeScale);
 		float meters = Game.ScrollController.GetMetersF();
 
-		Input.SetKey(KeyCode.Escape, true);
-		World.Step();
-		Input.SetKey(KeyCode.Escape, false);
+		GameWorld.Click(panels.PausePanel, "Button_Resume");
 		World.Run(2.5f);
 		Assert.False(panels.PausePanel.gameObject.activeSelf);
 		Assert.Equal(0f, Time.timeScale);
@@ -201,7 +220,7 @@ public class RunTests
 		Assert.Equal(Panel_Offers.Items.Hearts, panels.Offers.shownItems);
 		Assert.True(GameWorld.Player.playerDead);
 
-		GameWorld.Click(panels.Offers, "Background/Button_Close");
+		GameWorld.Click(panels.Offers, "Button_Close");
 		Assert.Same(panels.Revive, panels.getTopPanel());
 		World.Run(3.5f);
 		Assert.Same(panels.Score, panels.getTopPanel());
@@ -219,5 +238,68 @@ public class RunTests
 		GameWorld.RunUntil(() => panels.Score.scoreState == Panel_Score.ScoreState.Finished);
 		Assert.Equal(1000, Game.GetPlayerHighscore());
 		Assert.False(panels.Score.transform.Find("Background/NewHighScore").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheFirstLevelIsTheTutorialWhoseHintsTickOffThePlayersMoves()
+	{
+		PanelsController panels = GameWorld.OpenGame(GameWorld.NewDataFolder(), GameWorld.Tutorial);
+		Assert.True(panels.Tutorial.gameObject.activeSelf);
+		Assert.True(panels.HudPanel.gameObject.activeSelf);
+		Assert.False(panels.MenuHUD.gameObject.activeSelf);
+		Transform hint = panels.Tutorial.transform.Find("Description");
+		GameWorld.Click(panels.MainMenu, "Button_Play");
+		Assert.Equal("Collect the coins on your way!", hint.GetComponent<UILabel>().text);
+		World.Run(2.6f);
+		Assert.Equal("Tap the screen to jump!", hint.GetComponent<UILabel>().text);
+		Assert.Equal("spr_MissonDoneBg01", hint.Find("Check1").GetComponent<UISprite>().spriteName);
+		GameWorld.Tap();
+		Assert.Equal("spr_MissionDone01", hint.Find("Check1").GetComponent<UISprite>().spriteName);
+		Assert.Equal("spr_MissonDoneBg01", hint.Find("Check2").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void OnASavesFirstRunTheAnalyticsPromptFollowsTheMainMenuAndYesIsSavedAndTracked()
+	{
+		PanelsController panels = GameWorld.OpenGame(GameWorld.NewDataFolder(), GameWorld.Endless, false);
+		Assert.Same(panels.Analytics, panels.getTopPanel());
+		Assert.False(panels.MenuHUD.IsEnabled);
+		GameWorld.Click(panels.Analytics, "Button_Yes");
+		Assert.Equal(1, GameWorld.Save.analyticsEnabled);
+		Assert.Contains("MyAnalytics: ANALYTICS_POPUP/USE_ANALYTICS_ANSWER/YES", Android.JavaAnalyticsManager.reported);
+		Assert.Same(panels.MainMenu, panels.getTopPanel());
+	}
+
+	[Fact]
+	public void BetweenRunsTheInterstitialShowsUnlessTheAdsWereBoughtAway()
+	{
+		foreach (bool adsAway in new[] { false, true })
+		{
+			PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
+			Game.SetAdsAway(adsAway);
+			Android.JavaInterstitialManager.shown.Clear();
+			GameWorld.RunUntil(() => panels.Revive.gameObject.activeSelf);
+			GameWorld.Click(panels.Revive, "Popup/Button_No");
+			GameWorld.RunUntil(() => panels.Score.scoreState == Panel_Score.ScoreState.Finished);
+			GameWorld.Click(panels.Score, "NavButtons/NavButtons_BG/Buttons/Button_Restart");
+			World.Run(1f);
+			Assert.Equal(adsAway ? 0 : 1, Android.JavaInterstitialManager.shown.Count);
+		}
+	}
+
+	[Fact]
+	public void TheMagnetPullsFreeCoinsInReachForItsUpgradesSeconds()
+	{
+		GameWorld.OpenGame(GameWorld.NewDataFolder(), GameWorld.Endless);
+		Game.stateSwitcher.GetPowerup(StateSwitcher.PowerUps.Magnet);
+		foreach (float wait in new[] { 0.5f, 5f })
+		{
+			World.Run(wait);
+			int coins = Game.GetPlayerCoins();
+			GameObject coin = AssetLoaderSDL.Instance.GetAsset(1063);
+			coin.transform.position = Game.Player.transform.position + new Vector3(0f, 4f, 0f);
+			World.Run(0.4f);
+			Assert.Equal(wait < 5f ? coins + 1 : coins, Game.GetPlayerCoins());
+		}
 	}
 }
