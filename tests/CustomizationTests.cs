@@ -21,13 +21,10 @@ public class CustomizationTests
 		return item.transform.Find("Price").GetComponent<UILabel>().text;
 	}
 
-	/// <summary>Opens the shop with the cap unlocked (new) and the coins.</summary>
+	/// <summary>Opens the shop with the cap unlocked and the coins.</summary>
 	static Panel_Customization OpenShop(int coins)
 	{
-		PanelsController panels = Backstage.OpenRoom("Door_Customization", coins);
-		GameController.Instance.AddShoppedItem(Cap, ShopItemState.New);
-		panels.Customization.Button_Hats();
-		return panels.Customization;
+		return Backstage.OpenRoom("Door_Customization", coins, Cap).Customization;
 	}
 
 	static void BuyCap(Panel_Customization shop)
@@ -72,6 +69,8 @@ public class CustomizationTests
 		Input.EndTouch(0);
 		World.Step();
 		Assert.Equal("Hair", centerer.centeredObject.name);
+		shop.transform.Find("Scrollbar").GetComponent<UIScrollBar>().value = 1f;
+		Assert.True(centerer.transform.Find("Hair/Item Scroll View").localPosition.y > 0f);
 		Backstage.Click(shop, "Button_Pants");
 		Assert.Equal("Pants", centerer.centeredObject.name);
 		Assert.False(Item(shop, 3023).activeInHierarchy);
@@ -164,16 +163,9 @@ public class CustomizationTests
 		Assert.False(jump.Find("Description").gameObject.activeSelf);
 		Assert.True(table.Find("Revive/Description").gameObject.activeSelf);
 
-		Input.SetJoystickNames("Xbox 360 Controller");
-		InputManager.ActiveDevice = new UnityInputDevice(UnityInputDeviceProfile.ForJoystick("Xbox 360 Controller"));
-		World.Run(1.2f);
-		foreach (InputControlType control in new[] { InputControlType.DPadRight, InputControlType.DPadDown })
-		{
-			InputManager.ActiveDevice.GetControl(control).SetValue(1f);
-			World.Step();
-			InputManager.ActiveDevice.GetControl(control).SetValue(0f);
-			World.Step();
-		}
+		GameWorld.ConnectPad("Xbox 360 Controller");
+		GameWorld.Pad(InputControlType.DPadRight);
+		GameWorld.Pad(InputControlType.DPadDown);
 		Assert.Same(table.Find("Boat").gameObject, panels.GamepadController.activeElement.gameObject);
 	}
 

@@ -1,3 +1,4 @@
+using InControl;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -168,6 +169,23 @@ static class GameWorld
 		Input.EndTouch(0);
 		World.Step();
 	}
+
+	/// <summary>A gamepad of that joystick name connects; the game polls for it once a second.</summary>
+	public static void ConnectPad(string name)
+	{
+		Input.SetJoystickNames(name);
+		InputManager.ActiveDevice = new UnityInputDevice(UnityInputDeviceProfile.ForJoystick(name));
+		World.Run(1.2f);
+	}
+
+	/// <summary>A press and release of the gamepad's control.</summary>
+	public static void Pad(InputControlType control)
+	{
+		InputManager.ActiveDevice.GetControl(control).SetValue(1f);
+		World.Step();
+		InputManager.ActiveDevice.GetControl(control).SetValue(0f);
+		World.Step();
+	}
 }
 
 /// <summary>The world map's scene, as a returning player reaches it.</summary>
@@ -225,6 +243,7 @@ static class MapWorld
 		UICamera.Click(Level(level).gameObject);
 		World.Step();
 	}
+
 }
 
 /// <summary>The backstage's rooms: customization, colours and upgrades.</summary>
@@ -236,11 +255,12 @@ static class Backstage
 		UICamera.Click(parent.transform.Find(path).gameObject);
 	}
 
-	/// <summary>Opens the menu with the coins and goes through the backstage's door to its room.</summary>
-	public static PanelsController OpenRoom(string door, int coins)
+	/// <summary>Opens the menu with the coins and the items unlocked (new) and goes through the backstage's door to its room.</summary>
+	public static PanelsController OpenRoom(string door, int coins, params int[] unlocked)
 	{
 		PanelsController panels = GameWorld.OpenMenu(GameWorld.NewDataFolder());
 		GameController.Instance.SetPlayerCoins(coins);
+		foreach (int code in unlocked) GameController.Instance.AddShoppedItem(code, ShopItemState.New);
 		Click(panels.Backstage, door);
 		World.Run(1f);
 		return panels;
