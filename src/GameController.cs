@@ -177,6 +177,13 @@ public class GameController : MonoBehaviour
         if (gameStarted && state == GameState.Game)
         {
             levelTimer += Time.deltaTime;
+            // A level with a time limit is completed when its time is up: the tour bus is reached.
+            if (!IsEndlessLevel() && GetLevelTime() > 0f && levelTimer >= GetLevelTime())
+            {
+                ScrollController.SetScrollSpeed(0f);
+                CompleteLevel(CurrentLevel.code, new bool[0], true);
+                PanelsController.Instance.OpenPanel(PanelsController.Instance.LevelScore);
+            }
         }
     }
 

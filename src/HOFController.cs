@@ -66,7 +66,7 @@ public class HOFController
         }
     }
 
-    /// <summary>Counts the run: one game more, its distance and the longest run.</summary>
+    /// <summary>Counts the run (one game more, its distance and the longest run) and saves the game.</summary>
     public void GameEnded()
     {
         HallOfFameSaveData data = GameController.Instance.GetSaveDataContainer().hallOfFameSaveData;
@@ -74,5 +74,6 @@ public class HOFController
         data.game[0]++;
         data.distance[0] += meters;
         data.records[1] = Mathf.Max(data.records[1], meters);
+        GameController.Instance.WriteSaveGame(false);
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using gamedatabase;
 
 /// <summary>
 /// The missions of the level being played: it counts the events of the run for them and, when the
@@ -11,7 +12,10 @@ public class MissionController
     private List<Mission> activeMissions = new List<Mission>();
     private int activeLevel = -1;
 
-    /// <summary>One entry per mission slot of the current level; null where the mission is done.</summary>
+    /// <summary>
+    /// One entry per mission slot of the current level, with what the level's database entry says
+    /// it counts; null where the mission is done.
+    /// </summary>
     public List<Mission> GetActiveMissions()
     {
         LevelSaveData level = GameController.Instance.GetCurrentLevelData();
@@ -21,10 +25,29 @@ public class MissionController
             activeMissions = new List<Mission>();
             for (int i = 0; i < level.missions.Count; i++)
             {
-                activeMissions.Add(level.missions[i].priority.availability ? new Mission(level.code, i) : null);
+                activeMissions.Add(level.missions[i].priority.availability ? Create(level.code, i) : null);
             }
         }
         return activeMissions;
+    }
+
+    static Mission Create(int levelCode, int slot)
+    {
+        Mission mission = new Mission(levelCode, slot);
+        DBMission[] missions = DB.instance.GetItem(levelCode).levelType.missions;
+        if (slot < missions.Length)
+        {
+            mission.target = missions[slot].target;
+            mission.goal = missions[slot].goal;
+        }
+        return mission;
+    }
+
+    /// <summary>The text of a level's mission, e.g. "Collect 3 records".</summary>
+    public static string Describe(int levelCode, int slot)
+    {
+        Mission mission = Create(levelCode, slot);
+        return mission.target == null ? string.Empty : string.Format(galrerel.Language.Get("T_MISSION_" + mission.target), mission.goal);
     }
 
     public void SendInfo(MissionInfo info)
@@ -57,6 +80,7 @@ public class MissionController
             // The world map animates the new star once.
             level.starAnimation[mission.slot] = true;
             missions[i] = null;
+            HOFController.instance.SendInfo(new HOFInfo.HOFGameInfo(HOFInfo.HOFGameInfo.Target.Missions));
         }
     }
 }

@@ -12,6 +12,21 @@ public class Panel_IngameMenu : Panel
     private GPSelectableElement MiniGameButton;
     [SerializeField]
     private GPSelectableElement VideoAdButton;
+    /// <summary>The level's missions: a text and a star each.</summary>
+    [SerializeField]
+    private UILabel[] missionLabels = new UILabel[0];
+    [SerializeField]
+    private GameObject[] missionStars = new GameObject[0];
+
+    protected override void SDLPanel_OnOpen()
+    {
+        LevelSaveData level = GameController.Instance.GetCurrentLevelData();
+        for (int i = 0; i < missionLabels.Length && i < level.missions.Count; i++)
+        {
+            missionLabels[i].text = MissionController.Describe(level.code, i);
+            missionStars[i].SetActive(!level.missions[i].priority.availability);
+        }
+    }
 
     public void Hide()
     {
@@ -58,6 +73,7 @@ public class Panel_IngameMenu : Panel
         GameController.Instance.TrackView("INGAME");
         GameController.Instance.SetState(GameController.GameState.Game);
         GameController.Instance.ScrollController.SetScrollSpeed(GameController.Instance.CurrentLevel.levelType.scrollSpeed);
+        AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.LevelPlayed, GameController.Instance.CurrentLevel.code));
         if (GameController.Instance.IsTutorialRun())
         {
             PanelsController.Instance.Tutorial.StartTutorialRoutine();

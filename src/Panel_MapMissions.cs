@@ -1,13 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// A level picked on the world map: its missions, a star each once done; play it, visit its
+/// A level picked on the world map: its missions, their texts and a star each once done; play it, visit its
 /// backstage or close.
 /// </summary>
 public class Panel_MapMissions : Panel
 {
     [SerializeField]
     private GameObject[] missionStars = new GameObject[0];
+    [SerializeField]
+    private UILabel[] missionLabels = new UILabel[0];
 
     protected override void SDLPanel_OnOpen()
     {
@@ -15,6 +17,7 @@ public class Panel_MapMissions : Panel
         for (int i = 0; i < missionStars.Length && i < level.missions.Count; i++)
         {
             missionStars[i].SetActive(!level.missions[i].priority.availability);
+            missionLabels[i].text = MissionController.Describe(level.code, i);
         }
     }
 

@@ -51,6 +51,10 @@ public class CustomizationTests
 
 		Backstage.Click(creation, "Button_Confirm");
 		World.Run(1f);
+		Backstage.Click(PanelsController.Instance.Backstage, "Door_Customization");
+		World.Run(1f);
+		Assert.True(Item(PanelsController.Instance.Customization, 3010).activeInHierarchy);
+		Assert.False(Item(PanelsController.Instance.Customization, 3008).activeInHierarchy);
 		GameWorld.Start(data);
 		Assert.Equal((int)GameController.Scenes.Game, Application.loadedLevel);
 		Assert.Equal(PlayerGender.Female, GameController.Instance.GetPlayerGender());

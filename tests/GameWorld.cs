@@ -243,7 +243,6 @@ static class MapWorld
 		UICamera.Click(Level(level).gameObject);
 		World.Step();
 	}
-
 }
 
 /// <summary>The backstage's rooms: customization, colours and upgrades.</summary>

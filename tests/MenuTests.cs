@@ -15,21 +15,6 @@ public class MenuTests
 		World.Step();
 	}
 
-	static void Pad(InputControlType control)
-	{
-		InputManager.ActiveDevice.GetControl(control).SetValue(1f);
-		World.Step();
-		InputManager.ActiveDevice.GetControl(control).SetValue(0f);
-		World.Step();
-	}
-
-	static void ConnectPad(string name)
-	{
-		Input.SetJoystickNames(name);
-		InputManager.ActiveDevice = new UnityInputDevice(UnityInputDeviceProfile.ForJoystick(name));
-		World.Run(1.2f);
-	}
-
 	[Fact]
 	public void TheMenuFadesInToTheBackstageOrOnANewSaveToCharacterCreationAndPlayLeavesIt()
 	{
@@ -134,7 +119,7 @@ public class MenuTests
 	{
 		PanelsController panels = GameWorld.OpenMenu(GameWorld.NewDataFolder());
 		UILabel banner = GameObject.Find("GameNotification/Description").GetComponent<UILabel>();
-		ConnectPad("Xbox 360 Controller");
+		GameWorld.ConnectPad("Xbox 360 Controller");
 		Assert.Equal("Controller connected", banner.text);
 		Assert.True(InputController.useGamepad);
 		Assert.Same(panels.Backstage.transform.Find("Door_Customization").GetComponent<GPSelectableElement>(), panels.GamepadController.activeElement);
@@ -142,11 +127,11 @@ public class MenuTests
 		Assert.Equal("spr_XBox_X01", x.sprite.spriteName);
 		Assert.Equal("HUD_Button_Options", x.transform.parent.name);
 
-		Pad(InputControlType.DPadRight);
+		GameWorld.Pad(InputControlType.DPadRight);
 		GameObject door = panels.Backstage.transform.Find("Door_HallOfFame").gameObject;
 		Assert.Same(door, panels.GamepadController.activeElement.gameObject);
 		Assert.Same(door.transform, GameObject.Find("ControllerHighlight").transform.parent);
-		Pad(InputControlType.Action1);
+		GameWorld.Pad(InputControlType.Action1);
 		World.Run(1f);
 		Assert.Same(panels.HallOfFame, Top);
 
@@ -165,10 +150,10 @@ public class MenuTests
 		{
 			GameWorld.OpenMenu(GameWorld.NewDataFolder());
 			Debug.isDebugBuild = dev;
-			ConnectPad("Xbox 360 Controller");
+			GameWorld.ConnectPad("Xbox 360 Controller");
 			int hearts = GameController.Instance.GetHearts(), coins = GameController.Instance.GetPlayerCoins();
-			foreach (CheatController.GPKey key in CheatController.Combination_10Hearts) Pad(Control(key));
-			foreach (CheatController.GPKey key in CheatController.Combination_1000Coins) Pad(Control(key));
+			foreach (CheatController.GPKey key in CheatController.Combination_10Hearts) GameWorld.Pad(Control(key));
+			foreach (CheatController.GPKey key in CheatController.Combination_1000Coins) GameWorld.Pad(Control(key));
 			Assert.Equal(dev ? hearts + 10 : hearts, GameController.Instance.GetHearts());
 			Assert.Equal(dev ? coins + 1000 : coins, GameController.Instance.GetPlayerCoins());
 			Assert.Equal(GameController.Instance.GetPlayerCoins().ToString(), PanelsController.Instance.MenuHUD.coinCounterLabel.text);

@@ -4,7 +4,7 @@ namespace gamedatabase
 {
     /// <summary>
     /// How a level plays: endless (scored by distance) or timed (duration in seconds), its scroll
-    /// speed, and the asset ids of the pieces a run meets, in order.
+    /// speed, the asset ids of the pieces a run meets, in order, and its three missions.
     /// </summary>
     public class DBLevelType
     {
@@ -16,5 +16,7 @@ namespace gamedatabase
         public float duration;
         [XmlAttribute]
         public int[] pieces;
+        [XmlElement("mission")]
+        public DBMission[] missions = new DBMission[0];
     }
 }

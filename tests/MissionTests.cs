@@ -1,0 +1,79 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Missions and stars, the hall of fame's statistics and the achievements.</summary>
+public class MissionTests
+{
+	static GameController Game { get { return GameController.Instance; } }
+
+	[Fact]
+	public void ARunCompletesTheLevelsRecordMissionWhoseStarIsSavedAndCounted()
+	{
+		string data = GameWorld.NewDataFolder();
+		PanelsController panels = GameWorld.OpenGame(data, GameWorld.Tutorial);
+		Assert.Equal("Collect 3 records", panels.MainMenu.transform.Find("Mission1/Label").GetComponent<UILabel>().text);
+		Assert.False(panels.MainMenu.transform.Find("Mission1/Star").gameObject.activeSelf);
+		GameWorld.Click(panels.MainMenu, "Button_Play");
+		GameWorld.RunUntil(() => panels.Revive.gameObject.activeSelf);
+		Assert.True(MissionController.instance.GetActiveMissions()[0].IsCompleted());
+		GameWorld.Click(panels.Revive, "Popup/Button_No");
+		GameWorld.RunUntil(() => panels.LevelScore.gameObject.activeSelf);
+
+		GameWorld.Start(data);
+		LevelSaveData level = Game.GetLevelData(GameWorld.Tutorial);
+		Assert.Equal(new[] { false, false, true }, level.missions.ConvertAll(m => m.priority.availability).ToArray());
+		Assert.True(level.starAnimation[0] && level.starAnimation[1]);
+		Assert.Equal(2, Game.GetStarCount());
+		HallOfFameSaveData statistics = Game.GetSaveDataContainer().hallOfFameSaveData;
+		Assert.Equal(1, statistics.game[0]);
+		Assert.Equal(2, statistics.game[1]);
+		Assert.Equal(6, statistics.collection[0]);
+	}
+
+	[Fact]
+	public void TheTimeUpCompletesATimedLevelAndUnlocksTheNextOne()
+	{
+		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Tutorial);
+		Game.stateSwitcher.SetShieldLayers(3);
+		GameWorld.RunUntil(() => panels.LevelScore.gameObject.activeSelf, 70f);
+		Assert.True(Game.GetLevelData(GameWorld.Tutorial).completed);
+		Assert.NotNull(Game.GetLevelData(5002));
+		Assert.Equal(GameController.GameState.GameOver, Game.State());
+	}
+
+	[Fact]
+	public void AMissionCountsOnlyItsOwnEventsAndStaysDone()
+	{
+		GameWorld.OpenGame(GameWorld.NewDataFolder(), GameWorld.Tutorial);
+		Mission records = MissionController.instance.GetActiveMissions()[0], gaps = MissionController.instance.GetActiveMissions()[2];
+		MissionController.instance.SendInfo(new MissionInfo.MissionMissInfo(MissionInfo.MissionMissInfo.Target.Gap));
+		MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.Bomb));
+		Assert.Equal(0, records.progress);
+		Assert.Equal(1, gaps.progress);
+		for (int i = 0; i < 4; i++) MissionController.instance.SendInfo(new MissionInfo.MissionTouchInfo(MissionInfo.MissionTouchInfo.Target.Record));
+		Assert.Equal(3, records.progress);
+		Assert.True(records.IsCompleted());
+
+		MissionController.instance.GameEnded();
+		Assert.Null(MissionController.instance.GetActiveMissions()[0]);
+		Assert.NotNull(MissionController.instance.GetActiveMissions()[1]);
+		Assert.Equal(2, Game.GetStarCount());
+	}
+
+	[Fact]
+	public void TheSuperstarUnlocksOnceItsLevelsArePlayedAndShowsItsNotice()
+	{
+		string data = GameWorld.NewDataFolder();
+		GameWorld.Start(data);
+		PlayerPrefs.SetString("achievement_globalsuperstar", "89|0|" + string.Join(",", System.Linq.Enumerable.Range(1, 89)));
+		PlayerPrefs.Save();
+		PanelsController panels = GameWorld.OpenGame(data, GameWorld.Endless);
+		GameWorld.Click(panels.MainMenu, "Button_Play");
+		World.Run(0.5f);
+		Assert.Equal("Global Superstar", GameObject.Find("AchievementNotification/achievement").GetComponent<UILabel>().text);
+		Assert.StartsWith("90|1|", PlayerPrefs.GetString("achievement_globalsuperstar"));
+
+		AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.LevelPlayed, 1));
+		Assert.StartsWith("90|1|", PlayerPrefs.GetString("achievement_globalsuperstar"));
+	}
+}
