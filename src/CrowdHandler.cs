@@ -21,14 +21,15 @@ public class CrowdHandler : ScrollHandler
 	}
 
 	/// <summary>
-	/// Adds a gap of the given width at the end of each row; the rows are named "Gap id row".
+	/// Adds a gap of the given width at the end of each row, or at the right edge of the view when
+	/// the row ends before it; the rows are named "Gap id row".
 	/// </summary>
 	public void SpawnGap(int id, float width)
 	{
 		for (int row = 0; row < rows; row++)
 		{
 			ScrollItem last = sController.GetLastItemPosition(ScrollItemType.Crowd, row);
-			float x = last.transform != null ? last.transform.position.x + last.width : sController.GetGameOffset() + ScreenInfo.cameraRight;
+			float x = Mathf.Max(last.transform != null ? last.transform.position.x + last.width : 0f, sController.GetGameOffset() + ScreenInfo.cameraRight);
 			GameObject go = new GameObject("Gap " + id + " " + row);
 			go.transform.parent = transform;
 			go.transform.position = new Vector3(x, rowHeight, rowDepths[row]);

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the player controls: holds the player's components and state, keeps the player at
-/// its default x, lets a dead player fall off screen and brings the player back after a revive.
+/// Base of the player controls: holds the player's components and state, moves the player's
+/// kinematic body, keeps the player at its default x, lets a dead player fall off screen and
+/// brings the player back after a revive.
 /// Init runs at the start and at every restart of a run; the physics helpers work on the
 /// player's Rigidbody2D.
 /// </summary>
@@ -140,6 +141,7 @@ public abstract class PlayerControl : MonoBehaviour
 		{
 			SetVelocityY(0f);
 		}
+		Move();
 
 		if (fallDown)
 		{
@@ -158,6 +160,25 @@ public abstract class PlayerControl : MonoBehaviour
 		{
 			ClampToScreen();
 		}
+	}
+
+	/// <summary>
+	/// The body is kinematic (Init), so the control moves it: feet on the ground hold it up, else it
+	/// falls with gravity; a falling dead player drops through everything.
+	/// </summary>
+	void Move()
+	{
+		Vector2 v = GetVelocity();
+		if (feetCollision && !fallDown && v.y <= 0f)
+		{
+			v.y = 0f;
+		}
+		else if (!freezeY)
+		{
+			v.y += Physics2D.gravity.y * GetGravityScale() * Time.fixedDeltaTime;
+		}
+		SetVelocity(v);
+		myTransform.position += (Vector3)(v * Time.fixedDeltaTime);
 	}
 
 	/// <summary>Keeps the player below the top and left of the right screen edge.</summary>

@@ -70,16 +70,15 @@ public class RunTests
 	}
 
 	[Fact]
-	public void AShieldLayerTakesTheFallAndTheInvincibleRunnerSmashesTheObstacle()
+	public void AShieldLayerTakesTheCrashAndTheInvincibleRunnerSmashesTheObstacle()
 	{
-		GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
+		GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Tutorial);
 		Game.stateSwitcher.SetShieldLayers(1);
-		World.Run(5f);
+		GameWorld.RunUntil(() => GameObject.Find("2003(Clone)") is GameObject obstacle && obstacle.GetComponent<ObjectSmashAway>() != null);
 		Assert.False(GameWorld.Player.playerDead);
 		Assert.False(Game.stateSwitcher.HasShieldLayer());
 		Assert.True(GameWorld.Player.IsInvincible());
-		Assert.NotNull(GameObject.Find("2003(Clone)").GetComponent<ObjectSmashAway>());
-		Assert.Equal(9.5f, Game.ScrollController.GetScrollSpeed());
+		Assert.Equal(8f, Game.ScrollController.GetScrollSpeed());
 	}
 
 	[Fact]
@@ -253,9 +252,28 @@ public class RunTests
 		World.Run(2.6f);
 		Assert.Equal("Tap the screen to jump!", hint.GetComponent<UILabel>().text);
 		Assert.Equal("spr_MissonDoneBg01", hint.Find("Check1").GetComponent<UISprite>().spriteName);
-		GameWorld.Tap();
+		// A jump lands on the crowd, and only then is the next one allowed.
+		Rigidbody2D body = Game.Player.GetComponent<Rigidbody2D>();
+		for (int i = 1; i <= 3; i++)
+		{
+			GameWorld.Tap();
+			GameWorld.Tap();
+			Assert.Equal("spr_MissionDone01", hint.Find("Check" + i).GetComponent<UISprite>().spriteName);
+			Assert.Equal(i, Jumps());
+			GameWorld.RunUntil(() => body.velocity.y == 0f);
+		}
+		World.Run(1f);
+		Assert.Equal("Jump over the gaps!", hint.GetComponent<UILabel>().text);
+		Assert.Equal("spr_MissonDoneBg01", hint.Find("Check1").GetComponent<UISprite>().spriteName);
+
+		// Held from just before the obstacle, the jump glides on over the gap that follows it.
+		Transform player = Game.Player.transform;
+		GameWorld.RunUntil(() => GameObject.Find("2003(Clone)") is GameObject obstacle && obstacle.transform.position.x - player.position.x < 3f);
+		Input.BeginTouch(0, new Vector2(640, 300));
+		GameWorld.RunUntil(() => hint.Find("Check1").GetComponent<UISprite>().spriteName == "spr_MissionDone01", 4f);
+		Input.EndTouch(0);
+		Assert.False(GameWorld.Player.playerDead);
 		Assert.Equal("spr_MissionDone01", hint.Find("Check1").GetComponent<UISprite>().spriteName);
-		Assert.Equal("spr_MissonDoneBg01", hint.Find("Check2").GetComponent<UISprite>().spriteName);
 	}
 
 	[Fact]

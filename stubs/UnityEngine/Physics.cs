@@ -91,6 +91,8 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
+		public static Vector2 gravity = new Vector2(0f, -9.81f);
+
 		/// <summary>A collider's world shape at this step: a box of half sizes hx, hy, or a circle of radius hx.</summary>
 		internal struct Shape
 		{
