@@ -29,7 +29,11 @@ public class CrowdHandler : ScrollHandler
 		for (int row = 0; row < rows; row++)
 		{
 			ScrollItem last = sController.GetLastItemPosition(ScrollItemType.Crowd, row);
-			float x = Mathf.Max(last.transform != null ? last.transform.position.x + last.width : 0f, sController.GetGameOffset() + ScreenInfo.cameraRight);
+			float x = sController.GetGameOffset() + ScreenInfo.cameraRight;
+			if (last.transform != null)
+			{
+				x = Mathf.Max(x, last.transform.position.x + last.width);
+			}
 			GameObject go = new GameObject("Gap " + id + " " + row);
 			go.transform.parent = transform;
 			go.transform.position = new Vector3(x, rowHeight, rowDepths[row]);
