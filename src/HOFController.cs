@@ -17,16 +17,16 @@ public class HOFController
         {
             switch (((HOFInfo.HOFGameInfo)info).target)
             {
-                case HOFInfo.HOFGameInfo.Target.Missions: data.game[1] += amount; break;
-                case HOFInfo.HOFGameInfo.Target.Expenses: data.game[2] += amount; break;
-                case HOFInfo.HOFGameInfo.Target.ItemsUnlocked: data.game[3] += amount; break;
+                case HOFInfo.HOFGameInfo.Target.Missions: data.game[2] += amount; break;
+                case HOFInfo.HOFGameInfo.Target.Expenses: data.game[0] += amount; break;
+                case HOFInfo.HOFGameInfo.Target.ItemsUnlocked: data.game[1] += amount; break;
             }
         }
         else if (info is HOFInfo.HOFCollectionInfo)
         {
             switch (((HOFInfo.HOFCollectionInfo)info).target)
             {
-                case HOFInfo.HOFCollectionInfo.Target.Frame: data.collection[0] += amount; break;
+                case HOFInfo.HOFCollectionInfo.Target.Frame: data.collection[5] += amount; break;
             }
         }
         else if (info is HOFInfo.HOFMiniGameInfo)
@@ -61,7 +61,7 @@ public class HOFController
         {
             switch (((HOFInfo.HOFDistanceInfo)info).target)
             {
-                case HOFInfo.HOFDistanceInfo.Target.Scaffold: data.distance[1] += info.GetAmount(); break;
+                case HOFInfo.HOFDistanceInfo.Target.Scaffold: data.distance[4] += info.GetAmount(); break;
             }
         }
     }
@@ -71,7 +71,7 @@ public class HOFController
     {
         HallOfFameSaveData data = GameController.Instance.GetSaveDataContainer().hallOfFameSaveData;
         float meters = GameController.Instance.ScrollController.GetMetersF();
-        data.game[0]++;
+        data.game[3]++;
         data.distance[0] += meters;
         data.records[1] = Mathf.Max(data.records[1], meters);
         GameController.Instance.WriteSaveGame(false);

@@ -7,7 +7,7 @@ public class MissionTests
 	static GameController Game { get { return GameController.Instance; } }
 
 	[Fact]
-	public void ARunCompletesTheLevelsRecordMissionWhoseStarIsSavedAndCounted()
+	public void ARunCompletesTheLevelsRecordMissionWhoseStarIsSavedAndTheHallOfFameShowsEachCountUnderItsText()
 	{
 		string data = GameWorld.NewDataFolder();
 		PanelsController panels = GameWorld.OpenGame(data, GameWorld.Tutorial);
@@ -24,10 +24,27 @@ public class MissionTests
 		Assert.Equal(new[] { false, false, true }, level.missions.ConvertAll(m => m.priority.availability).ToArray());
 		Assert.True(level.starAnimation[0] && level.starAnimation[1]);
 		Assert.Equal(2, Game.GetStarCount());
-		HallOfFameSaveData statistics = Game.GetSaveDataContainer().hallOfFameSaveData;
-		Assert.Equal(1, statistics.game[0]);
-		Assert.Equal(2, statistics.game[1]);
-		Assert.Equal(6, statistics.collection[0]);
+
+		// One purchase, then the hall of fame shows each statistic beside its own text.
+		panels = GameWorld.OpenMenu(data);
+		Game.SetPlayerCoins(2500);
+		Backstage.Click(panels.Backstage, "Door_Upgrade");
+		World.Run(1f);
+		Backstage.Click(panels.Upgrade.transform.Find("Background/BG/Scroll View/Table/Jump"), "Button_Buy");
+		Backstage.Click(panels.Upgrade, "Button_Back");
+		World.Run(1f);
+		Backstage.Click(panels.Backstage, "Door_HallOfFame");
+		World.Run(1f);
+		string[] texts = panels.HallOfFame.transform.Find("Content/Scroll View/Text").GetComponent<UILabel>().text.Split('\n');
+		string[] values = panels.HallOfFame.transform.Find("Content/Scroll View/Numbers").GetComponent<UILabel>().text.Split('\n');
+		var rows = new System.Collections.Generic.Dictionary<string, string>();
+		for (int i = 0; i < texts.Length; i++) rows[texts[i].Replace("[989898]", "").Replace("[-]", "")] = values[i].Replace("[989898]", "").Replace("[-]", "");
+		Assert.Equal("1", rows["Games played"]);
+		Assert.Equal("2", rows["Missions completed"]);
+		Assert.Equal("2000", rows["Coins spent"]);
+		Assert.Equal("0", rows["Items unlocked"]);
+		Assert.Equal("6", rows["Frames collected"]);
+		Assert.Equal("0", rows["Coins collected"]);
 	}
 
 	[Fact]

@@ -110,7 +110,7 @@ public class RunTests
 		Assert.Same(panels.Score, panels.getTopPanel());
 		int meters = Game.ScrollController.GetMeters();
 		Assert.Equal(meters, Game.GetPlayerHighscore());
-		Assert.Equal(1, Game.GetSaveDataContainer().hallOfFameSaveData.game[0]);
+		Assert.Equal(1, Game.GetSaveDataContainer().hallOfFameSaveData.game[3]);
 		GameWorld.RunUntil(() => panels.Score.scoreState == Panel_Score.ScoreState.Finished);
 		Assert.Equal(meters + "m", panels.Score.transform.Find("Background/Actual Distance").GetComponent<UILabel>().text);
 		Assert.True(panels.Score.transform.Find("Background/NewHighScore").gameObject.activeSelf);
