@@ -57,6 +57,18 @@ public class WorldMapTests
 		Assert.Equal(-150f, cam.position.z, 1);
 		Assert.InRange(cam.position.x, 50f, (float)WorldMapController.Border_Europe.MAX_X);
 		Input.SetKey(KeyCode.K, false);
+		// Zoomed out at the left border, the other continent stays out of view.
+		Input.BeginTouch(0, new Vector2(40, 360));
+		World.Step();
+		for (int i = 1; i <= 30; i++)
+		{
+			Input.MoveTouch(0, new Vector2(40 + 60 * i, 360));
+			World.Step();
+		}
+		Input.EndTouch(0);
+		World.Run(1f);
+		Assert.InRange(cam.position.x, (float)WorldMapController.Border_Europe.MIN_X, -70f);
+		Assert.True(Camera.main.WorldToScreenPoint(MapWorld.Level("Airport North America").transform.position).x < 0f);
 		Input.SetKey(KeyCode.L, true);
 		World.Run(2f);
 		Assert.Equal(-80f, cam.position.z, 1);
