@@ -43,17 +43,27 @@ public class RunTests
 	}
 
 	[Fact]
-	public void ARunMeetsTheLevelsRecordsPowerUpsAndObstacleInTheirOrder()
+	public void ARunMeetsTheLevelsRecordsPowerUpsObstacleAndGapInTheirOrderAndCompletesAMission()
 	{
-		GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Tutorial);
+		GameWorld.Play(GameWorld.NewDataFolder(), 5002);
 		StateSwitcher player = Game.stateSwitcher;
 		GameWorld.RunUntil(player.HasMagnet);
 		Assert.Equal(75, Game.GetPlayerGameCoins());
 		GameWorld.RunUntil(player.HasDoubleCoin);
 		Assert.Equal(125, Game.GetPlayerGameCoins());
-		GameWorld.RunUntil(() => GameWorld.Player.playerDead);
+		// Held from just before the obstacle, the jump glides over it and the gap behind it.
+		Transform obstacle = null;
+		GameWorld.RunUntil(() => (obstacle = GameObject.Find("2003(Clone)")?.transform) != null && obstacle.position.x - Game.Player.transform.position.x < 3f);
 		Assert.Equal(175, Game.GetPlayerGameCoins());
-		Assert.NotEqual(Quaternion.identity, GameObject.Find("2003(Clone)/Gear").transform.rotation);
+		Input.BeginTouch(0, new Vector2(640, 300));
+		World.Run(2.8f);
+		Input.EndTouch(0);
+		Assert.NotEqual(Quaternion.identity, obstacle.Find("Gear").rotation);
+		var missions = MissionController.instance.GetActiveMissions();
+		GameWorld.RunUntil(() => GameWorld.Player.playerDead || missions[0].IsCompleted());
+		Assert.True(missions[0].IsCompleted());
+		Assert.Equal(1, missions[1].progress);
+		GameWorld.RunUntil(() => GameWorld.Player.playerDead);
 		Assert.Contains("TriggerDeathNoWalk", Game.Player.GetComponentInChildren<Animator>().TriggersSet);
 	}
 

@@ -27,7 +27,7 @@ public class WorldMapTests
 		Assert.True(Playable("Amsterdam") && !Grey("Amsterdam"));
 		Assert.True(MapWorld.Level("Paris").transform.localScale.x < 0.5f);
 		Assert.True(Shown("London") && Grey("London") && !Playable("London"));
-		Assert.False(Shown("Madrid") || Playable("Madrid"));
+		Assert.False(Shown("Rome") || Playable("Rome"));
 		Assert.False(Shown("Airport Europe"));
 		Assert.Equal(MapWorld.Level("Amsterdam").transform.position.x, GameObject.Find("Map/HUD/TourBus").transform.position.x);
 
@@ -112,23 +112,6 @@ public class WorldMapTests
 	}
 
 	[Fact]
-	public void WithEnoughStarsTheAirportFliesToTheOtherContinent()
-	{
-		var levels = new (int, int)[20];
-		for (int i = 0; i < levels.Length; i++) levels[i] = (5001 + i, 3);
-		PanelsController panels = MapWorld.OpenMap(GameWorld.NewDataFolder(), levels);
-		World.Run(1f);
-		MapWorld.Tap("Airport Europe");
-		Assert.Same(panels.Airport, panels.getTopPanel());
-		GameWorld.Click(panels.Airport, "Button_Fly");
-		World.Run(8f);
-		Assert.Equal(2, WorldMapController.Instance.GetActiveContinent().ID);
-		Assert.Equal("North America Tour", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
-		Assert.Equal(MapWorld.Level("Airport North America").transform.position.x, GameObject.Find("Map/HUD/TourBus").transform.position.x);
-		Assert.Same(panels.MenuHUD, panels.getTopPanel());
-	}
-
-	[Fact]
 	public void CompletingALevelUnlocksTheNextAsDoesTheDevelopmentBuildsCheat()
 	{
 		MapWorld.OpenMap(GameWorld.NewDataFolder());
@@ -147,10 +130,11 @@ public class WorldMapTests
 		Assert.True(Star("Berlin", 3) && Playable("Amsterdam"));
 		Assert.False(Playable("Paris"));
 
-		// The end of a completed run.
+		// The ends of completed runs: Paris, before the endless London, also unlocks Madrid.
 		GameController.Instance.CompleteLevel(5002, new bool[LevelSaveData.MissionCount], true);
+		GameController.Instance.CompleteLevel(5003, new bool[LevelSaveData.MissionCount], true);
 		MapWorld.Reopen();
-		Assert.True(Playable("Paris"));
+		Assert.True(Playable("Paris") && Playable("London") && Playable("Madrid"));
 	}
 
 	[Fact]
@@ -167,11 +151,11 @@ public class WorldMapTests
 	}
 
 	[Fact]
-	public void TheAirportCountsTheStarsOfAllLevelsAgainstTheOtherContinentsRequirement()
+	public void TheAirportFliesToTheOtherContinentOnceTheFirstContinentsLevelsAreDoneWithThreeStars()
 	{
-		var levels = new (int, int)[20];
-		for (int i = 0; i < levels.Length; i++) levels[i] = (5001 + i, i == 0 ? 2 : 3);
-		PanelsController panels = MapWorld.OpenMap(GameWorld.NewDataFolder(), levels);
+		// The save of a player who has done every level of the first continent, its airport unlocked, Berlin with a star short.
+		var levels = DB.instance.GetCategory(4).getItemsFromSubCategory(1).ConvertAll(item => (item.code, item.levelType == null ? 0 : item.code == 5001 ? 2 : 3));
+		PanelsController panels = MapWorld.OpenMap(GameWorld.NewDataFolder(), levels.ToArray());
 		World.Run(1f);
 		MapWorld.Tap("Airport Europe");
 		UILabel stars = panels.Airport.transform.Find("starAmount").GetComponent<UILabel>();
@@ -186,6 +170,12 @@ public class WorldMapTests
 		MapWorld.Tap("Airport Europe");
 		Assert.Equal(Color.white, stars.color);
 		Assert.True(panels.Airport.transform.Find("Button_Fly").GetComponent<UIButton>().enabled);
+		GameWorld.Click(panels.Airport, "Button_Fly");
+		// The bus drives the road through the continent's levels to its airport.
+		GameWorld.RunUntil(() => WorldMapController.Instance.GetActiveContinent().ID == 2, 20f);
+		Assert.Equal("North America Tour", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
+		Assert.Equal(MapWorld.Level("Airport North America").transform.position.x, GameObject.Find("Map/HUD/TourBus").transform.position.x);
+		Assert.Same(panels.MenuHUD, panels.getTopPanel());
 	}
 
 	[Fact]
