@@ -316,6 +316,8 @@ public class GameController : MonoBehaviour
         {
             gameStarted = true;
             miniGameCompleted = false;
+            // A level counts as played once its run starts, from the map or the backstage.
+            GetCurrentLevelData().levelPlayed = true;
             GrantRunPowerUps();
         }
     }
@@ -503,9 +505,7 @@ public class GameController : MonoBehaviour
         int code = FirstLevel + levelId;
         CurrentLevel = DB.instance.GetItem(code);
         saveDataContainer.playerSaveData.lastPlayedLevel = code;
-        LevelSaveData data = GetLevelData(code) ?? AddLevelData(code);
-        data.levelPlayed = true;
-        data.unlockAnimation = false;
+        (GetLevelData(code) ?? AddLevelData(code)).unlockAnimation = false;
     }
 
     /// <summary>

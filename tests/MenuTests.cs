@@ -25,9 +25,13 @@ public class MenuTests
 		Assert.True(panels.MenuHUD.gameObject.activeSelf);
 		Assert.Equal("Backstage", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
 
+		GameWorld.Save.analyticsEnabled = 0;
 		UICamera.Click(panels.MenuHUD.transform.Find("HUD_Button_Play").gameObject);
 		World.Run(1f);
 		Assert.Equal((int)GameController.Scenes.Game, Application.loadedLevel);
+		// The run started from there counts its level as played.
+		GameWorld.Click(PanelsController.Instance.MainMenu, "Button_Play");
+		Assert.True(GameController.Instance.GetLevelData(GameWorld.Tutorial).levelPlayed);
 
 		GameWorld.Start(GameWorld.NewDataFolder());
 		panels = PanelsController.Instance;

@@ -17,7 +17,7 @@ public class WorldMapTests
 	public void TheGamesBackButtonOpensTheMapWithEachLevelFromTheDatabaseAndTheSave()
 	{
 		PanelsController panels = GameWorld.OpenGame(GameWorld.NewDataFolder(), 5002);
-		MapWorld.Record(5001, 2);
+		MapWorld.Record(5001, 2).levelPlayed = true;
 		MapWorld.Record(5003, 0).unlockAnimation = true;
 		GameWorld.Click(panels.MenuHUD, "HUD_Button_Back");
 		GameWorld.RunUntil(() => Application.loadedLevel == (int)GameController.Scenes.WorldMap);
@@ -33,8 +33,9 @@ public class WorldMapTests
 
 		World.Run(1f);
 		Assert.Equal(1f, MapWorld.Level("Paris").transform.localScale.x, 1);
-		Assert.Equal(1f, MapWorld.Level("Amsterdam").transform.localScale.x);
-		Assert.NotEqual(1f, MapWorld.Level("Berlin").transform.localScale.x);
+		// Picked but not run yet, Amsterdam pulses; Berlin, played, does not.
+		Assert.NotEqual(1f, MapWorld.Level("Amsterdam").transform.localScale.x);
+		Assert.Equal(1f, MapWorld.Level("Berlin").transform.localScale.x);
 	}
 
 	[Fact]
