@@ -17,7 +17,7 @@ public class WorldMapTests
 	public void TheGamesBackButtonOpensTheMapWithEachLevelFromTheDatabaseAndTheSave()
 	{
 		PanelsController panels = GameWorld.OpenGame(GameWorld.NewDataFolder(), 5002);
-		MapWorld.Record(5001, 2);
+		MapWorld.Record(5001, 2).levelPlayed = true;
 		MapWorld.Record(5003, 0).unlockAnimation = true;
 		GameWorld.Click(panels.MenuHUD, "HUD_Button_Back");
 		GameWorld.RunUntil(() => Application.loadedLevel == (int)GameController.Scenes.WorldMap);
@@ -27,14 +27,15 @@ public class WorldMapTests
 		Assert.True(Playable("Amsterdam") && !Grey("Amsterdam"));
 		Assert.True(MapWorld.Level("Paris").transform.localScale.x < 0.5f);
 		Assert.True(Shown("London") && Grey("London") && !Playable("London"));
-		Assert.False(Shown("Madrid") || Playable("Madrid"));
+		Assert.False(Shown("Rome") || Playable("Rome"));
 		Assert.False(Shown("Airport Europe"));
 		Assert.Equal(MapWorld.Level("Amsterdam").transform.position.x, GameObject.Find("Map/HUD/TourBus").transform.position.x);
 
 		World.Run(1f);
 		Assert.Equal(1f, MapWorld.Level("Paris").transform.localScale.x, 1);
-		Assert.Equal(1f, MapWorld.Level("Amsterdam").transform.localScale.x);
-		Assert.NotEqual(1f, MapWorld.Level("Berlin").transform.localScale.x);
+		// Picked but not run yet, Amsterdam pulses; Berlin, played, does not.
+		Assert.NotEqual(1f, MapWorld.Level("Amsterdam").transform.localScale.x);
+		Assert.Equal(1f, MapWorld.Level("Berlin").transform.localScale.x);
 	}
 
 	[Fact]
@@ -57,6 +58,18 @@ public class WorldMapTests
 		Assert.Equal(-150f, cam.position.z, 1);
 		Assert.InRange(cam.position.x, 50f, (float)WorldMapController.Border_Europe.MAX_X);
 		Input.SetKey(KeyCode.K, false);
+		// Zoomed out at the left border, the other continent stays out of view.
+		Input.BeginTouch(0, new Vector2(40, 360));
+		World.Step();
+		for (int i = 1; i <= 30; i++)
+		{
+			Input.MoveTouch(0, new Vector2(40 + 60 * i, 360));
+			World.Step();
+		}
+		Input.EndTouch(0);
+		World.Run(1f);
+		Assert.InRange(cam.position.x, (float)WorldMapController.Border_Europe.MIN_X, -70f);
+		Assert.True(Camera.main.WorldToScreenPoint(MapWorld.Level("Airport North America").transform.position).x < 0f);
 		Input.SetKey(KeyCode.L, true);
 		World.Run(2f);
 		Assert.Equal(-80f, cam.position.z, 1);
@@ -100,23 +113,6 @@ public class WorldMapTests
 	}
 
 	[Fact]
-	public void WithEnoughStarsTheAirportFliesToTheOtherContinent()
-	{
-		var levels = new (int, int)[20];
-		for (int i = 0; i < levels.Length; i++) levels[i] = (5001 + i, 3);
-		PanelsController panels = MapWorld.OpenMap(GameWorld.NewDataFolder(), levels);
-		World.Run(1f);
-		MapWorld.Tap("Airport Europe");
-		Assert.Same(panels.Airport, panels.getTopPanel());
-		GameWorld.Click(panels.Airport, "Button_Fly");
-		World.Run(8f);
-		Assert.Equal(2, WorldMapController.Instance.GetActiveContinent().ID);
-		Assert.Equal("North America Tour", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
-		Assert.Equal(MapWorld.Level("Airport North America").transform.position.x, GameObject.Find("Map/HUD/TourBus").transform.position.x);
-		Assert.Same(panels.MenuHUD, panels.getTopPanel());
-	}
-
-	[Fact]
 	public void CompletingALevelUnlocksTheNextAsDoesTheDevelopmentBuildsCheat()
 	{
 		MapWorld.OpenMap(GameWorld.NewDataFolder());
@@ -135,10 +131,11 @@ public class WorldMapTests
 		Assert.True(Star("Berlin", 3) && Playable("Amsterdam"));
 		Assert.False(Playable("Paris"));
 
-		// The end of a completed run.
+		// The ends of completed runs: Paris, before the endless London, also unlocks Madrid.
 		GameController.Instance.CompleteLevel(5002, new bool[LevelSaveData.MissionCount], true);
+		GameController.Instance.CompleteLevel(5003, new bool[LevelSaveData.MissionCount], true);
 		MapWorld.Reopen();
-		Assert.True(Playable("Paris"));
+		Assert.True(Playable("Paris") && Playable("London") && Playable("Madrid"));
 	}
 
 	[Fact]
@@ -155,11 +152,11 @@ public class WorldMapTests
 	}
 
 	[Fact]
-	public void TheAirportCountsTheStarsOfAllLevelsAgainstTheOtherContinentsRequirement()
+	public void TheAirportFliesToTheOtherContinentOnceTheFirstContinentsLevelsAreDoneWithThreeStars()
 	{
-		var levels = new (int, int)[20];
-		for (int i = 0; i < levels.Length; i++) levels[i] = (5001 + i, i == 0 ? 2 : 3);
-		PanelsController panels = MapWorld.OpenMap(GameWorld.NewDataFolder(), levels);
+		// The save of a player who has done every level of the first continent, its airport unlocked, Berlin with a star short.
+		var levels = DB.instance.GetCategory(4).getItemsFromSubCategory(1).ConvertAll(item => (item.code, item.levelType == null ? 0 : item.code == 5001 ? 2 : 3));
+		PanelsController panels = MapWorld.OpenMap(GameWorld.NewDataFolder(), levels.ToArray());
 		World.Run(1f);
 		MapWorld.Tap("Airport Europe");
 		UILabel stars = panels.Airport.transform.Find("starAmount").GetComponent<UILabel>();
@@ -174,6 +171,12 @@ public class WorldMapTests
 		MapWorld.Tap("Airport Europe");
 		Assert.Equal(Color.white, stars.color);
 		Assert.True(panels.Airport.transform.Find("Button_Fly").GetComponent<UIButton>().enabled);
+		GameWorld.Click(panels.Airport, "Button_Fly");
+		// The bus drives the road through the continent's levels to its airport.
+		GameWorld.RunUntil(() => WorldMapController.Instance.GetActiveContinent().ID == 2, 20f);
+		Assert.Equal("North America Tour", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
+		Assert.Equal(MapWorld.Level("Airport North America").transform.position.x, GameObject.Find("Map/HUD/TourBus").transform.position.x);
+		Assert.Same(panels.MenuHUD, panels.getTopPanel());
 	}
 
 	[Fact]
