@@ -59,6 +59,10 @@ public class MenuTests
 
 		Press(KeyCode.Escape);
 		Assert.Same(panels.QuitPanel, Top);
+		// The covered backstage takes no tap: its door's collider is off.
+		UICamera.Click(panels.Backstage.transform.Find("Door_Customization").gameObject);
+		World.Step();
+		Assert.False(panels.IsFading());
 		UICamera.Click(panels.QuitPanel.transform.Find("Button_No").gameObject);
 		Assert.Same(panels.Backstage, Top);
 	}

@@ -188,6 +188,7 @@ public class MiniGameTests
 		PanelsController panels = PanelsController.Instance;
 		Assert.Equal((int)GameController.Scenes.Game, Application.loadedLevel);
 		Assert.False(panels.MainMenu.transform.Find("Button_MiniGame").gameObject.activeSelf);
+		GameWorld.Click(panels.Analytics, "Button_No");
 		GameWorld.Click(panels.MainMenu, "Button_Play");
 		StateSwitcher player = GameController.Instance.stateSwitcher;
 		Assert.True(player.HasShieldLayer());

@@ -15,11 +15,12 @@ public class UICamera : MonoBehaviour
 		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
-	/// <summary>A tap on the object: press, release, click; NGUI's ray misses an object whose collider is off.</summary>
+	/// <summary>A tap on the object: press, release, click; NGUI's ray reaches only an object with an enabled collider.</summary>
 	public static void Click(GameObject go)
 	{
-		Collider2D collider = go != null ? go.GetComponent<Collider2D>() : null;
-		if (collider != null && !collider.enabled) return;
+		Collider collider = go != null ? go.GetComponent<Collider>() : null;
+		Collider2D collider2D = go != null ? go.GetComponent<Collider2D>() : null;
+		if ((collider == null || !collider.enabled) && (collider2D == null || !collider2D.enabled)) return;
 		Notify(go, "OnPress", true);
 		Notify(go, "OnPress", false);
 		Notify(go, "OnClick", null);
