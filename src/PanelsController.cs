@@ -624,12 +624,13 @@ public class PanelsController : MonoBehaviour
 		switch (FadeMode)
 		{
 			case FadingMode.Backstage:
-				Instance.Backstage.OpenBackStageFrom(Origin);
 				From.Deactivate();
                 // A DIRECT transition keeps the source panel on the stack beneath the backstage.
                 if(Origin != Panel_Backstage.TransitionTarget.DIRECT)
 				    RemoveFromStack(From);
                 AddToStack(Backstage);
+				// Opened once on top of the stack, so its Enable sets up the menu bar again.
+				Instance.Backstage.OpenBackStageFrom(Origin);
 				break;
 			
 			case FadingMode.FadeOpen:

@@ -34,6 +34,22 @@ public class ScreensTests
 	}
 
 	[Fact]
+	public void AfterTheOffersOverARoomTheBackstageGetsItsMenuBarBack()
+	{
+		PanelsController panels = Backstage.OpenRoom("Door_Upgrade", 0);
+		UILabel title = panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>();
+		Assert.Equal("Upgrades", title.text);
+		Click(panels.Upgrade, "Background/BG/Scroll View/Table/Jump/Button_Buy");
+		World.Run(0.5f);
+		Assert.Equal("Shop", title.text);
+		Click(panels.Offers, "Button_Close");
+		Click(panels.Upgrade, "Button_Back");
+		World.Run(1f);
+		Assert.Equal("Backstage", title.text);
+		Assert.True(panels.MenuHUD.transform.Find("HUD_Button_Play").gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void TheHallOfFameShowsTheStatisticsWithoutZeroRowsAndLeadsToOptionsAndShop()
 	{
 		PanelsController panels = GameWorld.OpenMenu(GameWorld.NewDataFolder());
