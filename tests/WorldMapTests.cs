@@ -177,6 +177,16 @@ public class WorldMapTests
 	}
 
 	[Fact]
+	public void TheBackKeyOnTheMapAsksToQuit()
+	{
+		PanelsController panels = MapWorld.OpenMap(GameWorld.NewDataFolder());
+		World.Run(1f);
+		Input.SetKey(KeyCode.Escape, true);
+		World.Step();
+		Assert.Same(panels.QuitPanel, panels.getTopPanel());
+	}
+
+	[Fact]
 	public void ANewStarAnimatesOnce()
 	{
 		MapWorld.OpenMap(GameWorld.NewDataFolder(), (5001, 1));
