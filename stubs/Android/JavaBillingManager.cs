@@ -2,7 +2,8 @@
 // service: in-app purchases are supported, every item of a module's backend data is listed (name
 // = id, at one price), and a purchase fails as cancelled unless a test's own call has marked the
 // item paid. A paid consumable is used up by its purchase; a paid managed item stays owned and is
-// what a restore answers. Answers go through the proxy given to configure.
+// what a restore answers. Purchases asked are kept in a list. Answers go through the proxy given to
+// configure.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,6 +23,9 @@ namespace Android
 		static AndroidJavaProxy listener;
 		static readonly Dictionary<string, JavaHashMap> modules = new Dictionary<string, JavaHashMap>();
 		static readonly HashSet<string> paid = new HashSet<string>();
+
+		/// <summary>The purchases asked of the store, in order, each with how it ended.</summary>
+		public static readonly List<string> purchases = new List<string>();
 
 		/// <summary>The player pays for the item: its next purchase succeeds.</summary>
 		public static void MarkPaid(string itemIdentifier)
@@ -68,6 +72,7 @@ namespace Android
 
 		public static void requestPurchase(string moduleIdentifier, string itemIdentifier)
 		{
+			purchases.Add(itemIdentifier + (paid.Contains(itemIdentifier) ? ": paid" : ": cancelled"));
 			if (!paid.Contains(itemIdentifier))
 			{
 				listener.Invoke("onPurchaseFailure", new object[] { moduleIdentifier, itemIdentifier, ErrorUserCancelled });
