@@ -36,6 +36,10 @@ public class HeightColliders : MonoBehaviour {
 			colliderTransform = transform.Find("HeightCol");
 		}
 		colliderTransform.gameObject.SetActive(active);
+		// Switched on again it grabs a living player who fell below it back up onto the crowd.
+		if (active && GameController.Instance.Player) {
+			GameController.Instance.Player.GetComponent<PlayerControl>().BackOnCrowd();
+		}
 	}
 	
 	public bool IsColliderActive() {

@@ -211,6 +211,17 @@ public abstract class PlayerControl : MonoBehaviour
 		myTransform.position = new Vector3(defaultPositionX, Mathf.Max(myTransform.position.y, startY), myTransform.position.z);
 	}
 
+	/// <summary>Brings a living player below the crowd's height back up onto the crowd; a dead one drops through.</summary>
+	public void BackOnCrowd()
+	{
+		if (playerDead || myTransform.position.y >= startY)
+		{
+			return;
+		}
+		myTransform.position = new Vector3(myTransform.position.x, startY, myTransform.position.z);
+		SetVelocityY(0f);
+	}
+
 	public abstract void Crash(string tag, Collider2D other = null, bool ignorePlayerDead = false, bool manualGameAbort = false);
 
 	public abstract void Collision(string tag, PlayerCollisionResponder.BodyPart bodyPart = PlayerCollisionResponder.BodyPart.Feet, Collider2D other = null);

@@ -102,6 +102,21 @@ public class RunTests
 	}
 
 	[Fact]
+	public void ARevivedRunnerWhoFallsIntoAGapIsBackOnTheCrowdAfterIt()
+	{
+		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
+		GameWorld.RunUntil(() => panels.Revive.gameObject.activeSelf);
+		GameWorld.Click(panels.Revive, "Popup/Button_Revive");
+		World.Run(1f);
+		Transform player = Game.Player.transform;
+		GameWorld.RunUntil(() => player.position.y < -1.5f);
+		Assert.True(GameWorld.Player.IsInvincible());
+		World.Run(1f);
+		Assert.InRange(player.position.y, -0.1f, 0f);
+		Assert.False(GameWorld.Player.playerDead);
+	}
+
+	[Fact]
 	public void DecliningTheReviveCountsTheScoreSavesTheHighscoreAndItsButtonsLeave()
 	{
 		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
