@@ -174,7 +174,8 @@ public class GameController : MonoBehaviour
 
     void Update()
     {
-        if (gameStarted && state == GameState.Game)
+        // The level's clock runs only while the runner runs, not while he lies dead.
+        if (gameStarted && state == GameState.Game && stateSwitcher && !stateSwitcher.GetCurrentControl().playerDead)
         {
             levelTimer += Time.deltaTime;
             // A level with a time limit is completed when its time is up: the tour bus is reached.

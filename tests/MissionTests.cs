@@ -42,6 +42,22 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void ADeathJustBeforeTheTimeIsUpCompletesNothingAndOffersTheReviveAlone()
+	{
+		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Tutorial);
+		Game.stateSwitcher.SetShieldLayers(3);
+		GameWorld.RunUntil(() => Game.GetRemainLevelTime() < 1f, 70f);
+		Game.stateSwitcher.SetShieldLayers(0);
+		GameWorld.Player.SetVincible();
+		AssetLoaderSDL.Instance.GetAsset(2003).transform.position = Game.Player.transform.position;
+		World.Run(2.5f);
+		Assert.True(GameWorld.Player.playerDead);
+		Assert.Same(panels.Revive, panels.getTopPanel());
+		Assert.False(panels.LevelScore.gameObject.activeSelf);
+		Assert.False(Game.GetLevelData(GameWorld.Tutorial).completed);
+	}
+
+	[Fact]
 	public void AMissionCountsOnlyItsOwnEventsAndStaysDone()
 	{
 		GameWorld.OpenGame(GameWorld.NewDataFolder(), GameWorld.Tutorial);
