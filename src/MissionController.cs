@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using gamedatabase;
+using UnityEngine;
 
 /// <summary>
 /// The missions of the level being played: it counts the events of the run for them and, when the
@@ -48,6 +49,16 @@ public class MissionController
     {
         Mission mission = Create(levelCode, slot);
         return mission.target == null ? string.Empty : string.Format(galrerel.Language.Get("T_MISSION_" + mission.target), mission.goal);
+    }
+
+    /// <summary>Fills a panel's rows of the level's missions: each mission's text, and its star once done.</summary>
+    public static void ShowMissions(LevelSaveData level, UILabel[] labels, GameObject[] stars)
+    {
+        for (int i = 0; i < labels.Length && i < level.missions.Count; i++)
+        {
+            labels[i].text = Describe(level.code, i);
+            stars[i].SetActive(!level.missions[i].priority.availability);
+        }
     }
 
     public void SendInfo(MissionInfo info)

@@ -20,12 +20,7 @@ public class Panel_IngameMenu : Panel
 
     protected override void SDLPanel_OnOpen()
     {
-        LevelSaveData level = GameController.Instance.GetCurrentLevelData();
-        for (int i = 0; i < missionLabels.Length && i < level.missions.Count; i++)
-        {
-            missionLabels[i].text = MissionController.Describe(level.code, i);
-            missionStars[i].SetActive(!level.missions[i].priority.availability);
-        }
+        MissionController.ShowMissions(GameController.Instance.GetCurrentLevelData(), missionLabels, missionStars);
     }
 
     public void Hide()

@@ -13,12 +13,7 @@ public class Panel_MapMissions : Panel
 
     protected override void SDLPanel_OnOpen()
     {
-        LevelSaveData level = WorldMapController.Instance.GetActiveLevel().levelSaveData;
-        for (int i = 0; i < missionStars.Length && i < level.missions.Count; i++)
-        {
-            missionStars[i].SetActive(!level.missions[i].priority.availability);
-            missionLabels[i].text = MissionController.Describe(level.code, i);
-        }
+        MissionController.ShowMissions(WorldMapController.Instance.GetActiveLevel().levelSaveData, missionLabels, missionStars);
     }
 
     public void ButtonClose()
