@@ -15,8 +15,14 @@ public class Panel_HUD : Panel
     void Update()
     {
         metersLabel.text = GameController.Instance.ScrollController.GetMeters() + "m";
-        System.TimeSpan left = System.TimeSpan.FromSeconds(GameController.Instance.GetRemainLevelTime());
-        timeLabel.text = string.Format("{0:D2}:{1:D2}", left.Minutes, left.Seconds);
+        timeLabel.text = TimeText(GameController.Instance.GetRemainLevelTime());
+    }
+
+    /// <summary>Seconds as minutes and seconds, e.g. 00:42.</summary>
+    public static string TimeText(float seconds)
+    {
+        System.TimeSpan time = System.TimeSpan.FromSeconds(seconds);
+        return string.Format("{0:D2}:{1:D2}", time.Minutes, time.Seconds);
     }
 
     /// <summary>Pauses the run and opens the pause menu.</summary>

@@ -3,10 +3,24 @@ using UnityEngine;
 
 /// <summary>
 /// Result screen of a level with a time limit (endless levels get Panel_Score): it ends the run
-/// for missions and the hall of fame and offers backstage, restart and map.
+/// for missions and the hall of fame, shows the run's result (finished or not, the time run in
+/// Counter_Time, the coins, the level's missions with their stars) and offers backstage, restart
+/// and map.
 /// </summary>
 public class Panel_LevelScore : Panel
 {
+    [SerializeField]
+    private UILabel resultLabel;
+    [SerializeField]
+    private UILabel timeLabel;
+    [SerializeField]
+    private UILabel coinsLabel;
+    /// <summary>The level's missions: a text and a star each.</summary>
+    [SerializeField]
+    private UILabel[] missionLabels = new UILabel[0];
+    [SerializeField]
+    private GameObject[] missionStars = new GameObject[0];
+
     protected override void SDLPanel_OnOpen()
     {
         SetSideBarsClosed();
@@ -26,6 +40,13 @@ public class Panel_LevelScore : Panel
             Debug.LogException(ex);
         }
         HOFController.instance.GameEnded();
+
+        // The level is finished when the runner ran its time out; the counter shows the time run.
+        float left = GameController.Instance.GetRemainLevelTime();
+        resultLabel.text = galrerel.Language.Get(left > 0f ? "T_LEVEL_NOT_FINISHED" : "T_LEVEL_FINISHED");
+        timeLabel.text = Panel_HUD.TimeText(GameController.Instance.GetLevelTime() - left);
+        coinsLabel.text = GameController.Instance.GetPlayerGameCoins().ToString();
+        MissionController.ShowMissions(GameController.Instance.GetCurrentLevelData(), missionLabels, missionStars);
     }
 
     protected override void SDLPanel_OnOpenAndActive()

@@ -18,6 +18,13 @@ public class MissionTests
 		Assert.True(MissionController.instance.GetActiveMissions()[0].IsCompleted());
 		GameWorld.Click(panels.Revive, "Popup/Button_No");
 		GameWorld.RunUntil(() => panels.LevelScore.gameObject.activeSelf);
+		Transform score = panels.LevelScore.transform;
+		Assert.Equal("Level not finished", score.Find("Result").GetComponent<UILabel>().text);
+		Assert.Equal("00:06", score.Find("Counter_Time/Label").GetComponent<UILabel>().text);
+		Assert.Equal("175", score.Find("Coins/Label").GetComponent<UILabel>().text);
+		Assert.Equal("Collect 6 records", score.Find("Mission2/Label").GetComponent<UILabel>().text);
+		Assert.True(score.Find("Mission1/Star").gameObject.activeSelf && score.Find("Mission2/Star").gameObject.activeSelf);
+		Assert.False(score.Find("Mission3/Star").gameObject.activeSelf);
 
 		GameWorld.Start(data);
 		LevelSaveData level = Game.GetLevelData(GameWorld.Tutorial);
@@ -39,6 +46,7 @@ public class MissionTests
 		Assert.True(Game.GetLevelData(GameWorld.Tutorial).completed);
 		Assert.NotNull(Game.GetLevelData(5002));
 		Assert.Equal(GameController.GameState.GameOver, Game.State());
+		Assert.Equal("Level finished!", panels.LevelScore.transform.Find("Result").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
