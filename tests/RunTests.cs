@@ -124,6 +124,9 @@ public class RunTests
 		GameWorld.Click(panels.Revive, "Popup/Button_No");
 		Assert.Same(panels.Score, panels.getTopPanel());
 		int meters = Game.ScrollController.GetMeters();
+		GameWorld.RunUntil(() => panels.EndlessMissionScorePanel.gameObject.activeSelf);
+		Assert.Equal("Collect 10 records", panels.EndlessMissionScorePanel.transform.Find("Mission1/Label").GetComponent<UILabel>().text);
+		Assert.False(panels.EndlessMissionScorePanel.transform.Find("Mission1/Star").gameObject.activeSelf);
 		Assert.Equal(meters, Game.GetPlayerHighscore());
 		Assert.Equal(1, Game.GetSaveDataContainer().hallOfFameSaveData.game[0]);
 		GameWorld.RunUntil(() => panels.Score.scoreState == Panel_Score.ScoreState.Finished);
