@@ -11,6 +11,12 @@ public class Panel_HUD : Panel
     [SerializeField]
     private UILabel timeLabel;
 
+    /// <summary>As the tutorial shows them: the meters only on endless levels, the time only on timed ones.</summary>
+    void Awake()
+    {
+        transform.Find(GameController.Instance.IsEndlessLevel() ? "Counter_Time" : "Counter_Meters").gameObject.SetActive(false);
+    }
+
     /// <summary>Shows the meters run and the time left of the level.</summary>
     void Update()
     {

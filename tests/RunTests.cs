@@ -37,6 +37,7 @@ public class RunTests
 		Assert.Equal(coins + 50, Game.GetPlayerCoins());
 		Assert.Equal("50", panels.HudPanel.transform.Find("CoinBar/Coins").GetComponent<UILabel>().text);
 		Assert.Equal(Game.ScrollController.GetMeters() + "m", panels.HudPanel.transform.Find("Counter_Meters/Label").GetComponent<UILabel>().text);
+		Assert.False(panels.HudPanel.transform.Find("Counter_Time").gameObject.activeSelf);
 		Assert.Equal("10m", GameObject.Find("4016(Clone)/Distance Text").GetComponent<TextMesh>().text);
 		Assert.Equal("12m", GameObject.Find("4015(Clone)/Score Text").GetComponent<TextMesh>().text);
 		Assert.True(GameObject.Find("Gap 0 0").transform.position.x < ScreenInfo.cameraRight);
