@@ -18,6 +18,13 @@ public class MissionTests
 		Assert.True(MissionController.instance.GetActiveMissions()[0].IsCompleted());
 		GameWorld.Click(panels.Revive, "Popup/Button_No");
 		GameWorld.RunUntil(() => panels.LevelScore.gameObject.activeSelf);
+		Transform score = panels.LevelScore.transform;
+		Assert.Equal("Level not finished", score.Find("Result").GetComponent<UILabel>().text);
+		Assert.Equal("00:06", score.Find("Counter_Time/Label").GetComponent<UILabel>().text);
+		Assert.Equal("175", score.Find("Coins/Label").GetComponent<UILabel>().text);
+		Assert.Equal("Collect 6 records", score.Find("Mission2/Label").GetComponent<UILabel>().text);
+		Assert.True(score.Find("Mission1/Star").gameObject.activeSelf && score.Find("Mission2/Star").gameObject.activeSelf);
+		Assert.False(score.Find("Mission3/Star").gameObject.activeSelf);
 
 		GameWorld.Start(data);
 		LevelSaveData level = Game.GetLevelData(GameWorld.Tutorial);
@@ -56,6 +63,23 @@ public class MissionTests
 		Assert.True(Game.GetLevelData(GameWorld.Tutorial).completed);
 		Assert.NotNull(Game.GetLevelData(5002));
 		Assert.Equal(GameController.GameState.GameOver, Game.State());
+		Assert.Equal("Level finished!", panels.LevelScore.transform.Find("Result").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void ADeathJustBeforeTheTimeIsUpCompletesNothingAndOffersTheReviveAlone()
+	{
+		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Tutorial);
+		Game.stateSwitcher.SetShieldLayers(3);
+		GameWorld.RunUntil(() => Game.GetRemainLevelTime() < 1f, 70f);
+		Game.stateSwitcher.SetShieldLayers(0);
+		GameWorld.Player.SetVincible();
+		AssetLoaderSDL.Instance.GetAsset(2003).transform.position = Game.Player.transform.position;
+		World.Run(2.5f);
+		Assert.True(GameWorld.Player.playerDead);
+		Assert.Same(panels.Revive, panels.getTopPanel());
+		Assert.False(panels.LevelScore.gameObject.activeSelf);
+		Assert.False(Game.GetLevelData(GameWorld.Tutorial).completed);
 	}
 
 	[Fact]

@@ -37,6 +37,7 @@ public class RunTests
 		Assert.Equal(coins + 50, Game.GetPlayerCoins());
 		Assert.Equal("50", panels.HudPanel.transform.Find("CoinBar/Coins").GetComponent<UILabel>().text);
 		Assert.Equal(Game.ScrollController.GetMeters() + "m", panels.HudPanel.transform.Find("Counter_Meters/Label").GetComponent<UILabel>().text);
+		Assert.False(panels.HudPanel.transform.Find("Counter_Time").gameObject.activeSelf);
 		Assert.Equal("10m", GameObject.Find("4016(Clone)/Distance Text").GetComponent<TextMesh>().text);
 		Assert.Equal("12m", GameObject.Find("4015(Clone)/Score Text").GetComponent<TextMesh>().text);
 		Assert.True(GameObject.Find("Gap 0 0").transform.position.x < ScreenInfo.cameraRight);
@@ -112,6 +113,21 @@ public class RunTests
 	}
 
 	[Fact]
+	public void ARevivedRunnerWhoFallsIntoAGapIsBackOnTheCrowdAfterIt()
+	{
+		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
+		GameWorld.RunUntil(() => panels.Revive.gameObject.activeSelf);
+		GameWorld.Click(panels.Revive, "Popup/Button_Revive");
+		World.Run(1f);
+		Transform player = Game.Player.transform;
+		GameWorld.RunUntil(() => player.position.y < -1.5f);
+		Assert.True(GameWorld.Player.IsInvincible());
+		World.Run(1f);
+		Assert.InRange(player.position.y, -0.1f, 0f);
+		Assert.False(GameWorld.Player.playerDead);
+	}
+
+	[Fact]
 	public void DecliningTheReviveCountsTheScoreSavesTheHighscoreAndItsButtonsLeave()
 	{
 		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Endless);
@@ -119,6 +135,9 @@ public class RunTests
 		GameWorld.Click(panels.Revive, "Popup/Button_No");
 		Assert.Same(panels.Score, panels.getTopPanel());
 		int meters = Game.ScrollController.GetMeters();
+		GameWorld.RunUntil(() => panels.EndlessMissionScorePanel.gameObject.activeSelf);
+		Assert.Equal("Collect 10 records", panels.EndlessMissionScorePanel.transform.Find("Mission1/Label").GetComponent<UILabel>().text);
+		Assert.False(panels.EndlessMissionScorePanel.transform.Find("Mission1/Star").gameObject.activeSelf);
 		Assert.Equal(meters, Game.GetPlayerHighscore());
 		Assert.Equal(1, Game.GetSaveDataContainer().hallOfFameSaveData.game[3]);
 		GameWorld.RunUntil(() => panels.Score.scoreState == Panel_Score.ScoreState.Finished);
