@@ -63,10 +63,13 @@ public class MenuTests
 
 		Press(KeyCode.Escape);
 		Assert.Same(panels.QuitPanel, Top);
-		// The covered backstage takes no tap: its door's collider is off.
-		UICamera.Click(panels.Backstage.transform.Find("Door_Customization").gameObject);
+		// The covered backstage and the menu bar take no tap: their colliders are off.
 		World.Step();
+		UICamera.Click(panels.Backstage.transform.Find("Door_Customization").gameObject);
+		UICamera.Click(panels.MenuHUD.transform.Find("HUD_Button_Play").gameObject);
+		World.Run(0.5f);
 		Assert.False(panels.IsFading());
+		Assert.Equal((int)GameController.Scenes.MapMenu, Application.loadedLevel);
 		UICamera.Click(panels.QuitPanel.transform.Find("Button_No").gameObject);
 		Assert.Same(panels.Backstage, Top);
 	}
