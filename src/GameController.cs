@@ -182,7 +182,9 @@ public class GameController : MonoBehaviour
             if (!IsEndlessLevel() && GetLevelTime() > 0f && levelTimer >= GetLevelTime())
             {
                 ScrollController.SetScrollSpeed(0f);
-                CompleteLevel(CurrentLevel.code, new bool[0], true);
+                // Completed for the first time, the level's result screen shows its rewards.
+                if (CompleteLevel(CurrentLevel.code, new bool[0], true))
+                    PanelsController.Instance.LevelScore.SetRewards(CurrentLevel.levelType.rewards);
                 PanelsController.Instance.OpenPanel(PanelsController.Instance.LevelScore);
             }
         }
@@ -511,11 +513,12 @@ public class GameController : MonoBehaviour
 
     /// <summary>
     /// Records the missions done in a run; each newly done one animates its star once. A completed
-    /// level unlocks the levels that require it.
+    /// level unlocks the levels that require it. True when the level was completed for the first time.
     /// </summary>
-    public void CompleteLevel(int code, bool[] missions, bool completed)
+    public bool CompleteLevel(int code, bool[] missions, bool completed)
     {
         LevelSaveData data = GetLevelData(code) ?? AddLevelData(code);
+        bool first = completed && !data.completed;
         if (data.starAnimation == null)
         {
             data.starAnimation = new bool[data.missions.Count];
@@ -533,6 +536,7 @@ public class GameController : MonoBehaviour
         {
             DoUnlockNextLevel(code);
         }
+        return first;
     }
 
     /// <summary>Unlocks, with an unlock animation, every level that requires the given one.</summary>

@@ -1,11 +1,14 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using gamedatabase;
 using UnityEngine;
 
 /// <summary>
 /// Result screen of a level with a time limit (endless levels get Panel_Score): it ends the run
 /// for missions and the hall of fame, shows the run's result (finished or not, the time run in
-/// Counter_Time, the coins, the level's missions with their stars) and offers backstage, restart
-/// and map.
+/// Counter_Time, the coins, the level's missions with their stars), then the rewards of a level
+/// completed for the first time, and offers backstage, restart and map.
 /// </summary>
 public class Panel_LevelScore : Panel
 {
@@ -20,6 +23,17 @@ public class Panel_LevelScore : Panel
     private UILabel[] missionLabels = new UILabel[0];
     [SerializeField]
     private GameObject[] missionStars = new GameObject[0];
+    /// <summary>Shows one reward at a time and flies it to where it goes.</summary>
+    [SerializeField]
+    private LevelScoreRewards rewards;
+    /// <summary>Where each kind of reward flies, by MissionRewardTypes: the menu bar's coin and heart counters, the backstage button (items, upgrades), the restart button (the mini game).</summary>
+    [SerializeField]
+    private Transform[] rewardDestinations = new Transform[0];
+
+    /// <summary>Seconds before a reward shows; it flies 0.55 s later and lands 0.75 s after that.</summary>
+    const float RewardDelay = 0.5f;
+
+    private List<DBReward> newRewards = new List<DBReward>();
 
     protected override void SDLPanel_OnOpen()
     {
@@ -51,6 +65,26 @@ public class Panel_LevelScore : Panel
 
     protected override void SDLPanel_OnOpenAndActive()
     {
+        StartCoroutine(ShowRewards());
+    }
+
+    /// <summary>The rewards the next opening shows and grants: those of a level completed for the first time.</summary>
+    public void SetRewards(List<DBReward> levelRewards)
+    {
+        newRewards = levelRewards;
+    }
+
+    /// <summary>Shows each reward in turn, granted as it lands, then the nav bar, as the endless score does after its rewards.</summary>
+    IEnumerator ShowRewards()
+    {
+        List<DBReward> shown = newRewards;
+        newRewards = new List<DBReward>();
+        rewards.Init();
+        foreach (DBReward reward in shown)
+        {
+            rewards.ShowReward(new LevelScoreRewards.RewardStruct { rewardType = reward.rewardType, rewardAmount = reward.rewardAmount, flyDestination = rewardDestinations[(int)reward.rewardType].position }, RewardDelay);
+            yield return new WaitForSeconds(RewardDelay + 1.5f);
+        }
         OpenSideBars();
     }
 

@@ -54,16 +54,52 @@ public class MissionTests
 		Assert.Equal("0", rows["Coins collected"]);
 	}
 
-	[Fact]
-	public void TheTimeUpCompletesATimedLevelAndUnlocksTheNextOne()
+	/// <summary>Starts the run from the main menu and lets it last, shielded, until the level's score opens.</summary>
+	static void RunTheLevelOut(PanelsController panels)
 	{
-		PanelsController panels = GameWorld.Play(GameWorld.NewDataFolder(), GameWorld.Tutorial);
+		GameWorld.Click(panels.MainMenu, "Button_Play");
 		Game.stateSwitcher.SetShieldLayers(3);
 		GameWorld.RunUntil(() => panels.LevelScore.gameObject.activeSelf, 70f);
+	}
+
+	[Fact]
+	public void TheTimeUpCompletesATimedLevelUnlocksTheNextOneAndGrantsItsRewardsOnce()
+	{
+		PanelsController panels = GameWorld.OpenGame(GameWorld.NewDataFolder(), GameWorld.Tutorial);
+		RunTheLevelOut(panels);
 		Assert.True(Game.GetLevelData(GameWorld.Tutorial).completed);
 		Assert.NotNull(Game.GetLevelData(5002));
 		Assert.Equal(GameController.GameState.GameOver, Game.State());
 		Assert.Equal("Level finished!", panels.LevelScore.transform.Find("Result").GetComponent<UILabel>().text);
+
+		// Berlin's rewards, the cap and the balloon upgrade, show one after another and become buyable.
+		World.Run(1f);
+		Assert.True(panels.LevelScore.transform.Find("Rewards/Overlay/Grid/Item").gameObject.activeInHierarchy);
+		World.Run(3f);
+		Assert.True(panels.LevelScore.transform.Find("Rewards/Overlay/Grid/Powerup").gameObject.activeInHierarchy);
+		GameWorld.Click(panels.LevelScore, "NavButtons/NavButtons_BG/Buttons/Button_Backstage");
+		GameWorld.RunUntil(() => Application.loadedLevel == (int)GameController.Scenes.MapMenu && PanelsController.Instance.Backstage.IsEnabled);
+		panels = PanelsController.Instance;
+		Game.SetPlayerCoins(1000);
+		Backstage.Click(panels.Backstage, "Door_Customization");
+		World.Run(1f);
+		CustomizationItem cap = System.Array.Find(panels.Customization.GetComponentsInChildren<CustomizationItem>(true), item => item.itemCode == 3001);
+		Assert.Equal("100", cap.transform.Find("Price").GetComponent<UILabel>().text);
+		Backstage.Click(panels.Customization, "Button_Back");
+		World.Run(1f);
+		Backstage.Click(panels.Backstage, "Door_Upgrade");
+		World.Run(1f);
+		Backstage.Click(panels.Upgrade.transform.Find("Background/BG/Scroll View/Table/Balloon"), "Button_Buy");
+		Assert.Equal(1, Game.GetPowerupUpgradeLevel(GameController.Upgradeable.Balloon));
+
+		// Completed again, the level shows and grants nothing: the bought upgrade stays.
+		Game.LoadGameRoom();
+		World.Run(1.5f);
+		panels = PanelsController.Instance;
+		RunTheLevelOut(panels);
+		World.Run(4f);
+		Assert.False(panels.LevelScore.transform.Find("Rewards").gameObject.activeSelf);
+		Assert.Equal(1, Game.GetPowerupUpgradeLevel(GameController.Upgradeable.Balloon));
 	}
 
 	[Fact]
