@@ -125,6 +125,9 @@ public class Panel_LevelScore : Panel
 
     public override void Back()
     {
-        Button_Restart();
+        // Back restarts once the rewards are granted and the nav bar is out, as the endless score
+        // restarts only once its results are done.
+        if (sidebarsOpen)
+            Button_Restart();
     }
 }

@@ -75,6 +75,11 @@ public class MissionTests
 		// Berlin's rewards, the cap and the balloon upgrade, show one after another and become buyable.
 		World.Run(1f);
 		Assert.True(panels.LevelScore.transform.Find("Rewards/Overlay/Grid/Item").gameObject.activeInHierarchy);
+		// The back key waits for the rewards instead of restarting before they are granted.
+		Input.SetKey(KeyCode.Escape, true);
+		World.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Assert.False(panels.IsFading());
 		World.Run(3f);
 		Assert.True(panels.LevelScore.transform.Find("Rewards/Overlay/Grid/Powerup").gameObject.activeInHierarchy);
 		GameWorld.Click(panels.LevelScore, "NavButtons/NavButtons_BG/Buttons/Button_Backstage");
