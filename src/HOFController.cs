@@ -66,12 +66,13 @@ public class HOFController
         }
     }
 
-    /// <summary>Counts the run (one game more, its distance and the longest run) and saves the game.</summary>
+    /// <summary>Counts the run (one game more, its coins, its distance and the longest run) and saves the game.</summary>
     public void GameEnded()
     {
         HallOfFameSaveData data = GameController.Instance.GetSaveDataContainer().hallOfFameSaveData;
         float meters = GameController.Instance.ScrollController.GetMetersF();
         data.game[3]++;
+        data.collection[0] += GameController.Instance.GetPlayerGameCoins();
         data.distance[0] += meters;
         data.records[1] = Mathf.Max(data.records[1], meters);
         GameController.Instance.WriteSaveGame(false);

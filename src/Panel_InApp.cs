@@ -81,6 +81,15 @@ public class Panel_InApp : Panel {
                 PanelsController.Instance.MiniGameUI.ShowInfo();
             }
         }
+        else if (GameController.Instance.sceneLoaded == GameController.Scenes.MapMenu) {
+            // A room that faded to the shop stayed on the stack, deactivated: it comes back as a
+            // fade close brings the panel beneath back.
+            Panel room = PanelsController.Instance.getTopPanel();
+            if (room != null && !room.gameObject.activeSelf) {
+                room.Activate();
+                room.Enable();
+            }
+        }
     }
 
     protected override void SDLPanel_OnOpen() {

@@ -95,6 +95,22 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ARoomComesBackWhenItsShopCloses()
+	{
+		PanelsController panels = Backstage.OpenRoom("Door_HallOfFame", 0);
+		Backstage.Click(panels.HallOfFame, "Button_InApp");
+		World.Run(1f);
+		Assert.Same(panels.InApp, Top);
+		Backstage.Click(panels.InApp, "Button_Back");
+		World.Run(0.5f);
+		Assert.Same(panels.HallOfFame, Top);
+		Assert.Equal("Hall of Fame", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
+		Backstage.Click(panels.HallOfFame, "Button_Back");
+		World.Run(1f);
+		Assert.Same(panels.Backstage, Top);
+	}
+
+	[Fact]
 	public void TheCoinCounterCountsUpToTheNewCoins()
 	{
 		PanelsController panels = GameWorld.OpenMenu(GameWorld.NewDataFolder());

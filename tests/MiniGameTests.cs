@@ -196,6 +196,24 @@ public class MiniGameTests
 	}
 
 	[Fact]
+	public void TheFirstGamesContinueGoesBackToTheRun()
+	{
+		MiniGameController game = GameWorld.OpenMiniGame(GameWorld.NewDataFolder(), true);
+		GameWorld.Click(PanelsController.Instance.getTopPanel(), "Button_OK");
+		GameWorld.Tap();
+		for (int i = 0; i < 6; i++)
+		{
+			Miss();
+			World.Run(0.35f);
+		}
+		World.Run(0.4f);
+		Assert.Equal(MiniGameController.GameState.GameOver, game.gameState);
+		GameWorld.Click(UI, "Result/Button_Continue");
+		World.Run(1.5f);
+		Assert.Equal((int)GameController.Scenes.Game, Application.loadedLevel);
+	}
+
+	[Fact]
 	public void AMissBreaksOneStringAndTakesFromTheGauge()
 	{
 		MiniGameController game = GameWorld.OpenMiniGame(GameWorld.NewDataFolder());

@@ -51,7 +51,7 @@ public class MissionTests
 		Assert.Equal("2000", rows["Coins spent"]);
 		Assert.Equal("0", rows["Items unlocked"]);
 		Assert.Equal("6", rows["Frames collected"]);
-		Assert.Equal("0", rows["Coins collected"]);
+		Assert.Equal("175", rows["Coins collected"]);
 	}
 
 	/// <summary>Starts the run from the main menu and lets it last, shielded, until the level's score opens.</summary>

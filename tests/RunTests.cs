@@ -144,6 +144,7 @@ public class RunTests
 		Assert.Equal(meters + "m", panels.Score.transform.Find("Background/Actual Distance").GetComponent<UILabel>().text);
 		Assert.True(panels.Score.transform.Find("Background/NewHighScore").gameObject.activeSelf);
 		Assert.Equal("50", panels.Score.transform.Find("Background/Coins/Label").GetComponent<UILabel>().text);
+		Assert.True(panels.MenuHUD.coinCounterLabel.gameObject.activeInHierarchy);
 
 		GameWorld.Click(panels.Score, "NavButtons/NavButtons_BG/Buttons/Button_Map");
 		World.Run(1f);

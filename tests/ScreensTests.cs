@@ -116,6 +116,7 @@ public class ScreensTests
 			GameWorld.Leave();
 			PanelsController panels = GameWorld.OpenMenu(data);
 			Assert.Same(panels.RateMe, Top);
+			Assert.False(panels.MenuHUD.IsEnabled);
 			Click(panels.RateMe, button);
 			Assert.Same(panels.Backstage, Top);
 			GameWorld.Leave();
