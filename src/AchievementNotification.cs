@@ -73,6 +73,8 @@ public class AchievementNotification : MonoBehaviour {
         if (queue.Count > 0 && state == 1)
         {
             state = 2;
+            // A hide still scheduled for the last notice must not cut this one short.
+            timer = -1f;
             // A tween that is almost finished is wound back so the slide-in is seen again.
             if (tween.tweenFactor >= 0.950f)
                 tween.tweenFactor = 0.740f;

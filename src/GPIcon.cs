@@ -76,14 +76,12 @@ public class GPIcon : MonoBehaviour {
 			return "spr_Playtation_Circle02";
 		}		
 		
-		// These checks compare against the name with a leading space, so they only match a handle
-		// written that way.
-		if(name == " Square" && prof.Name.Contains("Playstation"))
+		if(name == "Square" && prof.Name.Contains("Playstation"))
 		{
 			return "spr_Playstation_Square01";
 		}
 		
-		if(name == " Square")
+		if(name == "Square")
 		{
 			return "spr_Playstation_Square02";
 		}

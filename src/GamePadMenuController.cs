@@ -404,7 +404,7 @@ public class GamePadMenuController : MonoBehaviour
 		{
 			if( PanelsController.Instance.InApp != null && PanelsController.Instance.InApp.gameObject.activeInHierarchy == false )
 			{
-				if( PanelsController.Instance.PausePanel == null || (PanelsController.Instance.PausePanel != null && PanelsController.Instance.InApp.gameObject.activeInHierarchy == false) )
+				if( PanelsController.Instance.PausePanel == null || (PanelsController.Instance.PausePanel != null && PanelsController.Instance.PausePanel.gameObject.activeInHierarchy == false) )
 				{
 					if(PanelsController.Instance.RateMe && PanelsController.Instance.RateMe.gameObject.activeInHierarchy == true)
 					{ return; }

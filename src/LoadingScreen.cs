@@ -23,7 +23,7 @@ public class LoadingScreen : MonoBehaviour
 			firstCheck = false;
 			StartCoroutine( LoadLevel( GameController.Instance.GetNextScene() ) );
 		} 
-		else if( firstCheck ) //first time ever 
+		else if( firstCheck && GameController.Instance != null ) //first time ever 
 		{
 			// On the very first load, GetCharacterCustomization decides between build index 4 and
 			// 3; firstCheck stays true in the 3 case so the choice repeats next time.

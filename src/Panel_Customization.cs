@@ -39,7 +39,7 @@ public class Panel_Customization : Panel_CustomizationBase
 	Dictionary<Button, Transform> buttons;
 	
 	Button activeButton;
-	string oldBtnSprite;
+	string oldBtnSprite = string.Empty;
 
     bool freshOpen = false;
 
@@ -189,9 +189,9 @@ public class Panel_Customization : Panel_CustomizationBase
 			{
 				nextIndex-=uiGrid.maxPerLine;
 			}
-			// The +1 applies only when another item exists after currentIndex. On the last item, a
-			// last-column wrap is left without the +1 and ends a row up.
-			if(currentIndex+1 < GetChildList().size)
+			// The +1 applies after a wrap, or when another item exists after currentIndex; on a
+			// last item that ends a short row the selection stays where it is.
+			if(nextIndex < currentIndex || currentIndex+1 < GetChildList().size)
 			{
 				nextIndex+=1;
 			}

@@ -163,14 +163,14 @@ public class Panel_InApp : Panel {
 
         if (GameController.Instance.GetAdsAway()) {
             string remove_ads = "com.hg.sdl.removeads";
-            // "com.hg.sdl.removeads" becomes "removeads", which is both the row name and the key
-            // removed here. The row is hidden so that a player who already has no ads cannot buy
-            // it again.
+            // "com.hg.sdl.removeads" becomes "removeads", the row name; the item is removed under its
+            // full id. The row is hidden so that a player who already has no ads cannot buy it
+            // again.
             int index = remove_ads.LastIndexOf('.') + 1;
             remove_ads = remove_ads.Substring(index, remove_ads.Length - index);
             Transform ro = transform.Find("Content/Scroll View/" + remove_ads);
             ro.gameObject.SetActive(false);
-            items.Remove(remove_ads);
+            items.Remove("com.hg.sdl.removeads");
         }
 
         // Fill itembuttons

@@ -57,7 +57,6 @@ public class Panel_VideoAd : Panel {
 			timer = 0f;
 			closing = true;
 			to.PlayReverse ();
-			PanelsController.Instance.getTopPanel ().GPSelectLastElement ();
 
 		}
 	}
@@ -69,6 +68,7 @@ public class Panel_VideoAd : Panel {
 	public void OnTweenOffsetFinish() {
 		if (timer <= 0) {
 			PanelsController.Instance.ClosePanel(this);
+			PanelsController.Instance.getTopPanel ().GPSelectLastElement ();
 		}
 	}
 

@@ -359,7 +359,7 @@ public class PanelsController : MonoBehaviour
             //Enable lower Panels if its allowed
             for (int i = PanelStack.Count-1; !PanelStack[i].DisableLowerPanels && i >= 1; i--)
             {
-                PanelStack[i].Enable();
+                PanelStack[i - 1].Enable();
             }
 
             //Make Background blur if there are more than one panel enabled and change the depth behind

@@ -124,7 +124,7 @@ public class RateMeFBController : MonoBehaviour
 		}
 		else if (style == Style.FB)
 		{
-			if (playerSaveData.fbTimeout == -1)
+			if (playerSaveData.fbTimeout < 0)
 			{
 				return;
 			}

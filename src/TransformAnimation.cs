@@ -22,7 +22,7 @@ public class TransformAnimation : MonoBehaviour {
         for (int i = 0;i < 4;i++) {
             // Argument order is rotAmp, rotSpeed, amp, speed: rocking amplitude 1.5 to 2, rocking
             // speed 5 to 15, bob height 0.025, bob speed 2.5 to 4.
-            rotationStructs[i] = new rotateStruct(mainTrans[i].localPosition, mainTrans[i].localRotation.z, UnityEngine.Random.Range(1.5f, 2.0f), UnityEngine.Random.Range(5f, 15f), .025f, UnityEngine.Random.Range(2.5f, 4f));
+            rotationStructs[i] = new rotateStruct(mainTrans[i].localPosition, mainTrans[i].localEulerAngles.z, UnityEngine.Random.Range(1.5f, 2.0f), UnityEngine.Random.Range(5f, 15f), .025f, UnityEngine.Random.Range(2.5f, 4f));
         }
 
     }
@@ -35,8 +35,8 @@ public class TransformAnimation : MonoBehaviour {
         timer += Time.deltaTime;
         for (int i = 0; i < mainTrans.Length; i++) {
            mainTrans[i].localPosition = rotationStructs[i].startPos + Vector3.up * Mathf.Sin(timer * rotationStructs[i].speed) * rotationStructs[i].amplitude;
-           // startRot is the raw quaternion z component, not an angle in degrees, and rotAmp is
-           // scaled by PI, so rotAmp 2 gives about 6.3 degrees of swing.
+           // startRot is the start angle about z in degrees, and rotAmp is scaled by PI, so rotAmp
+           // 2 gives about 6.3 degrees of swing.
            mainTrans[i].localRotation = Quaternion.Euler(0, 0, rotationStructs[i].startRot + rotationStructs[i].rotationAmplitude * Mathf.PI * Mathf.Sin(timer * rotationStructs[i].rotationSpeed));
         }
     }

@@ -198,7 +198,11 @@ public class RunTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Game.ScrollController.GetMetersF() > meters);
 
+		GameWorld.ConnectPad("Xbox 360 Controller");
 		GameWorld.Click(panels.HudPanel, "Button_Options");
+		// The pad's shop button opens no shop over the pause.
+		GameWorld.Pad(InControl.InputControlType.Action4);
+		Assert.Same(panels.PausePanel, panels.getTopPanel());
 		GameWorld.Click(panels.PausePanel, "Button_Quit");
 		World.Run(1f);
 		Assert.Equal((int)GameController.Scenes.MapMenu, Application.loadedLevel);

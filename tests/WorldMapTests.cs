@@ -95,6 +95,11 @@ public class WorldMapTests
 		Transform missions = panels.MapMissions.transform;
 		Assert.True(missions.Find("Mission1/Star").gameObject.activeSelf && missions.Find("Mission2/Star").gameObject.activeSelf);
 		Assert.False(missions.Find("Mission3/Star").gameObject.activeSelf);
+		// The menu bar beside the panel stays usable: its coin counter opens the shop.
+		GameWorld.Click(panels.MenuHUD, "HUD_Coin Counter");
+		Assert.Same(panels.InApp, panels.getTopPanel());
+		GameWorld.Click(panels.InApp, "Button_Back");
+		Assert.Same(panels.MapMissions, panels.getTopPanel());
 		GameWorld.Click(panels.MapMissions, "ButtonClose");
 		Assert.Same(panels.MenuHUD, panels.getTopPanel());
 		Assert.False(WorldMapController.Instance.blockInput);
