@@ -95,7 +95,7 @@ public class Panel_Airport : Panel {
 		AudioController.Instance.PlaySound(SoundClip.ButtonClick);
 		PanelsController.Instance.ClosePanel(PanelsController.Instance.Airport);
 		WorldMapController.Instance.Button_Fly(targetContinent);
-		Back();
+		WorldMapController.Instance.Button_Close();
 	}
 
 	//OnOpen

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -729,8 +730,9 @@ public class WorldMapController : MonoBehaviour {
 	{
 		if(worldmapLevels.ContainsKey(activeLevel.GetCode()))
 		{
-			tourBus.SetDestination(worldmapLevels[activeLevel.GetCode()], StartBackstage); // Drive to level
-			followTourbus = true;
+			// As in Button_Play: a rejected destination has already called StartBackstage.
+			if(tourBus.SetDestination(worldmapLevels[activeLevel.GetCode()], StartBackstage)) // Drive to level
+				followTourbus = true;
 		}
 		else // Play straight away
 		{
@@ -793,7 +795,8 @@ public class WorldMapController : MonoBehaviour {
 	{
 		if(PanelsController.Instance.IsFading())
 		{
-			FlyToContinent(target);
+			// Flies once the running fade is over.
+			StartCoroutine(FlyWhenFaded(target));
 		}
 		else
 		{
@@ -827,6 +830,13 @@ public class WorldMapController : MonoBehaviour {
 			InitController();
 			RefreshBorders();
 		}
+	}
+
+	IEnumerator FlyWhenFaded(WorldMapContinent target)
+	{
+		while(PanelsController.Instance.IsFading())
+			yield return null;
+		FlyToContinent(target);
 	}
 
 	public void NewLevelUnlocked(WorldMapLevel level)
@@ -865,7 +875,7 @@ public class WorldMapController : MonoBehaviour {
 			} else if (targetPos.y < MIN_Y) {
 				targetPos.y = MIN_Y;
 			}
-		} else if ( Input.touchCount > 0 || Input.GetMouseButtonDown(0) ) { // enable hard bouncing if the player is dragging the camera around
+		} else if ( Input.touchCount > 0 || Input.GetKey(KeyCode.Mouse0) ) { // enable hard bouncing if the player is dragging the camera around (finger or left mouse button held)
 			if(targetPos.x > MAX_X + bounceOffset) {
 				targetPos.x = MAX_X + bounceOffset;
 			} else if(targetPos.x < MIN_X-bounceOffset) {

@@ -168,6 +168,7 @@ public class WorldMapTests
 
 		GameWorld.Click(panels.Airport, "Button_Abort");
 		MapWorld.Record(5001, 3);
+		MapWorld.Record(5008, 0);
 		MapWorld.Tap("Airport Europe");
 		Assert.Equal(Color.white, stars.color);
 		Assert.True(panels.Airport.transform.Find("Button_Fly").GetComponent<UIButton>().enabled);
@@ -177,6 +178,13 @@ public class WorldMapTests
 		Assert.Equal("North America Tour", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
 		Assert.Equal(MapWorld.Level("Airport North America").transform.position.x, GameObject.Find("Map/HUD/TourBus").transform.position.x);
 		Assert.Same(panels.MenuHUD, panels.getTopPanel());
+
+		// Flying back at once, while the landing's fade runs, takes off once the fade is over.
+		MapWorld.Tap("Airport North America");
+		Assert.True(panels.IsFading());
+		GameWorld.Click(panels.Airport, "Button_Fly");
+		GameWorld.RunUntil(() => WorldMapController.Instance.GetActiveContinent().ID == 1, 1f);
+		Assert.Equal("Europe Tour", panels.MenuHUD.transform.Find("Title").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
