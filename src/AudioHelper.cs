@@ -179,7 +179,7 @@ public class AudioHelper
         vocalFemaleClips.Add(VocalClip.Start, new List<string> { "voc_female_start_1", "voc_female_start_2", "voc_female_start_3", "voc_female_start_4" });
         // Misses
         vocalMaleClips.Add(VocalClip.Miss, new List<string> { "voc_male_miss_1", "voc_male_miss_2", "voc_male_miss_3", "voc_male_miss_4", "voc_male_miss_5", "voc_male_miss_6" });
-        vocalFemaleClips.Add(VocalClip.Miss, new List<string> { "voc_male_miss_1", "voc_male_miss_2", "voc_male_miss_3", "voc_male_miss_4", "voc_male_miss_5", "voc_male_miss_6" });
+        vocalFemaleClips.Add(VocalClip.Miss, new List<string> { "voc_female_miss_1", "voc_female_miss_2", "voc_female_miss_3", "voc_female_miss_4", "voc_female_miss_5", "voc_female_miss_6" });
 
         playlists.Add(MusicPlaylist.Game, "Game");
         playlists.Add(MusicPlaylist.Map, "Map");

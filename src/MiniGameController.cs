@@ -207,7 +207,7 @@ public class MiniGameController : MonoBehaviour
         
         ScaleGuitar();
 
-        if(GameController.Instance.AudioController == null)
+        if(GameController.Instance.AudioController != null)
         {
             GameController.Instance.AudioController.Init();
         }

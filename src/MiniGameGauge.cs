@@ -36,9 +36,10 @@ public class MiniGameGauge : MonoBehaviour
         
         if (instant)
         {
-            // The instant path uses the unclamped argument, so an out-of-range value draws past
-            // the ends even though the stored value is clamped.
-            myRenderer.material.SetFloat("_Cutoff", percentage / 100.0f);
+            // The instant path draws the clamped value at once and marks it drawn, so Update has
+            // nothing left to ease.
+            lastPercentage = this.percentage;
+            myRenderer.material.SetFloat("_Cutoff", this.percentage / 100.0f);
         }
     }
 

@@ -14,6 +14,7 @@ public class MiniGameHand : MonoBehaviour {
     float movementCounter;
     float moveAmplitude;
     float moveFrequency;
+    Vector3 moveOffset;
 
 	void Start ()
     {
@@ -65,6 +66,7 @@ public class MiniGameHand : MonoBehaviour {
             float progress = (direction == 1) ? (1.0f - counter / time) : (counter / time);
             transform.localPosition = Vector3.Lerp(origPosition, endPosition, progress);
             transform.localEulerAngles = Vector3.Lerp(origRotation, endRotation, progress);
+            moveOffset = Vector3.zero;
         }
     }
 
@@ -75,12 +77,13 @@ public class MiniGameHand : MonoBehaviour {
         {
             movementCounter += Time.deltaTime;
 
-            // Adds a small circular wobble of radius 0.0025 on top of the stroke pose; because it
-            // is added every frame, the drift accumulates between strokes.
+            // Adds a small circular wobble of radius 0.0025 on top of the stroke pose; last frame's
+            // offset is taken back first, so the wobble does not accumulate between strokes.
             float x = moveAmplitude * Mathf.Cos(moveFrequency * movementCounter);
             float y = moveAmplitude * Mathf.Sin(moveFrequency * movementCounter);
 
-            transform.localPosition += new Vector3(x, y, 0.0f);
+            transform.localPosition += new Vector3(x, y, 0.0f) - moveOffset;
+            moveOffset = new Vector3(x, y, 0.0f);
         }
     }
 }

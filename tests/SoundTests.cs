@@ -26,8 +26,9 @@ public class SoundTests
 		AudioController.Instance.PlayVocal(VocalClip.Death, 0);
 		GameWorld.Save.gender = (int)PlayerGender.Female;
 		AudioController.Instance.PlayVocal(VocalClip.Death, 0);
+		AudioController.Instance.PlayVocal(VocalClip.Miss, 0);
 
-		Assert.Equal(new[] { "voc_male_death_1", "voc_female_death_1" },
+		Assert.Equal(new[] { "voc_male_death_1", "voc_female_death_1", "voc_female_miss_1" },
 			MasterAudio.PlayingSounds.Select(s => s.SoundGroupName).ToArray());
 	}
 
