@@ -190,8 +190,8 @@ public class Frame : MonoBehaviour
 		}
 
 		// Polled every frame so the material follows the double coin power-up turning on or off
-		// mid-run.
-		if (stateSwitcher.HasDoubleCoin() != useDoubleCoinMaterial) {
+		// mid-run; with no GameController (stateSwitcher null) the material is left as is.
+		if (stateSwitcher != null && stateSwitcher.HasDoubleCoin() != useDoubleCoinMaterial) {
 			SetMaterial();
 		}
 

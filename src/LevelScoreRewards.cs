@@ -70,9 +70,9 @@ public class LevelScoreRewards : MonoBehaviour {
 	}
 	void Update () 
 	{
-		// A timer of exactly 0 never advances the states, so ShowReward with delay 0 does nothing.
-		// After ApplyReward the timer stays negative and each frame falls into Idle.
-		if(rewardTimer != 0)
+		// Runs while a reward is under way, so ShowReward with delay 0 shows it on the next frame;
+		// after ApplyReward the state is Idle and nothing runs.
+		if(state != States.Idle)
 		{
 			rewardTimer -= RealTime.deltaTime;
 			if(rewardTimer <= 0)
@@ -199,7 +199,10 @@ public class LevelScoreRewards : MonoBehaviour {
 				GameController.Instance.IncrementPlayerCoins(coins);
 				// The counter counts up from the old balance: with 150 coins after adding 50, it
 				// starts at 100.
-				PanelsController.Instance.MenuHUD.StartCounting(GameController.Instance.GetPlayerCoins()-coins);
+				if(PanelsController.Instance.MenuHUD != null)
+				{
+					PanelsController.Instance.MenuHUD.StartCounting(GameController.Instance.GetPlayerCoins()-coins);
+				}
 				break;
 		}
 	}

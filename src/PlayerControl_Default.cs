@@ -1471,7 +1471,8 @@ public class PlayerControl_Default : PlayerControl {
                     FreezeVelocity(true, false);
 
                     playerDead = true;
-                    Crash(tag);
+                    // playerDead is already set, so Crash is told to run its death handling anyway.
+                    Crash(tag, null, true);
                 }
                 break;
 
