@@ -78,7 +78,7 @@ public class Gap : MonoBehaviour {
 		gapId = -1; // clears gap
 
 		// Any disable during play is sent to missions as a missed gap.
-		if (GameController.Instance.GetGameStarted () && GameController.Instance.State () == GameController.GameState.Game) {
+		if (GameController.Instance != null && GameController.Instance.GetGameStarted () && GameController.Instance.State () == GameController.GameState.Game) {
 			MissionController.instance.SendInfo(new MissionInfo.MissionMissInfo(MissionInfo.MissionMissInfo.Target.Gap));
 		}
 	}

@@ -30,7 +30,7 @@ public class HighScoreSignSpawner : MonoBehaviour {
 	/*      Unity Functions			*/
 	/********************************/
 	private void SetNextValue() {
-		// Steps are 10, 25, 40, then +25 to 200, +50 to 1000, and +100 after that.
+		// Steps are 10, 25, 50, then +25 to 200, +50 to 1000, and +100 after that.
 		if (nextDistanceValue < 25) {
 			nextDistanceValue += 15;
 		} else if (nextDistanceValue < 200) {

@@ -221,9 +221,13 @@ public class Panel_Revive : Panel
 
     public override void Back()
     {
+        // Once a heart is spent the exit tweens revive the player, so back is ignored.
+        if (reviveStarted) return;
         heartbeat = false;
         GameController.Instance.showMissionResults = true;
         PanelsController.Instance.ClosePanel(this);
+
+        GameController.Instance.PopTrackedView();
 
         if (!GameController.Instance.IsEndlessLevel())
         {
@@ -284,7 +288,7 @@ public class Panel_Revive : Panel
         {
             timeLabel.text = levelDuration;
             // Fill shows the share of the level already run, e.g. 30 s left of 120 gives 0.75.
-            fillBar.fillAmount = 1 - (runDuration / levelTime);
+            fillBar.fillAmount = 1 - ((runDuration - 1) / levelTime);
         }
     }
 }

@@ -173,7 +173,7 @@ public class Panel_Tutorial : Panel {
 		ToggleCheckMarks (false);
 		description.text = string.Empty;
 		// close panel
-		base.StartCoroutine(CloseCoroutine(0.0f));
+		base.StartCoroutine(CloseCoroutine(closeTime));
 	}
 
 	public void SetMetersCount(bool set) {
