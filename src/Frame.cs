@@ -50,7 +50,7 @@ public class Frame : MonoBehaviour
 	struct Fractal
 	{
 		public Transform trans;
-		public Vector3 vector;
+		public Vector3 direction;
 		public Vector3 origScale;
 	}
 	
@@ -163,13 +163,13 @@ public class Frame : MonoBehaviour
 	private void SeedList()
 	{
 		fractalParent = transform.Find("FrameFractal");
-		int num = fractalParent.childCount;
-		for (int i = 0; i < num; i++) {
+		int childCount = fractalParent.childCount;
+		for (int i = 0; i < childCount; i++) {
 			Fractal fractalTemp;
 			
 			fractalTemp = new Fractal();
 			fractalTemp.trans = fractalParent.GetChild(i);
-			fractalTemp.vector = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f);
+			fractalTemp.direction = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f);
 			fractalTemp.origScale = fractalTemp.trans.localScale;
 			fractals.Add(fractalTemp);
 		}
@@ -224,7 +224,7 @@ public class Frame : MonoBehaviour
 		foreach(Fractal fractal in fractals) {
 			// Pieces keep flying along their random direction for as long as the record stays
 			// enabled; only the scale stops at zero.
-			fractal.trans.position += fractal.vector * destructionForce * Time.deltaTime;
+			fractal.trans.position += fractal.direction * destructionForce * Time.deltaTime;
 			fractal.trans.localScale = Vector3.Lerp(fractal.origScale, Vector3.zero, 1 - timer);
 		}
 	}
