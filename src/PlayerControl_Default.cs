@@ -700,10 +700,10 @@ public class PlayerControl_Default : PlayerControl {
         // One coin pickup is spawned per coin lost, scattered between 0.25 below and 0.5 above the
         // player.
         for (int i = 0; i < count; i++) {
-            GameObject temp = AssetLoaderSDL.Instance.GetAsset(1063);
+            GameObject coin = AssetLoaderSDL.Instance.GetAsset(1063);
             Vector3 position = myTransform.position + new Vector3(0, Random.Range(-0.25f, 0.5f), 0);
 
-            temp.transform.position = position;
+            coin.transform.position = position;
         }
     }
 
