@@ -386,14 +386,14 @@ public class Panel_Score : Panel
         string trackid = "LEVEL_RESULT";
         int div = 50;
         // Integer division puts values in 50 wide buckets, e.g. 137 meters reports "100-150".
-        int y = div * (GameController.Instance.ScrollController.GetMeters() / div);
-        string res = y.ToString() + "-" + (y + div).ToString();
+        int bucketStart = div * (GameController.Instance.ScrollController.GetMeters() / div);
+        string res = bucketStart.ToString() + "-" + (bucketStart + div).ToString();
         GameController.Instance.TrackEvent(trackid, "DISTANCE", res);
 
         //TRACK RESULTS - COINS COLLECTED
         div = 50;
-        y = div * (GameController.Instance.GetPlayerGameCoins() / div);
-        res = y.ToString() + "-" + (y + div).ToString();
+        bucketStart = div * (GameController.Instance.GetPlayerGameCoins() / div);
+        res = bucketStart.ToString() + "-" + (bucketStart + div).ToString();
         GameController.Instance.TrackEvent(trackid, "COINS", res);
 
         //TRACK RESULTS - GENDER
@@ -441,8 +441,7 @@ public class Panel_Score : Panel
         }
 
         isPlaying = true;
-        string tView = "SCORE";
-        GameController.Instance.TrackView(tView);
+        GameController.Instance.TrackView("SCORE");
         GameController.Instance.Player.GetComponent<PlayerControl_Default>().FallDown(false);
 
         SetSideBarsClosed();
