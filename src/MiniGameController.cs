@@ -192,7 +192,7 @@ public class MiniGameController : MonoBehaviour
         stringBendTime = 0.2f;
         stringBendCounter = 0.0f;
         stringBendYield = 0.05f;
-        scaleCounter = 0.75f;
+        scaleCounter = scaleTime;
 
         neonRange = 0.65f;
 
@@ -265,7 +265,7 @@ public class MiniGameController : MonoBehaviour
                 scaleCounter = 0.0f;
             }
 
-            guitar.transform.localScale = Vector3.Lerp(Vector3.one * 0.25f, Vector3.one, 1.0f - scaleCounter / 0.75f);
+            guitar.transform.localScale = Vector3.Lerp(Vector3.one * scaledFrom, Vector3.one, 1.0f - scaleCounter / scaleTime);
         }
     }
 
@@ -557,7 +557,7 @@ public class MiniGameController : MonoBehaviour
 
             brokenStringIndex++;
 
-            guitarShake = 0.5f;
+            guitarShake = guitarShakeTime;
 
             //HOF broken strings
             HOFController.instance.SendInfo(new HOFInfo.HOFMiniGameInfo(HOFInfo.HOFMiniGameInfo.Target.StringBreak));
@@ -627,7 +627,7 @@ public class MiniGameController : MonoBehaviour
         {
             guitarShake -= Time.deltaTime;
 
-            guitar.transform.localPosition = guitar.transform.localPosition + new Vector3(Random.value * 0.125f, Random.value * 0.125f, 0.0f);
+            guitar.transform.localPosition = guitar.transform.localPosition + new Vector3(Random.value * guitarShakeIntensity, Random.value * guitarShakeIntensity, 0.0f);
 
             if (guitarShake < 0.0f)
             {
