@@ -278,9 +278,9 @@ public class MiniGameController : MonoBehaviour
             {
                 if (InputController.JumpButtonDown() && PanelsController.Instance.PanelStack.Count < 2) //for touchController
                 {
-                    foreach (MiniGameCoin obj in coinQueue)
+                    foreach (MiniGameCoin coin in coinQueue)
                     {
-                        obj.StartMoving();
+                        coin.StartMoving();
                     }
 
                     substractionTime = Time.time;
@@ -394,16 +394,16 @@ public class MiniGameController : MonoBehaviour
     {
         if (coinCounter < maxCoins || coinQueue.Count > 0)
         {
-            MiniGameCoin obj = null;
+            MiniGameCoin coin = null;
 
             if (coinQueue.Count > 0)
             {
-                obj = coinQueue.Peek();
-                if (obj != null)
+                coin = coinQueue.Peek();
+                if (coin != null)
                 {
-                    if (obj.transform.position.x < targetPosition.y)
+                    if (coin.transform.position.x < targetPosition.y)
                     {
-                        obj.ExplodeCoin();
+                        coin.ExplodeCoin();
                         coinQueue.Dequeue();
                         usedCoinCounter++;
                     }
@@ -412,11 +412,11 @@ public class MiniGameController : MonoBehaviour
 
             if (InputController.JumpButtonDown() && !PanelsController.Instance.CountingDown) //for touch Controller
             {
-                if(obj != null)
+                if(coin != null)
                 {
-                    if(obj.transform.position.x < targetPosition.x)
+                    if(coin.transform.position.x < targetPosition.x)
                     {
-                        if(obj.transform.position.x > targetPosition.y)
+                        if(coin.transform.position.x > targetPosition.y)
                         {
                             // Player presses in the right time.
                             neon.GetComponent<MiniGameNeon>().StartPulse();
@@ -441,18 +441,18 @@ public class MiniGameController : MonoBehaviour
 
                             HandStroke();
 
-                            if (obj.tag == "DoubleCoin")
+                            if (coin.tag == "DoubleCoin")
                             {
                                 doubleCoinCollected = true;
                                 PanelsController.Instance.MiniGameUI.Collected(StateSwitcher.PowerUps.DoubleCoin);
                             }
-                            else if (obj.tag == "Magnet")
+                            else if (coin.tag == "Magnet")
                             {
                                 magnetCollected = true;
                                 PanelsController.Instance.MiniGameUI.Collected(StateSwitcher.PowerUps.Magnet);
                             }
                             
-                            obj.AbsorbCoin();
+                            coin.AbsorbCoin();
                             coinQueue.Dequeue();
                             usedCoinCounter++;
                             IncrementCoins();
@@ -583,23 +583,23 @@ public class MiniGameController : MonoBehaviour
 
     void SpawnCoin(Vector3 pos, bool startMoving)
     {
-        GameObject obj;
+        GameObject spawned;
         if (!doubleCoindSpawned && gauge.GetPercentage() > Random.Range(0, 50))
         {
-            obj = (GameObject)Instantiate(doubleCoinObj, Vector3.zero, Quaternion.identity);
+            spawned = (GameObject)Instantiate(doubleCoinObj, Vector3.zero, Quaternion.identity);
             doubleCoindSpawned = true;
         }
         else if (!magnetSpawned && gauge.GetPercentage() > Random.Range(50, 100))
         {
-            obj = (GameObject)Instantiate(magnetObj, Vector3.zero, Quaternion.identity);
+            spawned = (GameObject)Instantiate(magnetObj, Vector3.zero, Quaternion.identity);
             magnetSpawned = true;
         }
         else
         {
-            obj = (GameObject)Instantiate(coinObj, Vector3.zero, Quaternion.identity);
+            spawned = (GameObject)Instantiate(coinObj, Vector3.zero, Quaternion.identity);
         }
 
-        MiniGameCoin coin = obj.GetComponent<MiniGameCoin>();
+        MiniGameCoin coin = spawned.GetComponent<MiniGameCoin>();
         coin.SetSpeed(movementSpeed);
 
         if (layers > 0)
@@ -610,15 +610,15 @@ public class MiniGameController : MonoBehaviour
 
         coinQueue.Enqueue(coin);
 
-        obj.transform.parent = guitar.transform;
-        obj.transform.localPosition = pos;
+        spawned.transform.parent = guitar.transform;
+        spawned.transform.localPosition = pos;
 
         if (startMoving)
         {
             coin.StartMoving();
         }
 
-        latestCoin = obj;
+        latestCoin = spawned;
     }
 
     void GuitarShake()
