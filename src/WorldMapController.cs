@@ -163,13 +163,13 @@ public class WorldMapController : MonoBehaviour {
 			
 			// Get Game Level SubCat. Because ALL Continent SubCats are loaded these are equal to ConinentIDs
 			subCat = DB.instance.GetItem(activeLevel == null ? lastPlayedLevel : activeLevel.GetCode()).subcategory;
-			string continentName = DB.instance.GetCategory(4).subCategory[subCat];
+			string continentName = DB.instance.GetCategory((uint)DB.Category.Levels).subCategory[subCat];
 			activeContinent = worldmapContinents.Find(x => x.levelName == continentName);
         }
 		else
 			subCat = activeContinent.ID;
 		worldmapLevels.Clear();
-		List<DBItem> items = DB.instance.GetCategory(4).getItemsFromSubCategory(subCat);
+		List<DBItem> items = DB.instance.GetCategory((uint)DB.Category.Levels).getItemsFromSubCategory(subCat);
 		
 		// Get all Levels and its DB Entries
 		foreach(WorldMapLevel level in (GameObject.Find("Map/HUD").GetComponentsInChildren<WorldMapLevel>()))
@@ -767,7 +767,7 @@ public class WorldMapController : MonoBehaviour {
         else
         {
 			// The level is identified by its continent's subcategory name and its zero-based ID.
-			GameController.Instance.SetLevelInfo(DB.instance.GetCategory(4).subCategory[activeContinent.ID], activeLevel.GetID());
+			GameController.Instance.SetLevelInfo(DB.instance.GetCategory((uint)DB.Category.Levels).subCategory[activeContinent.ID], activeLevel.GetID());
 			GameController.Instance.LoadGameRoom();
         }
     }
@@ -783,7 +783,7 @@ public class WorldMapController : MonoBehaviour {
 		}
 		else
 		{
-			GameController.Instance.SetLevelInfo(DB.instance.GetCategory(4).subCategory[activeContinent.ID], activeLevel.GetID());
+			GameController.Instance.SetLevelInfo(DB.instance.GetCategory((uint)DB.Category.Levels).subCategory[activeContinent.ID], activeLevel.GetID());
 			GameController.Instance.LoadMenuRoom(false);
 		}
 	}
@@ -807,7 +807,7 @@ public class WorldMapController : MonoBehaviour {
 
 			// The whole category is searched because the target airport lies on a different
 			// continent from the levels loaded so far.
-			DBItem item = DB.instance.GetCategory(4).items.Find(x => x.name == activeLevel.gameObject.name);
+			DBItem item = DB.instance.GetCategory((uint)DB.Category.Levels).items.Find(x => x.name == activeLevel.gameObject.name);
 			activeLevel.SetID(item.code - 5001);
 			activeLevel.SetCode(item.code);
 
