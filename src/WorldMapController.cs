@@ -129,9 +129,9 @@ public class WorldMapController : MonoBehaviour {
 		tourBus = GameObject.Find("Map/HUD/TourBus").GetComponent<TourBus>();
 
         // get all continents
-        foreach (WorldMapContinent comp in GameObject.Find("Map").GetComponentsInChildren<WorldMapContinent>())
+        foreach (WorldMapContinent continent in GameObject.Find("Map").GetComponentsInChildren<WorldMapContinent>())
         {
-            worldmapContinents.Add(comp);
+            worldmapContinents.Add(continent);
         }
 
 		this.InitController();
