@@ -76,17 +76,17 @@ public class Panel_MissionsReward : Panel
 			switch(entry.Key)
 			{
 			case "Coins":
-				int coins2 = int.Parse(entry.Value);
+				int coinAmount = int.Parse(entry.Value);
 				coins.gameObject.SetActive(true);
-				coinLabel.text = coins2.ToString(); 
-				GameController.Instance.IncrementPlayerCoins(coins2);
+				coinLabel.text = coinAmount.ToString(); 
+				GameController.Instance.IncrementPlayerCoins(coinAmount);
 				PanelsController.Instance.MenuHUD.StartCounting(int.Parse( PanelsController.Instance.MenuHUD.coinCounterLabel.text));
 				break;
 			case "Hearts":
-				int hearts2 = int.Parse(entry.Value);
+				int heartAmount = int.Parse(entry.Value);
 				hearts.gameObject.SetActive(true);
-				heartLabel.text = hearts2.ToString(); 
-				GameController.Instance.IncrementHearts(hearts2);
+				heartLabel.text = heartAmount.ToString(); 
+				GameController.Instance.IncrementHearts(heartAmount);
 				// Each later reward's sound is delayed by 0.5 s more, e.g. the third plays at 1.0
 				// s.
 				GameController.Instance.AudioController.PlaySound(SoundClip.Heartbeat, null, i * 0.5f);
@@ -98,7 +98,7 @@ public class Panel_MissionsReward : Panel
 			case "Start":
 				gadget.gameObject.SetActive(true);
                 // Enum.Parse throws if the value is not a PowerUps name.
-                StateSwitcher.PowerUps powerUp = (StateSwitcher.PowerUps)System.Enum.Parse(typeof(StateSwitcher.PowerUps), (string)entry.Value);
+                StateSwitcher.PowerUps powerUp = (StateSwitcher.PowerUps)System.Enum.Parse(typeof(StateSwitcher.PowerUps), entry.Value);
                 gadgetLabel.text = galrerel.Language.Get(StateSwitcher.LocalizedPowerupName(powerUp));
                 gadgetSprite.spriteName = Powerup.PowerupIconSpriteName(powerUp);
                 GameController.Instance.SetPowerupOnStart(powerUp);
@@ -145,7 +145,7 @@ public class Panel_MissionsReward : Panel
 				break;
 			case "Start":
 				gadget.gameObject.SetActive(true);
-				StateSwitcher.PowerUps powerUp = (StateSwitcher.PowerUps)System.Enum.Parse(typeof(StateSwitcher.PowerUps), (string)entry.Value);
+				StateSwitcher.PowerUps powerUp = (StateSwitcher.PowerUps)System.Enum.Parse(typeof(StateSwitcher.PowerUps), entry.Value);
 				gadgetLabel.text = galrerel.Language.Get(StateSwitcher.LocalizedPowerupName(powerUp));
 				gadgetSprite.spriteName = Powerup.PowerupIconSpriteName(powerUp);
                 
