@@ -164,19 +164,19 @@ public class PanelsController : MonoBehaviour
 					GameController.Instance.LoadMenuRoom(false);
 
 				List<Mission> Missions = MissionController.instance.GetActiveMissions();
-				bool Instantiate = false;
+				bool hasMission = false;
 
 				// The menu HUD path is taken if at least one active mission slot is non-null.
 				for (int i = 0; i < Missions.Count; i++)
 				{
 					if (Missions[i] != null)
-						Instantiate = true;
+						hasMission = true;
 				}
 				// HudPanel is closed and removed explicitly because ClosePanel alone keeps it on
 				// the stack.
 				ClosePanel(HudPanel);
 				RemoveFromStack(HudPanel);
-				if (Instantiate && !GameController.Instance.IsTutorialRun())
+				if (hasMission && !GameController.Instance.IsTutorialRun())
 				{
 					OpenPanel(MenuHUD, false, 0.05f);
 					OpenPanel(MainMenu, true, 0.1f);
@@ -510,15 +510,15 @@ public class PanelsController : MonoBehaviour
 
     public void FadeToPlayer()
     {
-        var tmp = Camera.main.GetComponent<TweenPosition>();
+        var cameraTween = Camera.main.GetComponent<TweenPosition>();
         CancelInvoke("FadeToPlayer");
-        tmp.from = Camera.main.transform.position;
-        tmp.to = GameObject.Find("Player").transform.position;
+        cameraTween.from = Camera.main.transform.position;
+        cameraTween.to = GameObject.Find("Player").transform.position;
         // The camera target is 2 units behind and 1 unit above the object named Player.
-        tmp.to.z -= 2;
-        tmp.to.y += 1;
-        tmp.ResetToBeginning();
-        tmp.PlayForward();
+        cameraTween.to.z -= 2;
+        cameraTween.to.y += 1;
+        cameraTween.ResetToBeginning();
+        cameraTween.PlayForward();
     }
 
 	public void FadeClosePanel(Panel from, Color fadeColor, float delay = 0f)
@@ -667,7 +667,7 @@ public class PanelsController : MonoBehaviour
     }
 
     #region Sprite Switch
-    public void SetButtonSprite(NavButtons.ButtonType btn, UIButton btnbtn)
+    public void SetButtonSprite(NavButtons.ButtonType btn, UIButton button)
     {
         bool completed = false;
 
@@ -684,18 +684,18 @@ public class PanelsController : MonoBehaviour
             // any other sprite is left as it is.
             if (completed)
             {
-                if (btnbtn.normalSprite == "spr_ButtonMapStandard02")
+                if (button.normalSprite == "spr_ButtonMapStandard02")
                 {
-                    btnbtn.normalSprite = "spr_ButtonMapStandard04";
-                    btnbtn.pressedSprite = "spr_ButtonMapPressed04";
+                    button.normalSprite = "spr_ButtonMapStandard04";
+                    button.pressedSprite = "spr_ButtonMapPressed04";
                 }
             }
             else
             {
-                if (btnbtn.normalSprite == "spr_ButtonMapStandard04")
+                if (button.normalSprite == "spr_ButtonMapStandard04")
                 {
-                    btnbtn.normalSprite = "spr_ButtonMapStandard02";
-                    btnbtn.pressedSprite = "spr_ButtonMapPressed02";
+                    button.normalSprite = "spr_ButtonMapStandard02";
+                    button.pressedSprite = "spr_ButtonMapPressed02";
                 }
             }
         }
@@ -703,18 +703,18 @@ public class PanelsController : MonoBehaviour
         {
             if (completed)
             {
-                if (btnbtn.normalSprite == "spr_ButtonPlayStandard03")
+                if (button.normalSprite == "spr_ButtonPlayStandard03")
                 {
-                    btnbtn.normalSprite = "spr_ButtonPlayStandard01";
-                    btnbtn.pressedSprite = "spr_ButtonPlayPressed01";
+                    button.normalSprite = "spr_ButtonPlayStandard01";
+                    button.pressedSprite = "spr_ButtonPlayPressed01";
                 }
             }
             else
             {
-                if (btnbtn.normalSprite == "spr_ButtonPlayStandard01")
+                if (button.normalSprite == "spr_ButtonPlayStandard01")
                 {
-                    btnbtn.normalSprite = "spr_ButtonPlayStandard03";
-                    btnbtn.pressedSprite = "spr_ButtonPlayPressed03";
+                    button.normalSprite = "spr_ButtonPlayStandard03";
+                    button.pressedSprite = "spr_ButtonPlayPressed03";
                 }
             }
         }
@@ -722,18 +722,18 @@ public class PanelsController : MonoBehaviour
         {
             if (completed)
             {
-                if (btnbtn.normalSprite == "spr_ButtonRestartStandard03")
+                if (button.normalSprite == "spr_ButtonRestartStandard03")
                 {
-                    btnbtn.normalSprite = "spr_ButtonRestartStandard01";
-                    btnbtn.pressedSprite = "spr_ButtonRestartPressed01";
+                    button.normalSprite = "spr_ButtonRestartStandard01";
+                    button.pressedSprite = "spr_ButtonRestartPressed01";
                 }
             }
             else
             {
-                if (btnbtn.normalSprite == "spr_ButtonRestartStandard01")
+                if (button.normalSprite == "spr_ButtonRestartStandard01")
                 {
-                    btnbtn.normalSprite = "spr_ButtonRestartStandard03";
-                    btnbtn.pressedSprite = "spr_ButtonRestartPressed03";
+                    button.normalSprite = "spr_ButtonRestartStandard03";
+                    button.pressedSprite = "spr_ButtonRestartPressed03";
                 }
             }
         }
