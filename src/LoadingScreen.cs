@@ -25,21 +25,21 @@ public class LoadingScreen : MonoBehaviour
 		} 
 		else if( firstCheck && GameController.Instance != null ) //first time ever 
 		{
-			// On the very first load, GetCharacterCustomization decides between build index 4 and
-			// 3; firstCheck stays true in the 3 case so the choice repeats next time.
+			// On the very first load, GetCharacterCustomization decides between the Game and MapMenu
+			// scenes; firstCheck stays true in the MapMenu case so the choice repeats next time.
 			if( !GameController.Instance.GetCharacterCustomization() )
 			{
 				firstCheck = false;
-				StartCoroutine( LoadLevel( 4 ) );
+				StartCoroutine( LoadLevel( (int)GameController.Scenes.Game ) );
 			}
 			else
 			{
-				StartCoroutine( LoadLevel( 3 ) );
+				StartCoroutine( LoadLevel( (int)GameController.Scenes.MapMenu ) );
 			}
 		}
 		else
 		{
-			StartCoroutine( LoadLevel( 4 ) );
+			StartCoroutine( LoadLevel( (int)GameController.Scenes.Game ) );
 		}
 		firstLoadingTime = false;
 		AssetLoaderSDL.Instance.Unload();

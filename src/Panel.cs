@@ -312,8 +312,8 @@ public abstract class Panel : MonoBehaviour {
 
 	public virtual void SetMenuHud(){
 		CancelInvoke("SetMenuHud");
-		// Scene index 1 never touches the menu HUD.
-		if(Application.loadedLevel == 1)
+		// The MoreGames scene never touches the menu HUD.
+		if(Application.loadedLevel == (int)GameController.Scenes.MoreGames)
 		{
 			return;
 		}
@@ -476,13 +476,13 @@ public abstract class Panel : MonoBehaviour {
         }
 		
         currentState = States.Opened;
-		UIButton[] anis = GetComponentsInChildren<UIButton>();
-		foreach(UIButton ani in anis)
+		UIButton[] buttons = GetComponentsInChildren<UIButton>();
+		foreach(UIButton button in buttons)
         {
-			if (ani.tweenTarget != null)
+			if (button.tweenTarget != null)
 			{
 				// on pause screen buttons dont scale after transition
-				ani.state = UIButtonColor.State.Normal;
+				button.state = UIButtonColor.State.Normal;
 			}
 		}
 		
