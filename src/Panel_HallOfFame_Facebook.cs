@@ -184,10 +184,10 @@ public class Panel_HallOfFame_Facebook : Panel_HallOfFame
         if (!GameController.Instance.GetAdsAway())
         {
             // Example: at 16:9, (1.78)^2.5 ≈ 4.2 rounds to 4, so both labels grow by 14.
-            int rewardextra = Mathf.RoundToInt(Mathf.Pow((float)Screen.width / (float)Screen.height, 2.5f));
+            int adExtra = Mathf.RoundToInt(Mathf.Pow((float)Screen.width / (float)Screen.height, 2.5f));
 
-            HofText.fontSize += 10 + rewardextra;
-            HofValues.fontSize += 10 + rewardextra;
+            HofText.fontSize += 10 + adExtra;
+            HofValues.fontSize += 10 + adExtra;
         }
 
     }

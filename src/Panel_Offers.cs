@@ -61,31 +61,31 @@ public class Panel_Offers : Panel
 		{
 			pluginManager = GameController.Instance.PluginManager;
 		}
-		Dictionary<string, BillingManager.PurchaseItem> dic = pluginManager.GetIAPItems();
+		Dictionary<string, BillingManager.PurchaseItem> items = pluginManager.GetIAPItems();
 
 		// When the store returns no items, the known product names are added with null entries so
 		// the buttons still show "get it".
-		if (dic.Count == 0)
+		if (items.Count == 0)
 		{
-			List<string> list = pluginManager.GetIAPNameList();
+			List<string> iapNameList = pluginManager.GetIAPNameList();
 			
-			foreach (string name in list)
+			foreach (string name in iapNameList)
 			{
-				if (!dic.ContainsKey(name))
+				if (!items.ContainsKey(name))
 				{
-					dic.Add(name, null);
+					items.Add(name, null);
 				}
 			}
 		}
 
 		// The free coins entry is always added, as a store item or as null.
-		if (!dic.ContainsKey("freecoins"))
+		if (!items.ContainsKey("freecoins"))
 		{
-			dic.Add("freecoins", null);
+			items.Add("freecoins", null);
 		}
 
 		int i = 1;
-		foreach (KeyValuePair<string, BillingManager.PurchaseItem> entry in dic)
+		foreach (KeyValuePair<string, BillingManager.PurchaseItem> entry in items)
 		{
 
 			// Keeps the part after the last dot, e.g. "com.hg.sdl.hearts1" becomes "hearts1"; a
@@ -94,24 +94,24 @@ public class Panel_Offers : Panel
 			
 			string unprefixedKey = entry.Key.Substring(index, entry.Key.Length - index);
             
-			Transform t = null;
+			Transform row = null;
 			if (shownItems == Items.Coins) {
-				t = coins.transform.Find(unprefixedKey);
+				row = coins.transform.Find(unprefixedKey);
 			}
 			else if (shownItems == Items.Hearts) {
-				t = hearts.transform.Find(unprefixedKey);
+				row = hearts.transform.Find(unprefixedKey);
 			}
 
 			
-			if (t != null)
+			if (row != null)
 			{
 				// The first open renames "Buy_BG" to the full product id; later opens find the
 				// button under that name.
-				Transform buyButton = t.Find("Buy_BG");
+				Transform buyButton = row.Find("Buy_BG");
 
 				if (buyButton == null)
 				{
-					buyButton = t.Find(entry.Key);
+					buyButton = row.Find(entry.Key);
 				}
 				else
 				{
