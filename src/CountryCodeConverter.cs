@@ -24,7 +24,7 @@ public static class CountryCodeConverter
 	/// <summary>The level's two-letter country code; an unknown country gives its number.</summary>
 	public static string Get(DBItem levelItem)
 	{
-		int country = (int)levelItem.GetItemType().country;
+		int country = levelItem.GetItemType().country;
 		string code;
 		return alpha2.TryGetValue(country, out code) ? code : country.ToString();
 	}
