@@ -212,13 +212,13 @@ public class LevelScoreRewards : MonoBehaviour {
 		// Codes not listed map to Upgradeable.NULL.
 		switch(powerup)
 		{
-			case 1: return GameController.Upgradeable.Balloon;
-			case 2: return GameController.Upgradeable.Boat;
-			case 3: return GameController.Upgradeable.Boost;
-			case 9: return GameController.Upgradeable.Stone;
-			case 4: return GameController.Upgradeable.Surf;
-			case 7: return GameController.Upgradeable.DoubleCoin;
-			case 6: return GameController.Upgradeable.Magnet;
+			case (int)StateSwitcher.PowerUps.Balloon: return GameController.Upgradeable.Balloon;
+			case (int)StateSwitcher.PowerUps.Boat: return GameController.Upgradeable.Boat;
+			case (int)StateSwitcher.PowerUps.Boost: return GameController.Upgradeable.Boost;
+			case (int)StateSwitcher.PowerUps.Stone: return GameController.Upgradeable.Stone;
+			case (int)StateSwitcher.PowerUps.Surf: return GameController.Upgradeable.Surf;
+			case (int)StateSwitcher.PowerUps.DoubleCoin: return GameController.Upgradeable.DoubleCoin;
+			case (int)StateSwitcher.PowerUps.Magnet: return GameController.Upgradeable.Magnet;
 			default: return GameController.Upgradeable.NULL;
 		}
 	}
