@@ -247,11 +247,11 @@ public class PluginManager : MonoBehaviour,
 		InterstitialManager.Instance.SetBackendData("ChartBoostInterstitial", "chartboost.application.signature", "YOUR_CHARTBOOST_IOS_APP_SIGNATURE", (int)Platform.IOS);
 		
 		//AdColony Interstitial
-		InterstitialManager.Instance.CreateModule("AdColonyInterstitial", "adcolony", 2);
+		InterstitialManager.Instance.CreateModule("AdColonyInterstitial", "adcolony", (int)Platform.Android);
 		
-		InterstitialManager.Instance.SetBackendData("AdColonyInterstitial", "adcolony.application.identifier", "YOUR_ADCOLONY_APP_ID",  2 );
-		InterstitialManager.Instance.SetBackendData("AdColonyInterstitial", "adcolony.zone.identifier", "YOUR_ADCOLONY_ZONE_ID", 2 );
-		InterstitialManager.Instance.SetBackendData("AdColonyInterstitial", "adcolony.client.options", "version:1.0,store:google", 2);
+		InterstitialManager.Instance.SetBackendData("AdColonyInterstitial", "adcolony.application.identifier", "YOUR_ADCOLONY_APP_ID",  (int)Platform.Android );
+		InterstitialManager.Instance.SetBackendData("AdColonyInterstitial", "adcolony.zone.identifier", "YOUR_ADCOLONY_ZONE_ID", (int)Platform.Android );
+		InterstitialManager.Instance.SetBackendData("AdColonyInterstitial", "adcolony.client.options", "version:1.0,store:google", (int)Platform.Android);
 		
 		//SuperSonic Interstitial
 		InterstitialManager.Instance.CreateModule("SuperSonicInterstitial", "supersonic");
@@ -276,17 +276,17 @@ public class PluginManager : MonoBehaviour,
 		//Sponsorpay
 		VirtualCurrencyManager.Instance.CreateModule("Sponsorpay", "sponsorpay");
 		
-		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.application.identifier", "YOUR_SPONSORPAY_ANDROID_APP_ID", 2 ); //Android
-		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.security.token", "YOUR_SPONSORPAY_ANDROID_SECURITY_TOKEN", 2 );
-		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.application.identifier", "YOUR_SPONSORPAY_IOS_APP_ID", 4 ); //iOS
-		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.security.token", "YOUR_SPONSORPAY_IOS_SECURITY_TOKEN", 4 );
+		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.application.identifier", "YOUR_SPONSORPAY_ANDROID_APP_ID", (int)Platform.Android ); //Android
+		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.security.token", "YOUR_SPONSORPAY_ANDROID_SECURITY_TOKEN", (int)Platform.Android );
+		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.application.identifier", "YOUR_SPONSORPAY_IOS_APP_ID", (int)Platform.IOS ); //iOS
+		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.security.token", "YOUR_SPONSORPAY_IOS_SECURITY_TOKEN", (int)Platform.IOS );
 		VirtualCurrencyManager.Instance.SetBackendData("Sponsorpay", "sponsorpay.debug.testmode", "true");
 		
 		//SuperSonic
 		VirtualCurrencyManager.Instance.CreateModule("SuperSonic", "supersonic");
 		
-		VirtualCurrencyManager.Instance.SetBackendData("SuperSonic", "supersonic.application.identifier", "YOUR_SUPERSONIC_ANDROID_APP_ID", 2); //Android
-		VirtualCurrencyManager.Instance.SetBackendData("SuperSonic", "supersonic.application.identifier", "YOUR_SUPERSONIC_IOS_APP_ID", 4); //iOS
+		VirtualCurrencyManager.Instance.SetBackendData("SuperSonic", "supersonic.application.identifier", "YOUR_SUPERSONIC_ANDROID_APP_ID", (int)Platform.Android); //Android
+		VirtualCurrencyManager.Instance.SetBackendData("SuperSonic", "supersonic.application.identifier", "YOUR_SUPERSONIC_IOS_APP_ID", (int)Platform.IOS); //iOS
 		VirtualCurrencyManager.Instance.SetBackendData("SuperSonic", "supersonic.application.name", "stagedivelegends");
 		
 		VirtualCurrencyManager.Instance.SetBackendData("SuperSonic", "supersonic.debug.testmode", "true");		
@@ -433,7 +433,7 @@ public class PluginManager : MonoBehaviour,
 			Debug.Log("PluginManager.OnPlayButtonClicked: " + moduleIdentifier);
 		}
 
-		if (Application.loadedLevel == 1) 
+		if (Application.loadedLevel == (int)GameController.Scenes.MoreGames) 
 		{
 			PanelsController.Instance.OpenPanel(PanelsController.Instance.Intro, true, 0);
 		}
