@@ -130,7 +130,7 @@ public class CustomizationTests
 		PanelsController panels = Backstage.OpenRoom("Door_Customization", 0);
 		Panel_Customization shop = panels.Customization;
 		Backstage.Click(shop, "Button_Color");
-		Panel_Colorization colours = (Panel_Colorization)panels.Colorization;
+		Panel_Colorization colours = panels.Colorization;
 		Assert.Same(colours, Top);
 		Backstage.Click(colours, "Parts/Top");
 		Backstage.Click(colours, "Palette/Red");
