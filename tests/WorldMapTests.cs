@@ -160,7 +160,7 @@ public class WorldMapTests
 	public void TheAirportFliesToTheOtherContinentOnceTheFirstContinentsLevelsAreDoneWithThreeStars()
 	{
 		// The save of a player who has done every level of the first continent, its airport unlocked, Berlin with a star short.
-		var levels = DB.instance.GetCategory(4).getItemsFromSubCategory(1).ConvertAll(item => (item.code, item.levelType == null ? 0 : item.code == 5001 ? 2 : 3));
+		var levels = DB.instance.GetCategory((uint)DB.Category.Levels).getItemsFromSubCategory(1).ConvertAll(item => (item.code, item.levelType == null ? 0 : item.code == 5001 ? 2 : 3));
 		PanelsController panels = MapWorld.OpenMap(GameWorld.NewDataFolder(), levels.ToArray());
 		World.Run(1f);
 		MapWorld.Tap("Airport Europe");
