@@ -226,8 +226,8 @@ public class Panel_CustomizationBase : Panel
 	{
 		for (int i = 0; i < this.scrollViews.Count; i++)
 		{
-			Transform transform = this.scrollViews[i];
-			foreach (Transform item in transform)
+			Transform scrollView = this.scrollViews[i];
+			foreach (Transform item in scrollView)
 			{
 				this.SetItemInfo(item.gameObject, DB.instance.GetItem(item.GetComponent<CustomizationItem>().itemCode));
 			}
@@ -241,14 +241,14 @@ public class Panel_CustomizationBase : Panel
 	/// </summary>
 	protected void SetItemInfo(GameObject scrollItem, DBItem dbItem)
 	{
-		string text = string.Empty;
-		bool flag = false;
+		string priceText = string.Empty;
+		bool isNew = false;
 		ShoppedItemClass shoppedItemClass = GameController.Instance.GetShoppedItems().Find((ShoppedItemClass x) => x.code == dbItem.code);
 		if (shoppedItemClass != null && (shoppedItemClass.status == 1 || shoppedItemClass.status == 2))
 		{
 			SetMaterial(dbItem, scrollItem, false);
-			text += dbItem.GetItemType().price;
-			flag = (shoppedItemClass.status == 1);
+			priceText += dbItem.GetItemType().price;
+			isNew = (shoppedItemClass.status == 1);
 			scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().spriteName = "spr_BoxBaseSale01";
 			scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().SetDimensions(300, 306);
 			scrollItem.transform.FindChild("Locked").GetComponent<UISprite>().enabled = false;
@@ -270,11 +270,11 @@ public class Panel_CustomizationBase : Panel
 				// equipped instead of offering to unequip.
 				if (dbItem.subcategory != 5 && dbItem.subcategory != 7 && dbItem.subcategory != 8 && dbItem.subcategory != 10)
 				{
-					text = Language.Get("T_UNEQUIP");
+					priceText = Language.Get("T_UNEQUIP");
 				}
 				else
 				{
-					text = Language.Get("T_EQUIPPED");
+					priceText = Language.Get("T_EQUIPPED");
 				}
 				scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().spriteName = "spr_BoxBaseEquipped01";
 				scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().SetDimensions(342, 346);
@@ -286,7 +286,7 @@ public class Panel_CustomizationBase : Panel
 			}
 			else
 			{
-				text = Language.Get("T_EQUIP");
+				priceText = Language.Get("T_EQUIP");
 				scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().spriteName = "spr_BoxBaseBought01";
 				scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().SetDimensions(300, 306);
 				scrollItem.transform.FindChild("Price").transform.localPosition = new Vector3(0f, -89f, 0f);
@@ -304,7 +304,7 @@ public class Panel_CustomizationBase : Panel
 		}
 		else
 		{
-			text = Language.Get("T_LOCKED");
+			priceText = Language.Get("T_LOCKED");
 			this.SetMaterial(dbItem, scrollItem, true);
 			scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().spriteName = "spr_BoxBaseSale01";
 			scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().SetDimensions(300, 306);
@@ -322,8 +322,8 @@ public class Panel_CustomizationBase : Panel
 		}
 		// Price and NewUnlocked are looked up without a null check, so every item prefab must have
 		// both children; ItemBox, Price and Locked are likewise required.
-		scrollItem.transform.Find("Price").GetComponent<UILabel>().text = text;
-		scrollItem.transform.Find("NewUnlocked").GetComponent<NewUnlockedIndicator>().Show(flag, flag);
+		scrollItem.transform.Find("Price").GetComponent<UILabel>().text = priceText;
+		scrollItem.transform.Find("NewUnlocked").GetComponent<NewUnlockedIndicator>().Show(isNew, isNew);
 		// In the adjusted menu the item is reset to unit scale each refresh, matching the smaller
 		// grid cells set in RegisterScrollView.
 		if (GameController.Instance.UseAdjustedMenu())
@@ -357,21 +357,21 @@ public class Panel_CustomizationBase : Panel
 	{
 		if (trans != null)
 		{
-			UI2DSprite component = trans.GetComponent<UI2DSprite>();
-			if (component != null)
+			UI2DSprite sprite = trans.GetComponent<UI2DSprite>();
+			if (sprite != null)
 			{
 				if (desaturated)
 				{
-					if (component.shader != this.shader_greyscale)
+					if (sprite.shader != this.shader_greyscale)
 					{
-						component.material = this.greyscaleMat;
-						component.shader = this.shader_greyscale;
+						sprite.material = this.greyscaleMat;
+						sprite.shader = this.shader_greyscale;
 					}
 				}
-				else if (component.shader != this.shader_colored)
+				else if (sprite.shader != this.shader_colored)
 				{
-					component.material = this.colorMat;
-					component.shader = this.shader_colored;
+					sprite.material = this.colorMat;
+					sprite.shader = this.shader_colored;
 				}
 			}
 		}
@@ -385,10 +385,10 @@ public class Panel_CustomizationBase : Panel
 		this.scrollViews.Add(scrollView);
 		if (GameController.Instance.UseAdjustedMenu())
 		{
-			UIGrid component = scrollView.GetComponent<UIGrid>();
-			component.cellWidth -= 50f;
-			component.cellHeight -= 50f;
-			component.repositionNow = true;
+			UIGrid grid = scrollView.GetComponent<UIGrid>();
+			grid.cellWidth -= 50f;
+			grid.cellHeight -= 50f;
+			grid.repositionNow = true;
 		}
 	}
 
@@ -414,10 +414,10 @@ public class Panel_CustomizationBase : Panel
 
 	protected void SwitchItems(PlayerGender gender, bool active)
 	{
-		foreach (SpawnedItem spawnedItems in this.spawnedItemsDictionary[gender])
+		foreach (SpawnedItem spawnedItem in this.spawnedItemsDictionary[gender])
 		{
-			spawnedItems.go.SetActive(active);
-			this.SetItemInfo(spawnedItems.go, spawnedItems.item);
+			spawnedItem.go.SetActive(active);
+			this.SetItemInfo(spawnedItem.go, spawnedItem.item);
 		}
 	}
 
@@ -439,7 +439,7 @@ public class Panel_CustomizationBase : Panel
 		{
 			return;
 		}
-		PlayerGender key = (PlayerGender)(int)dbItem.GetItemType().gender;
+		PlayerGender key = (PlayerGender)dbItem.GetItemType().gender;
 		this.itemDictionary[key].Add(new GenderDicItem(parent, itemObj, dbItem));
 	}
 
@@ -451,97 +451,96 @@ public class Panel_CustomizationBase : Panel
 	{
 		for (int i = 0; i < this.itemDictionary[gender].Count; i++)
 		{
-			GameObject gameObject = this.AddItem(this.itemDictionary[gender][i].item, this.itemDictionary[gender][i].parent, this.itemDictionary[gender][i].dbItem);
-			this.spawnedItemsDictionary[gender].Add(new SpawnedItem(gameObject, this.itemDictionary[gender][i].dbItem));
-			gameObject.SetActive(active);
+			GameObject itemObject = this.AddItem(this.itemDictionary[gender][i].item, this.itemDictionary[gender][i].parent, this.itemDictionary[gender][i].dbItem);
+			this.spawnedItemsDictionary[gender].Add(new SpawnedItem(itemObject, this.itemDictionary[gender][i].dbItem));
+			itemObject.SetActive(active);
 		}
 	}
 
 	private GameObject AddItem(UnityEngine.Object item, Transform parent, DBItem dbItem)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(item);
-		gameObject.transform.parent = parent;
-		gameObject.transform.localScale = Vector3.one;
-		int num = 0;
+		GameObject itemObject = (GameObject)UnityEngine.Object.Instantiate(item);
+		itemObject.transform.parent = parent;
+		itemObject.transform.localScale = Vector3.one;
+		int partIndex = 0;
 		List<CustomizableSerialized> customizables = dbItem.GetItemType().customizables;
-		foreach (CustomizableSerialized item2 in customizables)
+		foreach (CustomizableSerialized customizable in customizables)
 		{
-			if (item2.spriteName == null || item2.spriteName.Length < 2)
+			if (customizable.spriteName == null || customizable.spriteName.Length < 2)
 			{
 				continue;
 			}
 			// The child name is always built from the first customizable's type, even for later
 			// entries, so multi-part items resolve every part with the first part's naming rule.
-			Transform transform = gameObject.transform.Find(this.GetAddItemName((Customizable)customizables[0].customizableType, item2.spriteName));
-			if (transform != null)
+			Transform part = itemObject.transform.Find(this.GetAddItemName((Customizable)customizables[0].customizableType, customizable.spriteName));
+			if (part != null)
 			{
-				UI2DSprite component = transform.GetComponent<UI2DSprite>();
-				System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(item2.spriteName);
+				UI2DSprite partSprite = part.GetComponent<UI2DSprite>();
+				System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(customizable.spriteName);
 				// The shop art name is the in-game sprite name with "Shop_" inserted after its
 				// fourth character; names shorter than four characters would make Insert throw,
 				// and the length check above only guarantees two.
 				stringBuilder.Insert(4, "Shop_");
 				// Only this customizable type looks for a "_v2" variant, and only uses it when
 				// that sprite exists on the same shop page.
-				if (item2.customizableType == 6)
+				if (customizable.customizableType == 6)
 				{
-					if (SpriteLoader.SpriteExists("Shop" + item2.spritePage, stringBuilder.ToString() + "_v2"))
+					if (SpriteLoader.SpriteExists("Shop" + customizable.spritePage, stringBuilder.ToString() + "_v2"))
 					{
 						stringBuilder.Append("_v2");
 					}
 				}
-				UnityEngine.Sprite sprite = SpriteLoader.GetSprite("Shop" + item2.spritePage, stringBuilder.ToString(), false);
-				component.sprite2D = sprite;
+				UnityEngine.Sprite sprite = SpriteLoader.GetSprite("Shop" + customizable.spritePage, stringBuilder.ToString(), false);
+				partSprite.sprite2D = sprite;
 				// A missing shop sprite leaves the slot assigned to null and skips placement and
 				// sizing.
 				if (sprite != null)
 				{
-					float num2 = 1f;
 					// Subcategories 5, 7, 8 and 10 keep the prefab's position and are only
 					// resized; every other item is placed from the sprite's bounds center, pivot
 					// and the offset table.
 					if (dbItem.subcategory != 5 && dbItem.subcategory != 7 && dbItem.subcategory != 8 && dbItem.subcategory != 10)
 					{
 						// Position is the sprite center scaled by its pixel size, shifted by the
-						// pivot offset less half; num2 is a fixed scale of 1.
-						float x = sprite.bounds.center.x + component.pivotOffset.x - 0.5f;
+						// pivot offset less half.
+						float x = sprite.bounds.center.x + partSprite.pivotOffset.x - 0.5f;
 						float y = sprite.bounds.center.y;
-						component.transform.localPosition = new Vector3((float)sprite.textureRect.width * x * num2, (float)sprite.textureRect.height * y * num2, 0f);
+						partSprite.transform.localPosition = new Vector3(sprite.textureRect.width * x, sprite.textureRect.height * y, 0f);
 						if (this.itemOffset.ContainsKey(dbItem.code))
 						{
-							component.transform.localPosition += this.itemOffset[dbItem.code];
+							partSprite.transform.localPosition += this.itemOffset[dbItem.code];
 						}
 						// Second offset lookup keys on code*10 plus the index of the customizable,
 						// so per-part nudges live in the same table as whole-item ones; for item
 						// 3054 the first part uses key 30540 and the second 30541. Both lookups
 						// can apply to the same sprite and add together.
-						if (this.itemOffset.ContainsKey(dbItem.code * 10 + num))
+						if (this.itemOffset.ContainsKey(dbItem.code * 10 + partIndex))
 						{
-							component.transform.localPosition += this.itemOffset[dbItem.code * 10 + num];
+							partSprite.transform.localPosition += this.itemOffset[dbItem.code * 10 + partIndex];
 						}
 						if (dbItem.GetItemType().colorizeSprite)
 						{
-							component.color = PlayerCustomization.GetSpriteColor((SpriteColor)dbItem.GetItemType().spritecolor);
+							partSprite.color = PlayerCustomization.GetSpriteColor((SpriteColor)dbItem.GetItemType().spritecolor);
 						}
-						component.SetDimensions(Mathf.RoundToInt((float)sprite.textureRect.width), Mathf.RoundToInt((float)sprite.textureRect.height));
+						partSprite.SetDimensions(Mathf.RoundToInt(sprite.textureRect.width), Mathf.RoundToInt(sprite.textureRect.height));
 					}
 					else
 					{
-						component.SetDimensions(Mathf.RoundToInt((float)sprite.textureRect.width), Mathf.RoundToInt((float)sprite.textureRect.height));
+						partSprite.SetDimensions(Mathf.RoundToInt(sprite.textureRect.width), Mathf.RoundToInt(sprite.textureRect.height));
 					}
 				}
 			}
 			// The counter only advances for entries with a usable sprite name, so parts skipped
 			// above do not consume an index in the code*10 key.
-			num++;
+			partIndex++;
 		}
-		string text = string.Empty;
-		text += dbItem.GetItemType().price;
-		gameObject.transform.Find("Price").GetComponent<UILabel>().text = text;
-		gameObject.GetComponent<CustomizationItem>().itemCode = dbItem.code;
-		gameObject.GetComponent<CustomizationItem>().subcategory = dbItem.subcategory;
-		UIEventListener.Get(gameObject).onClick += Button_SelectItem;
-		return gameObject;
+		string priceText = string.Empty;
+		priceText += dbItem.GetItemType().price;
+		itemObject.transform.Find("Price").GetComponent<UILabel>().text = priceText;
+		itemObject.GetComponent<CustomizationItem>().itemCode = dbItem.code;
+		itemObject.GetComponent<CustomizationItem>().subcategory = dbItem.subcategory;
+		UIEventListener.Get(itemObject).onClick += Button_SelectItem;
+		return itemObject;
 	}
 
 	/// <summary>
@@ -560,8 +559,7 @@ public class Panel_CustomizationBase : Panel
 		{
 			if (fullName.Contains("_Front"))
 			{
-				string value = string.Empty;
-				value = fullName.Substring(fullName.Length - 6, 6);
+				string frontSuffix = fullName.Substring(fullName.Length - 6, 6);
 				if (fullName.Contains("Hats"))
 				{
 					// Names containing "Hats" drop one more character than other hat fronts before
@@ -572,12 +570,11 @@ public class Panel_CustomizationBase : Panel
 				{
 					stringBuilder.Remove(stringBuilder.Length - 8, 8);
 				}
-				stringBuilder.Append(value);
+				stringBuilder.Append(frontSuffix);
 			}
 			else if (fullName.Contains("_Back"))
 			{
-				string value2 = string.Empty;
-				value2 = fullName.Substring(fullName.Length - 5, 5);
+				string backSuffix = fullName.Substring(fullName.Length - 5, 5);
 				if (fullName.Contains("Hats"))
 				{
 					stringBuilder.Remove(stringBuilder.Length - 8, 8);
@@ -586,7 +583,7 @@ public class Panel_CustomizationBase : Panel
 				{
 					stringBuilder.Remove(stringBuilder.Length - 7, 7);
 				}
-				stringBuilder.Append(value2);
+				stringBuilder.Append(backSuffix);
 			}
 			else if (fullName.Contains("Hats"))
 			{
@@ -611,34 +608,34 @@ public class Panel_CustomizationBase : Panel
 		case Customizable.HairFront:
 			if (fullName.Contains("_Front"))
 			{
-				string empty = string.Empty;
+				string frontSuffix = string.Empty;
 				// A "_Front0" suffix other than "_Front01" keeps eight trailing characters instead
 				// of six.
 				if (fullName.Contains("_Front0") && !fullName.Contains("_Front01"))
 				{
-					empty = fullName.Substring(fullName.Length - 8, 8);
+					frontSuffix = fullName.Substring(fullName.Length - 8, 8);
 				}
 				else
 				{
-					empty = fullName.Substring(fullName.Length - 6, 6);
+					frontSuffix = fullName.Substring(fullName.Length - 6, 6);
 				}
 				stringBuilder.Remove(stringBuilder.Length - 8, 8);
-				stringBuilder.Append(empty);
+				stringBuilder.Append(frontSuffix);
 			}
 			else if (fullName.Contains("_Back"))
 			{
-				string empty2 = string.Empty;
+				string backSuffix = string.Empty;
 				if (fullName.Contains("_Back0"))
 				{
-					empty2 = fullName.Substring(fullName.Length - 7, 7);
+					backSuffix = fullName.Substring(fullName.Length - 7, 7);
 					stringBuilder.Remove(stringBuilder.Length - 9, 9);
 				}
 				else
 				{
-					empty2 = fullName.Substring(fullName.Length - 5, 5);
+					backSuffix = fullName.Substring(fullName.Length - 5, 5);
 					stringBuilder.Remove(stringBuilder.Length - 7, 7);
 				}
-				stringBuilder.Append(empty2);
+				stringBuilder.Append(backSuffix);
 			}
 			else
 			{
@@ -656,9 +653,9 @@ public class Panel_CustomizationBase : Panel
 	{
 		foreach (Transform scrollView in this.scrollViews)
 		{
-			Vector2 vector = new Vector2(scrollView.localPosition.x, scrollView.localPosition.y);
+			Vector2 position = new Vector2(scrollView.localPosition.x, scrollView.localPosition.y);
 			scrollView.GetComponent<UIGrid>().Reposition();
-			scrollView.localPosition = new Vector3(vector.x, vector.y, 0f);
+			scrollView.localPosition = new Vector3(position.x, position.y, 0f);
 		}
 	}
 
@@ -670,8 +667,8 @@ public class Panel_CustomizationBase : Panel
 	private void SwitchGenderSprites(PlayerGender gender)
 	{
 		// Gender 0 maps to 1 and any other value maps to 0.
-		PlayerGender playerGender = (PlayerGender)((gender == 0) ? 1 : 0);
-		int[] customizationValues = GameController.Instance.GetCustomizationValues(playerGender);
+		PlayerGender otherGender = (PlayerGender)((gender == 0) ? 1 : 0);
+		int[] customizationValues = GameController.Instance.GetCustomizationValues(otherGender);
 		for (int i = 1; i < customizationValues.Length; i++)
 		{
 			if (customizationValues[i] != -1)
@@ -693,8 +690,7 @@ public class Panel_CustomizationBase : Panel
 	public virtual void Randomize()
 	{
 		AudioController.Instance.PlaySound(SoundClip.Equip);
-		PlayerCustomizationRandomizer.RndCustomizationStruct[] array = PlayerCustomizationRandomizer.Randomize();
-		foreach (PlayerCustomizationRandomizer.RndCustomizationStruct rndCustomizationStruct in array)
+		foreach (PlayerCustomizationRandomizer.RndCustomizationStruct rndCustomizationStruct in PlayerCustomizationRandomizer.Randomize())
 		{
 			GameController.Instance.SetCustomizationValues(rndCustomizationStruct.cust, rndCustomizationStruct.code);
 			if (rndCustomizationStruct.cust == Customizable.TopSkin)
@@ -704,7 +700,7 @@ public class Panel_CustomizationBase : Panel
 			}
 			else if (rndCustomizationStruct.code == -1)
 			{
-				this.shopPlayer.SetSprite(rndCustomizationStruct.cust, (Sprite)null);
+				this.shopPlayer.SetSprite(rndCustomizationStruct.cust, null);
 			}
 			else if (rndCustomizationStruct.code < 0)
 			{
@@ -715,8 +711,8 @@ public class Panel_CustomizationBase : Panel
 				this.shopPlayer.SetSprite(rndCustomizationStruct.code, rndCustomizationStruct.color);
 				// FindIndex returns -1 when the code has no saved colour entry, and indexing with
 				// it then throws.
-				int j = GameController.Instance.GetSaveDataContainer().playerSaveData.customizationColors.FindIndex((CustomizationColors x) => x.code == rndCustomizationStruct.code);
-				GameController.Instance.GetSaveDataContainer().playerSaveData.customizationColors[j].color = rndCustomizationStruct.color;
+				int colorIndex = GameController.Instance.GetSaveDataContainer().playerSaveData.customizationColors.FindIndex((CustomizationColors x) => x.code == rndCustomizationStruct.code);
+				GameController.Instance.GetSaveDataContainer().playerSaveData.customizationColors[colorIndex].color = rndCustomizationStruct.color;
 			}
 		}
 		// Refreshes every registered grid so labels and box states follow the new outfit.
