@@ -244,11 +244,11 @@ public class Panel_CustomizationBase : Panel
 		string priceText = string.Empty;
 		bool isNew = false;
 		ShoppedItemClass shoppedItemClass = GameController.Instance.GetShoppedItems().Find((ShoppedItemClass x) => x.code == dbItem.code);
-		if (shoppedItemClass != null && (shoppedItemClass.status == 1 || shoppedItemClass.status == 2))
+		if (shoppedItemClass != null && (shoppedItemClass.status == (int)ShopItemState.Available || shoppedItemClass.status == (int)ShopItemState.Bought))
 		{
 			SetMaterial(dbItem, scrollItem, false);
 			priceText += dbItem.GetItemType().price;
-			isNew = (shoppedItemClass.status == 1);
+			isNew = (shoppedItemClass.status == (int)ShopItemState.Available);
 			scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().spriteName = "spr_BoxBaseSale01";
 			scrollItem.transform.FindChild("ItemBox").GetComponent<UISprite>().SetDimensions(300, 306);
 			scrollItem.transform.FindChild("Locked").GetComponent<UISprite>().enabled = false;
@@ -261,14 +261,14 @@ public class Panel_CustomizationBase : Panel
 				scrollItem.transform.FindChild("ItemBox/PriceBox").GetComponent<UISprite>().spriteName = "spr_BoxBought01";
 			}
 		}
-		else if (shoppedItemClass != null && shoppedItemClass.status == 3)
+		else if (shoppedItemClass != null && shoppedItemClass.status == (int)ShopItemState.Equipped)
 		{
 			SetMaterial(dbItem, scrollItem, false);
 			if (this.IsEquiped(dbItem.code))
 			{
 				// Subcategories 5, 7, 8 and 10 cannot be taken off, so an equipped one reads as
 				// equipped instead of offering to unequip.
-				if (dbItem.subcategory != 5 && dbItem.subcategory != 7 && dbItem.subcategory != 8 && dbItem.subcategory != 10)
+				if (dbItem.subcategory != (int)ItemSubCategories.Chest && dbItem.subcategory != (int)ItemSubCategories.Pants && dbItem.subcategory != (int)ItemSubCategories.Shoes && dbItem.subcategory != (int)ItemSubCategories.Backpack)
 				{
 					priceText = Language.Get("T_UNEQUIP");
 				}
@@ -483,7 +483,7 @@ public class Panel_CustomizationBase : Panel
 				stringBuilder.Insert(4, "Shop_");
 				// Only this customizable type looks for a "_v2" variant, and only uses it when
 				// that sprite exists on the same shop page.
-				if (customizable.customizableType == 6)
+				if (customizable.customizableType == (int)Customizable.Top)
 				{
 					if (SpriteLoader.SpriteExists("Shop" + customizable.spritePage, stringBuilder.ToString() + "_v2"))
 					{
@@ -499,7 +499,7 @@ public class Panel_CustomizationBase : Panel
 					// Subcategories 5, 7, 8 and 10 keep the prefab's position and are only
 					// resized; every other item is placed from the sprite's bounds center, pivot
 					// and the offset table.
-					if (dbItem.subcategory != 5 && dbItem.subcategory != 7 && dbItem.subcategory != 8 && dbItem.subcategory != 10)
+					if (dbItem.subcategory != (int)ItemSubCategories.Chest && dbItem.subcategory != (int)ItemSubCategories.Pants && dbItem.subcategory != (int)ItemSubCategories.Shoes && dbItem.subcategory != (int)ItemSubCategories.Backpack)
 					{
 						// Position is the sprite center scaled by its pixel size, shifted by the
 						// pivot offset less half.
@@ -666,8 +666,8 @@ public class Panel_CustomizationBase : Panel
 	/// </summary>
 	private void SwitchGenderSprites(PlayerGender gender)
 	{
-		// Gender 0 maps to 1 and any other value maps to 0.
-		PlayerGender otherGender = (PlayerGender)((gender == 0) ? 1 : 0);
+		// Male maps to Female and any other value maps to Male.
+		PlayerGender otherGender = (gender == PlayerGender.Male) ? PlayerGender.Female : PlayerGender.Male;
 		int[] customizationValues = GameController.Instance.GetCustomizationValues(otherGender);
 		for (int i = 1; i < customizationValues.Length; i++)
 		{
@@ -724,10 +724,10 @@ public class Panel_CustomizationBase : Panel
 		// Index 0 of the customization values holds the gender: 0 switches to female, anything
 		// else to male. The value is written before the sprites are swapped because
 		// SwitchGenderSprites reads by gender.
-		if (GameController.Instance.GetCustomizationValues(null)[0] == 0)
+		if (GameController.Instance.GetCustomizationValues(null)[0] == (int)PlayerGender.Male)
 		{
 			this.shopPlayer.SetGender(PlayerGender.Female);
-			GameController.Instance.SetCustomizationValues(0, 1);
+			GameController.Instance.SetCustomizationValues(Customizable.Gender, (int)PlayerGender.Female);
 			this.SwitchGenderSprites(PlayerGender.Female);
 			this.SwitchItems(PlayerGender.Male, false);
 			this.SwitchItems(PlayerGender.Female, true);
@@ -735,7 +735,7 @@ public class Panel_CustomizationBase : Panel
 		else
 		{
 			this.shopPlayer.SetGender(PlayerGender.Male);
-			GameController.Instance.SetCustomizationValues(0, 0);
+			GameController.Instance.SetCustomizationValues(Customizable.Gender, (int)PlayerGender.Male);
 			this.SwitchGenderSprites(PlayerGender.Male);
 			this.SwitchItems(PlayerGender.Female, false);
 			this.SwitchItems(PlayerGender.Male, true);
