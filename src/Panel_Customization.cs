@@ -289,7 +289,7 @@ public class Panel_Customization : Panel_CustomizationBase
 		SeedLists();
 		Start();
 		// Customization value 0 holds gender, and 0 selects female.
-		PlayerGender gender =  (GameController.Instance.GetCustomizationValues()[0] == 0)? PlayerGender.Female : PlayerGender.Male;
+		PlayerGender gender =  (GameController.Instance.GetCustomizationValues()[0] == (int)PlayerGender.Male)? PlayerGender.Female : PlayerGender.Male;
 		SwitchItems(gender, false);
 		
 		CategoryCloths.Find("Item Scroll View").GetComponent<UIGrid>().onCustomSort += Sort;
@@ -526,8 +526,8 @@ public class Panel_Customization : Panel_CustomizationBase
 		CustomizationItem itemA = a.GetComponent<CustomizationItem>();
 		CustomizationItem itemB = b.GetComponent<CustomizationItem>();
 		
-		int accA = DB.instance.GetItem(itemA.itemCode).GetItemType().price;
-		int accB = DB.instance.GetItem(itemB.itemCode).GetItemType().price;
+		int priceA = DB.instance.GetItem(itemA.itemCode).GetItemType().price;
+		int priceB = DB.instance.GetItem(itemB.itemCode).GetItemType().price;
 		
 		List<ShoppedItemClass> shoppedItems = GameController.Instance.GetShoppedItems();
 		ShoppedItemClass sA = shoppedItems.Find(x => x.code == itemA.itemCode);
@@ -543,11 +543,11 @@ public class Panel_Customization : Panel_CustomizationBase
 		
 		if(sA!=null&&sB!=null)
 		{
-			if(equalBySortzOrder[(int)sA.status]>equalBySortzOrder[(int)sB.status])
+			if(equalBySortzOrder[sA.status]>equalBySortzOrder[sB.status])
 			{
 				return -1;
 			}
-			else if(equalBySortzOrder[(int)sA.status]==equalBySortzOrder[(int)sB.status])
+			else if(equalBySortzOrder[sA.status]==equalBySortzOrder[sB.status])
 			{
 				// do nothing
 			}
@@ -569,9 +569,9 @@ public class Panel_Customization : Panel_CustomizationBase
 			}
 		}
 		
-		if (accA < accB)
+		if (priceA < priceB)
 			return -1;
-		else if (accA > accB)
+		else if (priceA > priceB)
 			return 1;
 		
        return 0;
@@ -646,8 +646,7 @@ public class Panel_Customization : Panel_CustomizationBase
             }
             else
             {
-                bool result_ = Buy(selectedItem);
-                if (result_ == true)
+                if (Buy(selectedItem) == true)
                 {
                     resetColor = false;
                 }
@@ -703,7 +702,7 @@ public class Panel_Customization : Panel_CustomizationBase
 		
         if(go == null && PanelsController.Instance.GamepadController.activeElement!=null)
         {
-            go = ((GameObject)PanelsController.Instance.GamepadController.activeElement.gameObject);
+            go = PanelsController.Instance.GamepadController.activeElement.gameObject;
         }
         int itemCode = go.GetComponent<CustomizationItem>().itemCode;
 		int itemSubCategory = go.GetComponent<CustomizationItem>().subcategory;
@@ -1042,21 +1041,21 @@ public class Panel_Customization : Panel_CustomizationBase
 	// NGUI diff
 	void SwitchButtonHighlight(Button newBtn)
     {
-        int buyableItems=-1;
+        int oldButton=-1;
         //get the category before
 
 	    if(oldBtnSprite!=string.Empty)
 		{
 			buttons[activeButton].GetComponent<UIButton>().normalSprite = oldBtnSprite;
-			buyableItems = (int)activeButton;
+			oldButton = (int)activeButton;
 		}
 		buttons[activeButton].GetComponent<UIButton>().enabled = true;
 		activeButton = newBtn;
         
         ShowBuyableCount newCounter = buttons[activeButton].Find("ShoppingCounter").GetComponent<ShowBuyableCount>();
-        if(buyableItems !=-1)
+        if(oldButton !=-1)
         {
-            ShowBuyableCount oldCounter = buttons[(Button)buyableItems].Find("ShoppingCounter").GetComponent<ShowBuyableCount>();
+            ShowBuyableCount oldCounter = buttons[(Button)oldButton].Find("ShoppingCounter").GetComponent<ShowBuyableCount>();
 			
 			// The old counter's tween phase is synced to one that is already running, taking the
 			// new counter first and otherwise any running counter.
