@@ -114,7 +114,7 @@ public class PlayerCustomization : MonoBehaviour
 			}
 			else
 			{
-				SetSprite((Customizable)i, (Sprite)null);
+				SetSprite((Customizable)i, null);
 			}
 		}
 		SetSkinColor(GameController.Instance.GetPlayerSkinColor());
@@ -174,7 +174,7 @@ public class PlayerCustomization : MonoBehaviour
 	{
 		foreach (CustomizableSerialized customizable in DB.instance.GetItem(itemCode).GetItemType().customizables)
 		{
-			SetSprite((Customizable)customizable.customizableType, (Sprite)null);
+			SetSprite((Customizable)customizable.customizableType, null);
 		}
 	}
 

@@ -33,7 +33,7 @@ public static class PlayerCustomizationRandomizer
 			{
 				continue;
 			}
-			PlayerGender itemGender = (PlayerGender)(int)item.GetItemType().gender;
+			PlayerGender itemGender = (PlayerGender)item.GetItemType().gender;
 			if (itemGender != gender && itemGender != PlayerGender.Uni)
 			{
 				continue;
@@ -70,7 +70,7 @@ public static class PlayerCustomizationRandomizer
 			{
 				DBItem item = pair.Value[pick];
 				rnd.code = item.code;
-				rnd.color = item.GetItemType().colorizeSprite ? UnityEngine.Random.Range(0, spriteColorCount) : (int)item.GetItemType().spritecolor;
+				rnd.color = item.GetItemType().colorizeSprite ? UnityEngine.Random.Range(0, spriteColorCount) : item.GetItemType().spritecolor;
 			}
 			outfit.Add(rnd);
 		}
