@@ -60,13 +60,13 @@ public class AnimatedBeard : CustomizablePart {
         // Only the frame's position within a cycle of six is kept, for example 13 becomes 1.
         newEndIndex %= 6; // get remainder
         // With a base ID of 4 and a remainder of 1, the result is 04; a remainder of 0 gives 03.
-        int newInt = currentSpriteID - 1 + newEndIndex;
-        if (newInt < 10) {
+        int newSpriteID = currentSpriteID - 1 + newEndIndex;
+        if (newSpriteID < 10) {
             builder.Remove(builder.Length - 2, 2);
-            builder.Append("0" + newInt.ToString());
+            builder.Append("0" + newSpriteID.ToString());
         } else {
             builder.Remove(builder.Length - 2, 2);
-            builder.Append(newInt.ToString());
+            builder.Append(newSpriteID.ToString());
         }
 
         if (isShopPlayer) {
