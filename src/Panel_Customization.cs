@@ -288,9 +288,9 @@ public class Panel_Customization : Panel_CustomizationBase
     	Initialize();
 		SeedLists();
 		Start();
-		// Customization value 0 holds gender, and 0 selects female.
-		PlayerGender gender =  (GameController.Instance.GetCustomizationValues()[0] == (int)PlayerGender.Male)? PlayerGender.Female : PlayerGender.Male;
-		SwitchItems(gender, false);
+		// Customization value 0 holds the gender; the items of the other gender are hidden.
+		PlayerGender otherGender =  (GameController.Instance.GetCustomizationValues()[0] == (int)PlayerGender.Male)? PlayerGender.Female : PlayerGender.Male;
+		SwitchItems(otherGender, false);
 		
 		CategoryCloths.Find("Item Scroll View").GetComponent<UIGrid>().onCustomSort += Sort;
 		CategoryFaces.Find("Item Scroll View").GetComponent<UIGrid>().onCustomSort += Sort;

@@ -266,7 +266,7 @@ public class Panel_CustomizationBase : Panel
 			SetMaterial(dbItem, scrollItem, false);
 			if (this.IsEquiped(dbItem.code))
 			{
-				// Subcategories 5, 7, 8 and 10 cannot be taken off, so an equipped one reads as
+				// Chests, pants, shoes and backpacks cannot be taken off, so an equipped one reads as
 				// equipped instead of offering to unequip.
 				if (dbItem.subcategory != (int)ItemSubCategories.Chest && dbItem.subcategory != (int)ItemSubCategories.Pants && dbItem.subcategory != (int)ItemSubCategories.Shoes && dbItem.subcategory != (int)ItemSubCategories.Backpack)
 				{
@@ -496,7 +496,7 @@ public class Panel_CustomizationBase : Panel
 				// sizing.
 				if (sprite != null)
 				{
-					// Subcategories 5, 7, 8 and 10 keep the prefab's position and are only
+					// Chests, pants, shoes and backpacks keep the prefab's position and are only
 					// resized; every other item is placed from the sprite's bounds center, pivot
 					// and the offset table.
 					if (dbItem.subcategory != (int)ItemSubCategories.Chest && dbItem.subcategory != (int)ItemSubCategories.Pants && dbItem.subcategory != (int)ItemSubCategories.Shoes && dbItem.subcategory != (int)ItemSubCategories.Backpack)
@@ -721,7 +721,7 @@ public class Panel_CustomizationBase : Panel
 
 	protected virtual void SwitchGender()
 	{
-		// Index 0 of the customization values holds the gender: 0 switches to female, anything
+		// Index 0 of the customization values holds the gender: male switches to female, anything
 		// else to male. The value is written before the sprites are swapped because
 		// SwitchGenderSprites reads by gender.
 		if (GameController.Instance.GetCustomizationValues(null)[0] == (int)PlayerGender.Male)
